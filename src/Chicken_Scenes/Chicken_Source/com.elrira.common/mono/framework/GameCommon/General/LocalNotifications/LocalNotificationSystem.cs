@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+public class LocalNotificationSystem
+{
+    protected List<int> notificationIds = new List<int>();
+
+    public virtual void Init()
+    {
+    }
+
+    public virtual void ScheduleLocalNotification(int channel, double time, string title, string message, bool isRepeating, ELocalNotificationRepeatInterval repeatingInterval, bool hasSound)
+    {
+        if (!notificationIds.Contains(channel))
+        {
+            notificationIds.Add(channel);
+        }
+    }
+
+    public virtual void CancelAllScheduledNotifications()
+    {
+    }
+}

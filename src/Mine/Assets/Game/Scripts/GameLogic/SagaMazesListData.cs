@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SagaMazesListData : ScriptableObject
+{
+    public SagaMazeEntity[] m_arrSagaMazeEntityList;
+
+    public SagaMazesListData ()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class WorldListData : ScriptableObject
+{
+    public WorldEntity[] m_arrWorldEntityList;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class HatBaseLevelData : ScriptableObject
+{
+    public int m_nNumberOfPelletsToEatToCharge = 999;
+}
