@@ -437,7 +437,7 @@ public class Statistics
         AnalyticsManager.Instance.LogEvent(EventOpType.hat_unlocked, strGameId, strHatId, strGameMode, strStageId);
     }
 
-    static public void OnEventTutorial(ETutorialType eTutorialType, bool bDisplay)
+    static public void OnEventTutorial(ETutorialType eTutorialType, bool bDisplay = false)
     {
         EventOpType eventOpType = bDisplay ? EventOpType.display_hint : EventOpType.dismiss_hint;
         if ((int)eTutorialType > 100 && (int)eTutorialType < 199)

@@ -49,7 +49,7 @@ public class LogicsManager : MonoBehaviour
         }
     }
 
-    public void SetLevelToPlay(EMenuScreenType menuScreenStartToPlay, EGameType gameType, int worldID, int gameID, ESpeedDifficultyID difficulty, int round)
+    public void SetLevelToPlay(EMenuScreenType menuScreenStartToPlay, EGameType gameType, int worldID, int gameID, ESpeedDifficultyID difficulty, int round = 0)
     {
         Logics.ResetGameplaySave(true);
 

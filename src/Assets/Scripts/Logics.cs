@@ -146,7 +146,7 @@ public class Logics : MonoBehaviour
                 MenuManager.Instance.GetCurrentScreenType() == EMenuScreenType.MENU_SCREEN_INGAME)
             {
                 if (LogicsManager.Instance.GetLogics().pLevelManager.IsGameInPause() == false ||
-                    (LogicsManager.Instance.GetLogics().pLevelManager.textReady != null && LogicsManager.Instance.GetLogics().pLevelManager.textReady.crtState != TextReady.EState.STATE_NOT_DISPLAYED))
+                    (LogicsManager.Instance.GetLogics().pLevelManager.textReady != null && LogicsManager.Instance.GetLogics().pLevelManager.textReady.crtState != TextReady.EStates.HIDDEN))
                 {
                     LogicsManager.Instance.GetLogics().pLevelManager.StartGamePause();
                     if (LogicsManager.Instance.GetLogics().pLevelManager.textReady != null)

@@ -430,7 +430,7 @@ public class PacMan : MonoBehaviour
                 {
                     int nTile = pStageMazeData.GetTileIdx((bCheckOnTheSameRow == true) ? nPacmanRow : i, (bCheckOnTheSameRow == true) ? i : nPacmanColumn);
 
-                    if(nTile == -1 || pStageMazeData.m_arrTilesData[nTile].m_eTileType != EStageMazeTile.CELL)
+                    if(nTile == -1 || pStageMazeData.m_arrTilesData[nTile].m_eTileType == StageMazeTileData.ETileType.WALL)
                     {
                         nTargetTileId = -1;
                         break;
@@ -448,7 +448,7 @@ public class PacMan : MonoBehaviour
                     {
                         int nTile = pStageMazeData.GetTileIdx((bCheckOnTheSameRow == true) ? nPacmanRow : nStart, (bCheckOnTheSameRow == true) ? nStart : nPacmanColumn);
 
-                        if(nTile == -1 || pStageMazeData.m_arrTilesData[nTile].m_eTileType != EStageMazeTile.CELL)
+                        if(nTile == -1 || pStageMazeData.m_arrTilesData[nTile].m_eTileType == StageMazeTileData.ETileType.WALL)
                         {
                             if(nTile != -1)
                             {
@@ -509,7 +509,7 @@ public class PacMan : MonoBehaviour
 
                     if(bCheckGhost == true)
                     {
-                        bCheckGhost &= (pGhost.crtCellId != -1 && pGhost.crtMovingStateType == Ghost.EMovingStateType.NORMAL && pGhost.attackedBySpellID == -1);
+                        bCheckGhost &= (pGhost.crtCellId != -1 && pGhost.crtMovingStateType == Ghost.EMovingStateTypes.IN_MAZE && pGhost.attackedBySpellID == -1);
                     }
 
                     if(bCheckGhost == false)

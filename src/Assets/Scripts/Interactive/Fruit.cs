@@ -158,7 +158,7 @@ public class Fruit : InteractiveObject
 				{
 					StageMazeTile pTestMazeTile = LogicsManager.Instance.GetLogics().pStageMaze.m_arrStageMazeTiles[nTestTileIdx];
 					
-					if (Logics.GetGameplayDataManager().GetStageMazeData().m_arrTilesData[nTestTileIdx].m_eTileType != ETileType.TILE_TYPE__LAND)
+					if (Logics.GetGameplayDataManager().GetStageMazeData().m_arrTilesData[nTestTileIdx].m_eTileType != StageMazeTileData.ETileType.PATH)
 					{
 						canPlaceTile = true;
 					}
@@ -197,7 +197,7 @@ public class Fruit : InteractiveObject
 
 						for (int j = 0; j < pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects.Count; j++)
 						{
-							if (pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.NONE ||
+							if (pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.NULL ||
 							    pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.FRUIT ||
 							    pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.BONUS_FRUIT_PELLET ||
 							    pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.GHOST_MOVE__ON_A_SPEED_SLOW_TILE ||
@@ -209,7 +209,7 @@ public class Fruit : InteractiveObject
 							    pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.GHOST_MOVE__NO_TURN__DOWN ||
 							    pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.FAT_PELLET ||
 							    pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.FAST_PELLET ||
-							    pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.NONE ||
+							    pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.NULL ||
 							    pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.HIDING_PLACE ||
 							    pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.FIRE__STATIC_BLUE_GHOSTS ||
 							    pStageMaze.m_arrTilesData[nTestTileIdx].m_arrInteractiveObjects[j] == EInteractiveObjectType.FIRE__STATIC_BLUE_GHOSTS_ON_OFF ||

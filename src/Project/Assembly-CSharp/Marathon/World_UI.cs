@@ -121,9 +121,9 @@ public class World_UI : MonoBehaviour
 			bool bIsNewEpicChest = false;
 			if (pSagaMenu.m_bIsNewEpicChestUnlocked && 
 			    m_nIdx == pSagaMenu.m_pSagaLastClickedLevelOldState.m_nWorldIdx && 
-			    pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.DONE__SHOW__NEW_LEVEL_EPIC_CHEST)
+			    pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.DONE__SHOW__EPIC_CHEST_UNLOCK)
 			{
-				if (pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.SHOW__NEW_LEVEL_EPIC_CHEST)
+				if (pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.SHOW__EPIC_CHEST_UNLOCK)
 				{
 					bIsNewEpicChest = true;
 					state = EEpicChestState.LOCKED;
@@ -183,9 +183,9 @@ public class World_UI : MonoBehaviour
 			bool bIsNewGate = false;
 			if (pSagaMenu.m_bIsNewGateUnlocked && 
 			    m_nIdx == pSagaMenu.m_pSagaLastClickedLevelNewState.m_nLastUnlockedWordIdx && 
-			    pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.DONE__SHOW__NEW_WORLD_GATE)
+			    pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.DONE__SHOW__GATE_UNLOCK)
 			{
-				if (pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.SHOW__NEW_WORLD_GATE)
+				if (pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.SHOW__GATE_UNLOCK)
 				{
 					bIsNewGate = true;
 					state = ESagaWorldGateState.locked_IDLE;
@@ -384,7 +384,7 @@ public class World_UI : MonoBehaviour
 			                               pSagaMenu.m_pSagaLastClickedLevelNewState.m_nLastUnlockedLevelId == m_arrSagaLevels[i].m_nIdx);
 			
 			if (pSagaMenu.m_bIsNewLevelUnlocked &&
-			    pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.DONE__SHOW__UNLOCK_LEVEL)
+			    pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.DONE__SHOW__UNLOCK_LEVEL__CURRENT_TO_COMPLETED)
 			{
 				// Get new last unlocked level
 				bIsTheLastOnlyNewLevel = (pSagaMenu.m_pSagaLastClickedLevelOldState.m_nLastWordIdxWithLevelsUnlocked == m_nIdx && 
@@ -444,9 +444,9 @@ public class World_UI : MonoBehaviour
 			
 			// Last left level clicked, let's check if level goal has been completed
 			if (pSagaMenu.m_bIsNewLevelGoalCompleted && bIsCurrentLevel &&
-			    pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.DONE__SHOW__COMPLETED_GOAL)
+			    pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.DONE__SHOW__LEVEL_COMPLETE_GOAL)
 			{
-				if (pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.SHOW__COMPLETED_GOAL)
+				if (pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.SHOW__LEVEL_COMPLETE_GOAL)
 				{
 					if (bIsTheLastOnlyNewLevel)
 					{
@@ -470,9 +470,9 @@ public class World_UI : MonoBehaviour
 				}
 			}
 			else if (pSagaMenu.m_bIsNewLevelUnlocked && bIsTheLastOnlyNewLevel && !bIsNewLevel &&
-			         pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.DONE__SHOW__UNLOCK_LEVEL)
+			         pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.DONE__SHOW__UNLOCK_LEVEL__CURRENT_TO_COMPLETED)
 			{
-				if (pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.SHOW__UNLOCK_LEVEL)
+				if (pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.SHOW__UNLOCK_LEVEL__CURRENT_TO_COMPLETED)
 				{
 					if (bIsSagaMazeObjectiveCompleted)
 					{
@@ -496,9 +496,9 @@ public class World_UI : MonoBehaviour
 				}
 			}
 			else if (pSagaMenu.m_bIsNewLevelUnlocked && bIsTheLastOnlyNewLevel && bIsNewLevel &&
-			         pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.DONE__SHOW__NEW_LEVEL_BUTTON)
+			         pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.DONE__SHOW__UNLOCK_LEVEL__LOCKED_TO_CURRENT)
 			{
-				if (pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.SHOW__NEW_LEVEL_BUTTON)
+				if (pSagaMenu.m_eSagaMenuAnimState < ESagaMenuAnimState.SHOW__UNLOCK_LEVEL__LOCKED_TO_CURRENT)
 				{
 					levelState = ESagaWorldLevelState.locked_IDLE;
 				}

@@ -556,7 +556,7 @@ public class StageMaze : MonoBehaviour
 	
 	public bool					CanMoveToTile(int nTileId)
 	{
-		if(Logics.GetGameplayDataManager().GetStageMazeData().m_arrTilesData[nTileId].m_eTileType == ETileType.PATH)
+		if(Logics.GetGameplayDataManager().GetStageMazeData().m_arrTilesData[nTileId].m_eTileType != StageMazeTileData.ETileType.WALL)
 		{
 			return true;
 		}

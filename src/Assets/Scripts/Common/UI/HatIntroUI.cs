@@ -132,7 +132,7 @@ public class HatIntroUI : MonoBehaviour, IPointerDownHandler
 
 		int nCurrentInclompteRecharge = 0;
 		int nTotalInclompteRecharge = 0;
-		GlobalDataManager.hats.GetHatIncompletRechargeStatusToDisplay(m_eType, out nCurrentInclompteRecharge, out nTotalInclompteRecharge);
+		GlobalDataManager.hats.GetHatIncompletRechargeStatusToDisplay(m_eType, ref nCurrentInclompteRecharge, ref nTotalInclompteRecharge);
 		m_pFuelFill.fillAmount = (1.0f * nCurrentInclompteRecharge) / nTotalInclompteRecharge;
 		m_pTxtFuelFill.text = nCurrentInclompteRecharge + "/" + nTotalInclompteRecharge;
 

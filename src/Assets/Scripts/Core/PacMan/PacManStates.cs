@@ -85,7 +85,7 @@ public class PacManState
                     m_pacman.fUsingPortalRemainingTime <= 0)
                 {
                     int nDirCellToCheck = Logics.GetGameplayDataManager().GetStageMazeData().GetTileIdx_AddRowColumn(m_pacman.crtCellId, -1 * m_pacman.crtDirection.y, m_pacman.crtDirection.x);
-                    if (nDirCellToCheck == -1 || Logics.GetGameplayDataManager().GetStageMazeData().m_arrTilesData[nDirCellToCheck].m_eTileType != ECellType.NORMAL)
+                    if (nDirCellToCheck == -1 || Logics.GetGameplayDataManager().GetStageMazeData().m_arrTilesData[nDirCellToCheck].m_eTileType == StageMazeTileData.ETileType.WALL)
                     {
                         m_statesManager.SetCurrentState(PacManStatesManager.EStateTypes.WAITING, false);
                     }

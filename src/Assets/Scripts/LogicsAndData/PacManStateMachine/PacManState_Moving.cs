@@ -468,7 +468,7 @@ public class PacManState_Moving : PacManState
 	private bool CanMoveToTile( int nTileId )
 	{
 		StageMazeData stageMazeData = Logics.GetGameplayDataManager().GetStageMazeData();
-		if ( stageMazeData.m_arrTilesData[ nTileId ].m_eTileType == StageMazeTileData.ETileType.NOTHING )
+		if ( stageMazeData.m_arrTilesData[ nTileId ].m_eTileType != StageMazeTileData.ETileType.WALL )
 		{ 
 			return true;
 		}

@@ -141,13 +141,13 @@ public class MenuManager : MonoBehaviour
 
     //--------------------------------------------------------------------------------------------------------------------
     // Navigation - SCREENS
-    public void SetNextScreen(EMenuScreenType type, bool keepScreensStack, bool hidePrevScreen)
+    public void SetNextScreen(EMenuScreenType type, bool keepScreensStack = true, bool hidePrevScreen = false)
     {
         MenuScreenTransition pTransition = new MenuScreenTransition(type, false, keepScreensStack, hidePrevScreen, false);
         m_MenuScreenTransitionList.Add(pTransition);
     }
 
-    public void OnBack(bool withoutFade)
+    public void OnBack(bool withoutFade = false)
     {
         MenuScreenTransition pTransition = new MenuScreenTransition(EMenuScreenType.MENU_SCREEN_NONE, true, true, false, withoutFade);
         m_MenuScreenTransitionList.Add(pTransition);

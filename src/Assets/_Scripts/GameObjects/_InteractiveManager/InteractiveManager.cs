@@ -152,7 +152,7 @@ public class InteractiveManager : MonoBehaviour
       }
 
          //start special case for Tutorial arrows
-         if (Logics.IsTutorialStage() == true && stageMazeData.m_arrTilesData[i].m_eTileType == ETileType.TUNNEL)
+         if (Logics.IsTutorialStage() == true && stageMazeData.m_arrTilesData[i].m_eTileType == StageMazeTileData.ETileType.TUNNEL)
          {
             int nRow = -1;
             int nColumn = -1;
@@ -323,7 +323,7 @@ public class InteractiveManager : MonoBehaviour
                if (bCollisionDetected == false &&
                  m_interactiveObjectsWithDynamicCollList[interactiveObjectIDX].markedToDestroy == false &&
                  LogicsManager.Instance.GetLogics().pGhostsManager.m_ghostsList[nIdx].crtState != Ghost.EState.DEAD &&
-                 LogicsManager.Instance.GetLogics().pGhostsManager.m_ghostsList[nIdx].crtMovingStateType == EGhostMovingStateType.PATROLLING)
+                 LogicsManager.Instance.GetLogics().pGhostsManager.m_ghostsList[nIdx].crtMovingStateType == Ghost.EMovingStateTypes.IN_MAZE)
                {
                   bCollisionDetected = m_interactiveObjectsWithDynamicCollList[interactiveObjectIDX].CheckDynamicCollisionsWithGhost(LogicsManager.Instance.GetLogics().pGhostsManager.m_ghostsList[nIdx]);
                }
@@ -580,7 +580,7 @@ public class InteractiveManager : MonoBehaviour
       if (nTileId != -1)
       {
          EHatType eCurrentHatType = Logics.s_pRoundStaticRMSData.eSelectedHatType;
-         if (eCurrentHatType > EHatType.HAT_NULL && eCurrentHatType < EHatType.HAT_FEDORA)
+         if (eCurrentHatType > EHatType.HAT_NONE && eCurrentHatType < EHatType.HAT_FEDORA)
          {
             int nNumberOfPelletsToEatToCharge = GlobalDataManager.hats.GetHatBaseLevelData(eCurrentHatType).m_nNumberOfPelletsToEatToCharge;
             if (nNumberOfPelletsToEatToCharge > 0)

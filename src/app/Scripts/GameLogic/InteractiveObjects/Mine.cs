@@ -103,7 +103,7 @@ public class Mine : InteractiveObject
             if (pInteractiveObject.markedToDestroy == false && pInteractiveObject.attackedBySpellID == uniqueID)
             {
                 Fruit pFruit = pInteractiveObject.GetComponent<Fruit>();
-                LogicsManager.Instance.GetLogics().pLevelManager.OnFruitEaten(pFruit, fFromEffect: false, fFromFruitEffect: false, fFromHatEffect: true);
+                LogicsManager.Instance.GetLogics().pLevelManager.OnFruitEaten(pFruit, bByPacman: false, bBySpell: false, bByMine: true);
                 pFruit.markedToDestroy = true;
             }
         }
@@ -114,7 +114,7 @@ public class Mine : InteractiveObject
         bool bPickedUpItem = base.OnCollidedWithGhost(pGhost);
         bool bDead = false;
 
-        if (IsMineInIdleMode() && pGhost.crtState == Ghost.EState.IDLE)
+        if (IsMineInIdleMode() && pGhost.crtState == Ghost.EState.NORMAL)
         {
             pGhost.SetFrightenedKilledByMine(m_arrAnimDuration[3] * fDestroyAttackedObjectsTimePercent, this.gameObject.transform.position);
             StartDestroy();

@@ -63,7 +63,7 @@ public class Portal : InteractiveObject
     public override bool OnCollidedWithPacman()
     {
         bool bPickedUpItem = false;
-        if(LogicsManager.Instance.GetLogics().pPacman.eUsingPortalState == ETeleportState.NULL)
+        if(LogicsManager.Instance.GetLogics().pPacman.eUsingPortalState == ETeleportState.NONE)
         {
             LogicsManager.Instance.GetLogics().pPacman.nPortalTargetTile = currentTargetTileIDX;
             LogicsManager.Instance.GetLogics().pPacman.fUsingPortalRemainingTime = Logics.GetGameplayDataManager().GetPacmanUsingPortalTotalTime();

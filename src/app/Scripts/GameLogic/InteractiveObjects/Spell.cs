@@ -117,7 +117,7 @@ public class Spell : InteractiveObject
         bool bPickedUpItem = false;
         bool bDead = false;
 
-        LogicsManager.Instance.GetLogics().pLevelManager.OnFruitEaten(pFruit, fFromEffect: false, fFromFruitEffect: true, fFromHatEffect: false);
+        LogicsManager.Instance.GetLogics().pLevelManager.OnFruitEaten(pFruit, bByPacman: false, bBySpell: true, bByMine: false);
         pFruit.markedToDestroy = true;
         StartDestroy(pFruit.gameObject.transform.position);
 
@@ -132,7 +132,7 @@ public class Spell : InteractiveObject
 
         if (pGhost.crtState != Ghost.EState.DEAD)
         {
-            if (pGhost.eUsingVortexState == ETeleportState.NULL || pGhost.eUsingVortexState == ETeleportState.DONE)
+            if (pGhost.eUsingVortexState == ETeleportState.NONE || pGhost.eUsingVortexState == ETeleportState.DONE)
             {
                 if (pGhost.attackedBySpellID == -1 || pGhost.attackedBySpellID == uniqueID)
                 {

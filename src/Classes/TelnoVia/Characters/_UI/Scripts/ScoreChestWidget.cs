@@ -87,7 +87,7 @@ public class ScoreChestWidget : MonoBehaviour
     {
         // chiamato a fine animazione Fill: chest chiusa
         EventData eventData = new EventData();
-        eventData.valueInt = (int)MenuSagaMazeWinResultsControl.EState.RESULTS_SOLO_CHEST;
+        eventData.valueInt = (int)SagaMazeWinResultsMenu.EState.SCORE_CHESTS_SCREEN;
 
         LogicEventManager.TriggerEvent(LogicEventManager.GetEventName(ELogicEventType.SAGA_WIN_MENU_STATE), ref eventData);
     }
@@ -101,7 +101,7 @@ public class ScoreChestWidget : MonoBehaviour
     {
         // chiamato a fine animazione Release: chest aperta
         EventData eventData = new EventData();
-        eventData.valueInt = (int)MenuSagaMazeWinResultsControl.EState.RESULTS_OPEN_CHEST;
+        eventData.valueInt = (int)SagaMazeWinResultsMenu.EState.SINGLE_REWARD_SCREEN;
 
         LogicEventManager.TriggerEvent(LogicEventManager.GetEventName(ELogicEventType.SAGA_WIN_MENU_STATE), ref eventData);
 

@@ -81,7 +81,7 @@ public class ScoreResultsWidget : MonoBehaviour
     {
         // notifico fine animazioni "Score"
         EventData eventData = new EventData();
-        eventData.valueInt = (int)MenuSagaMazeWinResultsControl.EState.RESULTS_END_SCORE_PREVIEW;
+        eventData.valueInt = (int)SagaMazeWinResultsMenu.EState.SCORE_CHESTS_FILL_ANIM;
         LogicEventManager.TriggerEvent(LogicEventManager.GetEventName(ELogicEventType.SAGA_WIN_MENU_STATE), ref eventData);
 
         StartScoreCountAnim();
@@ -125,7 +125,7 @@ public class ScoreResultsWidget : MonoBehaviour
                 float nDurata = 1.5f;
                 if (MenuManager.Instance.GetCurrentScreenType() == EMenuScreenType.MENU_SCREEN_SAGA_MAZE_WIN_RESULTS)
                 {
-                    MenuSagaMazeWinResults pMenu = MenuManager.Instance.Get_SagaMazeWinResultsMenu();
+                    SagaMazeWinResultsMenu pMenu = MenuManager.Instance.Get_SagaMazeWinResultsMenu();
 
                     AnimatorClipInfo[] arrAnimInfo = pMenu.m_pScoreChestBar.GetAnimator().GetCurrentAnimatorClipInfo(0);
                     if (arrAnimInfo.Length > 0)

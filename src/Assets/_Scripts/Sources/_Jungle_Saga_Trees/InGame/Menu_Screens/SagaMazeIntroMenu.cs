@@ -71,7 +71,7 @@ public class SagaMazeIntroMenu : MenuScreen, IPointerClickHandler
     {
         if (m_pBtnPlay != null)
         {
-            m_pBtnPlay.SetInteractable(b ? ButtonRelease.EState.Normal : ButtonRelease.EState.Disabled);
+            m_pBtnPlay.SetInteractable(b ? ButtonRelease.EState.ENABLED : ButtonRelease.EState.DISABLED_INTERACTABLE);
         }
     }
 

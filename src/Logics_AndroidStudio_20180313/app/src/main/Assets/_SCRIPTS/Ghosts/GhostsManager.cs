@@ -298,7 +298,7 @@ public class GhostsManager : MonoBehaviour
 	{ 
 		foreach(Ghost crtGhost in m_ghostsList) 
 		{ 
-			if ((crtGhost.crtState == Ghost.EState.NORMAL) && (crtGhost.eUsingVortexState == Ghost.EVortexUsingState.NONE))
+			if ((crtGhost.crtState == Ghost.EState.NORMAL) && (crtGhost.eUsingVortexState == ETeleportState.NONE))
             {
 			    crtGhost.SetChangeDirection(true); 
             }

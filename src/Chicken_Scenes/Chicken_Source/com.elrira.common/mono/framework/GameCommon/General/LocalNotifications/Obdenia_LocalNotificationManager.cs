@@ -225,7 +225,7 @@ public class LocalNotificationManager_Specific : UnityEngine.MonoBehaviour
 
         for (int i = 0; i < 2 /* SAGA and TOURNAMENT are supported*/; ++i)
         {
-            EEntityInventory eEntityInventory = (i == 0) ? EEntityInventory.SAGA_STAMINA : EEntityInventory.TOURNAMENT_STAMINA;
+            EEntityInventory eEntityInventory = (i == 0) ? EEntityInventory.STAMINA_SAGA : EEntityInventory.STAMINA_TOURNAMENT;
 
             // stamina is supported only for SAGA Stamina or TOURNAMENT Stamina
             EntityInventorySettings pEntityInventorySettings = PlayerProgressManager.GetEntityInventorySettings(eEntityInventory);

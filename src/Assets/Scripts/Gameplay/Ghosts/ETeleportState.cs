@@ -1,0 +1,7 @@
+public enum ETeleportState
+{
+	NONE,
+	ENTER,
+	EXIT,
+	DONE,
+}

@@ -1,0 +1,8 @@
+public enum ENavigationButton
+{
+    BACK,
+    HOME,
+    PLAY,
+    REPLAY,
+    SOUND,
+}

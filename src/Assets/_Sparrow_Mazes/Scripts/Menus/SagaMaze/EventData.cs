@@ -1,0 +1,7 @@
+// value passed to the LogicEventManager listeners
+public struct EventData
+{
+    public static readonly EventData EmptyEventData = new EventData();
+
+    public int valueInt;
+}

@@ -1,0 +1,6 @@
+public enum EApplyContinueStatus
+{
+    ALL_OK,
+    NOT_ENOUGH,
+    UNAVAILABLE,
+}

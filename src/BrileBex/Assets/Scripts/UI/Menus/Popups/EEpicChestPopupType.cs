@@ -1,0 +1,6 @@
+public enum EEpicChestPopupType
+{
+    NONE,
+    SHOW_CONTENT,
+    CLAIMED,
+}

@@ -1,0 +1,7 @@
+public enum ELocalNotificationRepeatInterval
+{
+    MINUTE,
+    HOUR,
+    DAY,
+    WEEK,
+}

@@ -1,0 +1,8 @@
+public enum EInventoryPopupType
+{
+	NONE,
+	AVAILABLE,
+	FULL,
+	OUT,
+	OUT_FREE,
+}

@@ -1,0 +1,8 @@
+public enum EGhostID
+{
+    NULL = -1,
+    BLINKY,
+    PINKY,
+    INKY,
+    CLYDE,
+}

@@ -1,0 +1,5 @@
+public enum ETextEntityStatus
+{
+    TO_DO,
+    DONE,
+}

@@ -1,0 +1,11 @@
+public enum EFruitIDs
+{
+    CHERRY,
+    STRAWBERRY,
+    ORANGE,
+    APPLE,
+    MELON,
+    GALAXIAN,
+    BELL,
+    KEY,
+}

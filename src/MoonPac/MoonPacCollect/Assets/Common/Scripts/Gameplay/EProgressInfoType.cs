@@ -1,0 +1,6 @@
+public enum EProgressInfoType
+{
+    CLASSIC,
+    SAGA,
+    MAZES,
+}

@@ -1,0 +1,4 @@
+public enum ESpeedDifficultyID
+{
+    SPEED_ORIGINAL,
+}

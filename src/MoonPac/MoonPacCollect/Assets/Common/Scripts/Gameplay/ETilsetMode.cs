@@ -1,0 +1,5 @@
+public enum ETilsetMode
+{
+    SINGLE,
+    PER_STAGE,
+}

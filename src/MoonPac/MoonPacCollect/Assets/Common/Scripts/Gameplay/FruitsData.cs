@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class FruitsData : ScriptableObject
+{
+    public List<FruitNameAndSpritePerTypedata> m_arrFruitsDataPerTypeList = new List<FruitNameAndSpritePerTypedata>();
+}

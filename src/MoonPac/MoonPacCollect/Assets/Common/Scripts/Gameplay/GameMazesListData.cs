@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameMazesListData : ScriptableObject
+{
+    public GameMazeEntity[] m_arrGameMazeEntityList;
+}

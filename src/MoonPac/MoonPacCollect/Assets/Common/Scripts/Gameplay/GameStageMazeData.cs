@@ -1,0 +1,5 @@
+[System.Serializable]
+public class GameStageMazeData
+{
+    public StageMazeData m_pStageMazeData;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class GhostNestExitPelletsCounterData
+{
+    public EGhostID m_eGhostId;
+    public int m_nNbOfPelletsForExit;
+}

@@ -1,0 +1,5 @@
+public enum EVisualTileColorType
+{
+    ROAD,
+    NEST_DOOR,
+}

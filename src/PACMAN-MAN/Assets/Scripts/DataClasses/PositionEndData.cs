@@ -1,0 +1,5 @@
+[System.Serializable]
+public class PositionEndData
+{
+    public int m_nTileIDX;
+}

@@ -1,0 +1,6 @@
+public enum EEndGameType
+{
+    WIN,
+    LOSE,
+    ABANDON,
+}

@@ -1,0 +1,8 @@
+public enum EEpicChestState
+{
+	ERROR,
+	LOCKED,
+	LOCKED_TO_UNLOCKED,
+	UNLOCKED,
+	OPENED,
+}

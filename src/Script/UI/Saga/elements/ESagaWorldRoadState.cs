@@ -1,0 +1,7 @@
+public enum ESagaWorldRoadState
+{
+	ERROR,
+	locked_IDLE,
+	locked_TO_unlocked,
+	unlocked_IDLE,
+}

@@ -1,0 +1,6 @@
+public enum EHintArrowType
+{
+	NONE,
+	UP,
+	DOWN,
+}

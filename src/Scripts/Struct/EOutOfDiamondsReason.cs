@@ -1,0 +1,8 @@
+public enum EOutOfDiamondsReason
+{
+	CONTINUE,
+	MAGIC_DUST,
+	QUARTERS,
+	STAMINA_SAGA,
+	REFILL,
+}

@@ -1,0 +1,8 @@
+public enum EDirectionVector2Type
+{
+	ZERO,
+	LEFT,
+	RIGHT,
+	UP,
+	DOWN,
+}

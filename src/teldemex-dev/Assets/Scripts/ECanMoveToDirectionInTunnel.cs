@@ -1,0 +1,6 @@
+public enum ECanMoveToDirectionInTunnel
+{
+	FALSE,
+	TowardsMap,
+	AwayFromMap,
+}

@@ -1,0 +1,7 @@
+public enum EVisualTileType
+{
+	EMPTY,
+	ROAD,
+	WALL,
+	NEST_DOOR,
+}

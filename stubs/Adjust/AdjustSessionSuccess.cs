@@ -1,0 +1,19 @@
+// Stand-in for the Adjust SDK's AdjustSessionSuccess: what the SDK reports when a session was tracked.
+using System.Collections.Generic;
+using System.Text.Json;
+
+namespace com.adjust.sdk
+{
+    public class AdjustSessionSuccess
+    {
+        public string Message { get; set; }
+        public string Timestamp { get; set; }
+        public string Adid { get; set; }
+        public Dictionary<string, object> JsonResponse { get; set; }
+
+        public string GetJsonResponse()
+        {
+            return JsonResponse == null ? null : JsonSerializer.Serialize(JsonResponse);
+        }
+    }
+}
