@@ -24,9 +24,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Random.InitState(0);
-            EventSystem.current = null;
-            EventSystem.s_pointerObject = null;
-            EventSystem.s_pressed = null;
+            EventSystem.ResetPointer();
             LastOpenedUrl = null;
             PlayedClips.Clear();
             AndroidCalls.Clear();
@@ -49,6 +47,7 @@ namespace UnityEngine
         {
             if (root.transform.parent != null) root.transform.SetParent(null, false);
             root.m_isPrefab = true;
+            Lifecycle.Silence(root);
         }
 
         // The scene's root objects (active or not) in creation order.
@@ -107,7 +106,7 @@ namespace UnityEngine
 
         public static string LastOpenedUrl { get; internal set; }
 
-        // Every clip an AudioSource started (Play, PlayOneShot), in order.
+        // Every clip an AudioSource started with Play, in order.
         public static readonly List<AudioClip> PlayedClips = new List<AudioClip>();
 
         // Every AndroidJavaObject/AndroidJavaClass call, in order.

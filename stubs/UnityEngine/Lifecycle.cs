@@ -76,6 +76,18 @@ namespace UnityEngine
                 DeactivateTree(child.m_gameObject);
         }
 
+        // A tree that became an asset: its scripts stop running, without messages.
+        internal static void Silence(GameObject go)
+        {
+            foreach (Component c in go.m_components)
+                if (c is Behaviour b)
+                {
+                    b.m_live = false;
+                    if (b is MonoBehaviour mb) { Coroutine.StopAll(mb); InvokeCall.Cancel(mb, null); }
+                }
+            foreach (Transform child in go.m_transform.m_children) Silence(child.m_gameObject);
+        }
+
         internal static void OnHierarchyActiveChanged(GameObject go, bool wasActive)
         {
             if (go.m_destroyed || Quiet(go) || go.activeInHierarchy == wasActive) return;

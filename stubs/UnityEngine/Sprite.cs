@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Sprite: a named image region of a texture (blank placeholders carry only a name).
+// Stand-in for Unity's UnityEngine.Sprite: a named image region of a texture (placeholders have a name and a size, no pixels).
 namespace UnityEngine
 {
     public class Sprite : Object
@@ -13,7 +13,8 @@ namespace UnityEngine
         // pivot is relative to the rect (0..1), as in Unity.
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { m_Texture = texture, m_Rect = rect, m_Pivot = pivot };
 
-        internal static Sprite Placeholder(string name) => new Sprite { name = name };
+        // A blank named sprite of 100x100 pixels (one world unit), so sizes read from it are not zero.
+        internal static Sprite Placeholder(string name) => new Sprite { name = name, m_Rect = new Rect(0f, 0f, 100f, 100f), m_Pivot = new Vector2(0.5f, 0.5f) };
 
         public Texture2D texture => m_Texture;
         public Rect rect => m_Rect;

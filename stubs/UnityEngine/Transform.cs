@@ -70,7 +70,8 @@ namespace UnityEngine
                 else m_localScale = lossy;
             }
             OnMoved();
-            Lifecycle.OnHierarchyActiveChanged(m_gameObject, wasActive);
+            if (m_gameObject.IsAsset) Lifecycle.Silence(m_gameObject);
+            else Lifecycle.OnHierarchyActiveChanged(m_gameObject, wasActive);
         }
 
         public Transform GetChild(int index) => m_children[index];

@@ -9,10 +9,17 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
-        internal static GameObject s_pointerObject;   // what a raycast hits during a pointer call
-        internal static GameObject s_pressed;
+        static GameObject s_pointerObject;   // what a raycast hits during a pointer call
+        static GameObject s_pressed;
         static GameObject s_downTarget;
         static PointerEventData s_data;
+
+        internal static void ResetPointer()
+        {
+            current = null;
+            s_pointerObject = s_pressed = s_downTarget = null;
+            s_data = null;
+        }
 
         protected virtual void OnEnable() { if (current == null) current = this; }
         protected virtual void OnDisable() { if (current == this) current = null; }
