@@ -162,7 +162,7 @@ public class HintWidget : MonoBehaviour
 			if (bHasButton) 
 			{
 				m_pButtonContainer.SetActive (bHasButton);
-				Button btn = m_pButtonContainer.GetComponentInChildren<Button>();
+				Button btn = m_pButtonContainer.GetComponentInChildren<Button>(true);
 				if (btn != null) 
 				{
 					btn.onClick = ev;

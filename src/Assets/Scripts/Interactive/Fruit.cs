@@ -57,7 +57,6 @@ public class Fruit : InteractiveObject
 		else
 		{
 			fruitTutorialHighLightSpriteRenderer.sprite = null;
-			fruitTutorialHighLightSpriteRenderer = null;
 		}
 	}
 

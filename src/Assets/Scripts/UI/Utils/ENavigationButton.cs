@@ -5,4 +5,6 @@ public enum ENavigationButton
     PLAY,
     REPLAY,
     SOUND,
+    HELP,
+    MAZES,
 }
