@@ -1,5 +1,4 @@
 // The gameplay prefabs (Logics with its managers and UI parts, Pac-Man, the four ghosts, every interactive object) as the project's prefab files hold them.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,8 +13,7 @@ public static class GameplayPrefabs
         logics.m_pGameplayDataManager = new GameplayDataManager
         {
             m_pTilesAssociationsData = Data.Get<GlobalTilesAssociationsData>("GlobalTilesAssociationsData"),
-            m_pFruitsData = Data.Get<FruitsData>("FruitsData"),
-            m_bEnableDebug = true
+            m_pFruitsData = Data.Get<FruitsData>("FruitsData")
         };
         go.AddComponent<ObjectPoolManager>();
         go.AddComponent<GameplayInput>();

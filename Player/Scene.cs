@@ -22,6 +22,30 @@ public static class Scene
             TutorialGameplayPopupMenusPrefab.BuildGameplay(),
             TutorialGameplayPopupMenusPrefab.BuildVariation(),
             GameScreenMenuPrefab.Build(),
+            WalletPopupMenusPrefab.BuildStamina(),
+            WalletPopupMenusPrefab.BuildTournament(),
+            WalletPopupMenusPrefab.BuildQuarters(),
+            WalletPopupMenusPrefab.BuildDiamonds(),
+            WalletPopupMenusPrefab.BuildOutOfDiamonds(),
+            WalletPopupMenusPrefab.BuildOffline(),
+            ClassicIntroMenuPrefab.Build(),
+            ClassicIntroMenuPrefab.BuildChestsInfo(),
+            HelpMenuPrefab.Build(),
+            HelpMenuPrefab.BuildVariation(),
+            PauseMenusPrefab.BuildSaga(),
+            PauseMenusPrefab.BuildClassic(),
+            PauseMenusPrefab.BuildAbandon(),
+            ResultsMenusPrefab.BuildSagaWin(),
+            ResultsMenusPrefab.BuildSagaLose(),
+            ResultsMenusPrefab.BuildClassic(),
+            ChestPopupMenusPrefab.BuildContinue(),
+            ChestPopupMenusPrefab.BuildError(),
+            ChestPopupMenusPrefab.BuildFreeChest(),
+            SagaMenuPrefab.Build(),
+            SagaMazeIntroMenuPrefab.Build(),
+            SagaPopupMenusPrefab.BuildHatIntro(),
+            SagaPopupMenusPrefab.BuildEpicChestInfo(),
+            SagaPopupMenusPrefab.BuildSagaGate(),
         };
     }
 
@@ -34,7 +58,8 @@ public static class Scene
 
         // the data first: the menus' Awake read GlobalDataManager (its Awake must come before MenuManager's)
         GlobalDataManager data = new GameObject("GlobalDataManager").AddComponent<GlobalDataManager>();
-        new GameObject("AnalyticsManager").AddComponent<AnalyticsManager>();
+        // the analytics transports with the keys and Adjust event tokens a build holds (src/Data/AnalyticsManager.json)
+        JsonUtility.FromJsonOverwrite(Data.Json("AnalyticsManager"), new GameObject("AnalyticsManager").AddComponent<AnalyticsManager>());
         new GameObject("RequestManagerPlayer").AddComponent<RequestManagerPlayer>();
         GameObject notifications = new GameObject("LocalNotificationManager");
         notifications.AddComponent<LocalNotificationManager>();

@@ -172,7 +172,7 @@ public class MenuManager : MonoBehaviour
             int i = 0;
             while (i < m_ScreensStack.Count)
             {
-                if (GetScreen(m_ScreensStack[i]).m_bIsPopup == true)
+                if (GetScreen(m_ScreensStack[i]).m_bIsPopup == true && !GetScreen(m_ScreensStack[i]).gameObject.activeSelf)
                 {
                     m_ScreensStack.RemoveAt(i);
                 }

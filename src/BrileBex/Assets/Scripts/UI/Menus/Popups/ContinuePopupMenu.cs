@@ -209,8 +209,7 @@ public class ContinuePopupMenu : MenuScreen
         Continue.ApplyContinue_AllOK();
         if (m_eApplyContinueStatus == EApplyContinueStatus.ALL_OK)
         {
-            if (LogicsManager.Instance.GetLogics().pPacman.statesManager.GetCurrentStateType() == PacManStatesManager.EStateTypes.DYING ||
-                    LogicsManager.Instance.GetLogics().pPacman.statesManager.GetCurrentStateType() == PacManStatesManager.EStateTypes.MOVING ||
+            if (LogicsManager.Instance.GetLogics().pPacman.statesManager.GetCurrentStateType() == PacManStatesManager.EStateTypes.MOVING ||
                     LogicsManager.Instance.GetLogics().pPacman.statesManager.GetCurrentStateType() == PacManStatesManager.EStateTypes.WAITING)
             {
                 LogicsManager.Instance.GetLogics().pLevelManager.textGameOver.Hide();

@@ -1,0 +1,151 @@
+// The saga side's shared widget prefabs: the hat button (HatIntroUI), the level goal (InfoGoalUI), the hat popups
+// (HatPopup, HatChargePopup) with their badge (InfoBadge), and the help page's hat button (ButtonHelpHat).
+// Each builder makes its prefab once per scene (registered under its name) and returns it.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class SagaWidgets
+{
+    static GameObject Once(string name, Action<GameObject> build)
+    {
+        GameObject go = Ui.Find(name);
+        if (go == null)
+        {
+            go = Ui.Prefab(name);
+            build(go);
+        }
+        return go;
+    }
+
+    // A part of a widget that its animation clips show or hide (a placeholder icon with its caption).
+    static GameObject Part(GameObject parent, AnimatedParts parts, string name, string caption, bool active = false)
+    {
+        GameObject go = Ui.Image(parent, name, name.ToLowerInvariant(), active).gameObject;
+        if (caption != null)
+        {
+            Ui.Text(go, "Caption", caption);
+        }
+        parts.m_arrParts.Add(go);
+        return go;
+    }
+
+    // A hat: its picture, name and charges ("x3"), the fuel drop with its fill and "7/10" (shown on demand), a lock and a
+    // "selected" highlight shown by the state's animation. Tapped (pointer down) by the player; Init(hat) sets it up.
+    public static GameObject HatIntroUI() => Once("HatIntroUI", go =>
+    {
+        ((RectTransform)go.transform).sizeDelta = new Vector2(200f, 260f);
+        Ui.Canvas(go);
+        go.AddComponent<Image>().sprite = Ui.Sprite("hat_btn_bg");
+        Ui.Animator(go, "HatIntroUI");
+        AnimatedParts parts = go.AddComponent<AnimatedParts>();
+        HatIntroUI h = go.AddComponent<HatIntroUI>();
+        h.m_pImgHat = Ui.Image(go, "Hat");
+        h.m_pTxtHatName = Ui.Text(go, "Name");
+        GameObject charges = Part(go, parts, "Charges", null, true);
+        h.m_pTxtNoCharges = Ui.Text(charges, "Amount");
+        h.m_pImgFuelDrop = Ui.Image(charges, "FuelDrop");
+        h.m_pFuelFill = Ui.Image(charges, "FuelFill");
+        h.m_pTxtFuelFill = Ui.Text(Ui.Panel(charges, "FuelInfo", false), "Fuel");
+        Part(go, parts, "Lock", "[locked]");
+        Part(go, parts, "Selected", "[selected]");
+    });
+
+    // The level's goal: the goal icon and text ("Score 450 points"), the progress ("0 / 450") and the world item it wins;
+    // its animation (neutral, completed, failed) ends with OnAnimEnded, which the win results wait for.
+    public static GameObject InfoGoalUI() => Once("InfoGoalUI", go =>
+    {
+        ((RectTransform)go.transform).sizeDelta = new Vector2(900f, 300f);
+        Ui.Canvas(go);
+        go.AddComponent<Image>().sprite = Ui.Sprite("info_goal_bg");
+        Ui.Animator(go, "InfoGoal");
+        InfoGoalUI g = go.AddComponent<InfoGoalUI>();
+        g.m_pImgGoal = Ui.Image(go, "Goal");
+        g.m_pTxtGoal = Ui.Text(go, "GoalText");
+        g.m_pTxtGoalPercent = Ui.Text(go, "GoalProgress");
+        g.m_pImgWorldGoalItem_Gray = Ui.Image(go, "ItemGray");
+        g.m_pImgWorldGoalItem_Colored = Ui.Image(go, "ItemColored");
+    });
+
+    // The "x3 FREE CHARGES" badge of the hat-unlocked popup.
+    public static GameObject InfoBadge() => Once("InfoBadge", go =>
+    {
+        go.AddComponent<Image>().sprite = Ui.Sprite("info_badge");
+        InfoBadge b = go.AddComponent<InfoBadge>();
+        b.m_pBadgeTxt = Ui.Text(go, "Badge");
+        b.m_pRibbonTxt = Ui.Text(Ui.Image(go, "Ribbon", "info_badge_ribbon").gameObject, "Text");
+    });
+
+    // The hat popup (info, or "hat unlocked!" with its badge): title, the hat, its description and ability. OK plays the
+    // popup's out animation, whose event hands the action to the popup screen (OnOut); the X dismisses it (OnDismiss).
+    public static GameObject HatPopup() => Once("HatPopup", go =>
+    {
+        HatPopup p = PopupParts<HatPopup>(go);
+        p.m_pTxtDesciption = Ui.Text(go, "Description");
+        p.m_pPanelAbilityTrigger = Ui.Panel(go, "AbilityTrigger");
+        p.m_pAbilityTriggerHighlight = Ui.Image(p.m_pPanelAbilityTrigger, "Highlight");
+        p.m_pTxtAbilityTriggerDesc = Ui.Text(p.m_pPanelAbilityTrigger, "Trigger");
+        p.m_pPanelAbilityInfo = Ui.Panel(go, "AbilityInfo");
+        p.m_pAbilityTitleHighlight = Ui.Image(p.m_pPanelAbilityInfo, "Highlight");
+        p.m_pTxtAbilityTitle = Ui.Text(p.m_pPanelAbilityInfo, "Title");
+        p.m_pTxtAbilityDesc = Ui.Text(p.m_pPanelAbilityInfo, "Description");
+        Ui.Button(go, "OK", p, "OnButtonClicked", Ui.Label("OK"));
+    });
+
+    // The out-of-magic-dust popup: the hat with its fuel, "find fuel..." (or the free-recharge hint), and the recharge
+    // button with its price (hidden when free). The button plays the out animation, then the popup screen recharges.
+    public static GameObject HatChargePopup() => Once("HatChargePopup", go =>
+    {
+        HatChargePopup p = PopupParts<HatChargePopup>(go);
+        p.m_pImgHatFuel = Ui.Image(go, "Fuel");
+        p.m_pTxtFuelDesc = Ui.Text(go, "FuelDescription");
+        Button b = Ui.Button(go, "Recharge", p, "OnButtonClicked");
+        b.gameObject.SetActive(false);
+        p.m_pTxtButton = Ui.Text(b.gameObject, "Label");
+        GameObject price = Ui.Panel(b.gameObject, "Price", false);
+        p.m_pTxtButtonPrice = Ui.Text(price, "Amount");
+        p.m_pImgButtonCurrency = Ui.Image(price, "Currency");
+    });
+
+    static T PopupParts<T>(GameObject go) where T : HatPopup
+    {
+        ((RectTransform)go.transform).sizeDelta = new Vector2(900f, 1100f);
+        go.AddComponent<Image>().sprite = Ui.Sprite("popup_bg");
+        Ui.Animator(go, "Popup");
+        T p = go.AddComponent<T>();
+        p.m_pImgPanelBorder = Ui.Image(go, "Border", "popup_border");
+        p.m_pImgPanelTitle = Ui.Image(go, "TitleBg", "popup_title");
+        p.m_pImgPanelTitleRibbonLeft = Ui.Image(p.m_pImgPanelTitle.gameObject, "RibbonLeft", "popup_ribbon_left");
+        p.m_pImgPanelTitleRibbonRight = Ui.Image(p.m_pImgPanelTitle.gameObject, "RibbonRight", "popup_ribbon_right");
+        p.m_pTxtTitle = Ui.Text(p.m_pImgPanelTitle.gameObject, "Title");
+        p.m_pHatAnimation = Ui.Holder(go, "Hat", HatIntroUI(), false);
+        p.m_pDefaultHatAnimPrefab = Ui.Holder(go, "NoHat", HatIntroUI(), false);
+        p.m_pBadgePref = Ui.Holder(go, "Badge", InfoBadge(), false);
+        p.m_pBtnXPref = Ui.Holder(go, "Close", Widgets.ButtonX());
+        return p;
+    }
+
+    // The help page's hat button: picture and name; a tap shows the hat's info popup.
+    public static GameObject ButtonHelpHat() => Once("ButtonHelpHat", go =>
+    {
+        ((RectTransform)go.transform).sizeDelta = new Vector2(200f, 260f);
+        go.AddComponent<Image>().sprite = Ui.Sprite("help_hat_btn_bg");
+        Button btn = go.AddComponent<Button>();
+        ButtonHelpHat h = go.AddComponent<ButtonHelpHat>();
+        Ui.Listen(btn.onClick, h, "OnClick");
+        h.m_pImgHat = Ui.Image(go, "Hat");
+        h.m_pTxtHatName = Ui.Text(go, "Name");
+    });
+
+    // The hats in their order of unlocking (HAT_NONE: no hat), with the colors of their popups.
+    public static readonly EHatType[] Hats = { EHatType.HAT_NONE, EHatType.HAT_PIRATE, EHatType.HAT_ZEUS, EHatType.HAT_MAGICIAN, EHatType.HAT_ALIEN };
+
+    public static HatInfoPopupUIProperties HatColors(EHatType hat)
+    {
+        Color c = hat == EHatType.HAT_PIRATE ? new Color(0.85f, 0.2f, 0.2f, 1f) : hat == EHatType.HAT_ZEUS ? new Color(1f, 0.85f, 0.2f, 1f)
+            : hat == EHatType.HAT_MAGICIAN ? new Color(0.6f, 0.3f, 0.9f, 1f) : hat == EHatType.HAT_ALIEN ? new Color(0.3f, 0.9f, 0.4f, 1f)
+            : new Color(0.34f, 0.44f, 0.53f, 1f);
+        return new HatInfoPopupUIProperties { m_eHatType = hat, m_pBorderColor = c, m_pTitleRibbonColor = c, m_pTextHighlightColor = c, m_pTextTitleColor = c };
+    }
+}

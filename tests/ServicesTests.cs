@@ -1,0 +1,219 @@
+// Issue 8, the services: analytics, the game server, local notifications and sound, each run as a user would.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// Tests that run the game in this process share the static engine: they run one at a time, with no other test alongside.
+[CollectionDefinition("Engine", DisableParallelization = true)]
+public class EngineCollection
+{
+}
+
+[Collection("Engine")]
+public class ServicesTests
+{
+    // 1. Statistics' events go through AnalyticsManager to the file transport's log and to the MSA queue kept for the server.
+    [Fact]
+    public void AShortSessionsEventsAreLoggedAndQueuedForTheServer()
+    {
+        using (PlayerRun player = new PlayerRun())
+        {
+            player.Run("tap TitleScreen", "wait 2", "quit");
+
+            string log = File.ReadAllText(Path.Combine(player.DataPath, "analytics.log"));
+            Assert.Contains("first_launch_rewards(ts=", log);
+            Assert.Contains("splash_tap_to_play_tap(ts=", log);
+            Assert.Contains("game_started(ts=", log);
+            // offline (no GAME_SERVER_URL, no player id): TransportMSA keeps them, saved by RMSEventsMSA at the pause
+            EventsMSARMSData queue = JsonUtility.FromJson<EventsMSARMSData>(File.ReadAllText(Path.Combine(player.DataPath, "rms_events_msa.dat")));
+            List<string> queued = queue.m_arrEvents.Select(e => e.m_sName).ToList();
+            Assert.Contains("msa_session_start", queued);
+            Assert.Contains("splash_tap_to_play_tap", queued);
+            Assert.Contains("game_started", queued);
+        }
+    }
+
+    // 2. With GAME_SERVER_URL the game registers the player (POST player) and keeps its id in the profile, then sends the
+    //    analytics queue (POST event), which the server counts; without the setting the game plays on offline.
+    [Fact]
+    public void TheServerGivesThePlayerAnIdAndCountsTheEventsAndWithoutItTheGamePlaysOn()
+    {
+        using (ServerRun server = new ServerRun())
+        using (PlayerRun player = new PlayerRun())
+        {
+            string output = PlayOnline(player, server, new[] { "tap TitleScreen" }, new[] { "tap Pause", "tap Help" });
+
+            long pid = ReadProfile(player).m_pPlayerInfoRMSData.m_nPID;
+            Assert.NotEqual(0, pid);
+            Assert.Contains("text: PID: " + pid + "\n", output);
+            Assert.Contains("-> pId " + pid + " (new player)", server.Output);
+            Assert.Matches("POST /event: pId " + pid + " sent [1-9][0-9]* metrics .*splash_tap_to_play_tap", server.Output);
+        }
+        using (PlayerRun offline = new PlayerRun())
+        {
+            List<string> screens = Screens.Of(offline.Run("tap TitleScreen", "wait 2"));
+
+            Assert.StartsWith("screen: MENU_SCREEN_INGAME\n", screens[1]);
+            Assert.Equal(0, ReadProfile(offline).m_pPlayerInfoRMSData.m_nPID);
+        }
+    }
+
+    // 3. When the app pauses the come-back, free-chest and full-stamina notifications go to the device (the Android
+    //    stand-in records them) and to the cache file; when it comes back they are cancelled.
+    [Fact]
+    public void PausingSchedulesTheNotificationsAndResumingCancelsThem()
+    {
+        InProcess(folder =>
+        {
+            Game game = new Game();
+            // what the main menu's free chest and the saga intro's Play button do: the chest's timer restarted, a stamina spent
+            PlayerProgressManager.GetFreeChestGifts();
+            PlayerProgressManager.UpdateEntityInventoryAmount(EEntityInventory.STAMINA_SAGA, -1, false);
+            game.Wait(1f);
+
+            Engine.Pause(true);
+
+            TextsData txt = GlobalDataManager.TXT;
+            string[] expected = { txt.NOTIF_INACTIVITY_1_TITLE.str, txt.NOTIF_INACTIVITY_2_TITLE.str, txt.NOTIF_INACTIVITY_3_TITLE.str,
+                                  txt.NOTIF_FREE_CHEST_TITLE.str, txt.NOTIF_SAGA_STAMINA_TITLE.str };
+            List<Engine.AndroidCall> sent = Engine.AndroidCalls.Where(c => c.Method == "SetNotification").ToList();
+            Assert.Equal(expected.OrderBy(t => t), sent.Select(c => (string)c.Args[2]).OrderBy(t => t));
+            Assert.All(sent, c => Assert.True((long)c.Args[1] > 0));
+            string cacheFile = Path.Combine(folder, "local_notifications.dat");
+            LocalNotificationManager.NotificationsCache cache = JsonUtility.FromJson<LocalNotificationManager.NotificationsCache>(File.ReadAllText(cacheFile));
+            Assert.Equal(expected.OrderBy(t => t), cache.notificationsList.Select(n => n.title).OrderBy(t => t));
+
+            Engine.Pause(false);
+            game.Wait(0.1f);
+
+            List<object> cancelled = Engine.AndroidCalls.Where(c => c.Method == "CancelNotification").Select(c => c.Args[0]).ToList();
+            Assert.Equal(sent.Select(c => c.Args[0]).OrderBy(id => id), cancelled.OrderBy(id => id));
+            Assert.Empty(JsonUtility.FromJson<LocalNotificationManager.NotificationsCache>(File.ReadAllText(cacheFile)).notificationsList);
+            Assert.Empty(Engine.Exceptions);
+        });
+    }
+
+    // 4. The menu music starts on the title screen and the game asks for its sounds in a level; the pause screen's sound
+    //    toggle stops them and starts them again, and after a relaunch the game stays silent as it was left.
+    [Fact]
+    public void TheSoundToggleStopsTheMusicAndTheChoiceIsRemembered()
+    {
+        InProcess(folder =>
+        {
+            Game game = new Game();
+            SpecificAudioManager sounds = SpecificAudioManager.Instance;
+            Assert.Equal(new[] { sounds.audioBackgroundMenu.name }, Playing());
+
+            game.Run("tap TitleScreen");
+            Assert.Contains(sounds.soundStartNewGame, Engine.PlayedClips);
+            Assert.Contains("Sound (on)", game.Run("tap Pause"));
+            Assert.Contains("Sound (off)", game.Run("tap Sound"));
+            Assert.Empty(Playing());
+            game.Run("tap Sound");
+            Assert.Equal(new[] { sounds.audioBackgroundMenu.name }, Playing());
+            game.Run("tap Sound");
+            game.Quit();
+
+            game = new Game();
+            Assert.Empty(Engine.PlayedClips);
+            game.Run("tap TitleScreen");
+            if (!game.Show().Contains("Sound ("))
+            {
+                game.Run("tap Pause");
+            }
+            Assert.Contains("Sound (off)", game.Show());
+            Assert.Empty(Engine.PlayedClips);
+            Assert.Empty(Engine.Exceptions);
+        });
+    }
+
+    // The clips the audio manager's sources are playing now.
+    static List<string> Playing()
+    {
+        return SpecificAudioManager.Instance.m_pAudioManager.GetComponents<AudioSource>().Where(a => a.isPlaying).Select(a => a.clip.name).ToList();
+    }
+
+    // Plays with GAME_SERVER_URL set, at a person's pace: the commands, then a second of play at a time (the game runs its
+    // frames only while a command runs) until the server has had the game's analytics, then the last commands and quit.
+    // Returns what the Player printed.
+    static string PlayOnline(PlayerRun player, ServerRun server, string[] commands, string[] lastCommands)
+    {
+        StringBuilder output = new StringBuilder();
+        ProcessStartInfo psi = new ProcessStartInfo("dotnet")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            UseShellExecute = false
+        };
+        psi.ArgumentList.Add(typeof(Game).Assembly.Location);
+        psi.Environment["PERSISTENT_DATA_PATH"] = player.DataPath;
+        psi.Environment["GAME_SERVER_URL"] = server.Url;
+        using (Process p = Process.Start(psi))
+        {
+            p.OutputDataReceived += (sender, e) => { if (e.Data != null) { lock (output) { output.Append(e.Data).Append('\n'); } } };
+            p.ErrorDataReceived += (sender, e) => { };
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
+            foreach (string c in commands)
+            {
+                p.StandardInput.WriteLine(c);
+            }
+            for (DateTime end = DateTime.UtcNow.AddSeconds(60); !server.Saw("POST /event") && !p.HasExited && DateTime.UtcNow < end; )
+            {
+                p.StandardInput.WriteLine("wait 1");
+                Thread.Sleep(50);
+            }
+            p.StandardInput.WriteLine("wait 1");
+            foreach (string c in lastCommands)
+            {
+                p.StandardInput.WriteLine(c);
+            }
+            p.StandardInput.WriteLine("quit");
+            p.StandardInput.Close();
+            if (!p.WaitForExit(120000))
+            {
+                p.Kill(true);
+                throw new TimeoutException("the Player did not end");
+            }
+            p.WaitForExit();
+        }
+        lock (output)
+        {
+            return output.ToString();
+        }
+    }
+
+    static PlayerProgressRMSData ReadProfile(PlayerRun player)
+    {
+        return JsonUtility.FromJson<PlayerProgressRMSData>(File.ReadAllText(Path.Combine(player.DataPath, "player_progress.dat")));
+    }
+
+    // Runs the game in this process (the engine's records are read directly) on a fresh phone storage folder.
+    static void InProcess(Action<string> test)
+    {
+        string saved = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+        string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        using (PlayerRun storage = new PlayerRun())
+        {
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", storage.DataPath);
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+            try
+            {
+                test(storage.DataPath);
+            }
+            finally
+            {
+                Engine.Reset();
+                Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saved);
+                Environment.SetEnvironmentVariable("GAME_SERVER_URL", server);
+            }
+        }
+    }
+}
