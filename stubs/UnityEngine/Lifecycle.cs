@@ -110,6 +110,8 @@ namespace UnityEngine
                 if (go.m_destroyed || Quiet(go)) continue;
                 if (go.activeInHierarchy) WakeObject(go); else DeactivateTree(go);
             }
+            // as on a device, the scene's scripts hear OnApplicationPause(false) once they are awake
+            Pause(false);
         }
 
         internal static int RootIndex(GameObject go)
