@@ -41,14 +41,11 @@ public static class ChestWidgets
         c.m_pTxtInvAmount = Ui.Text(inventory, "GiftAmount");
         GameObject hat = Ui.Panel(go, "Hat");
         parts.m_arrParts.Add(hat);
-        c.m_pObjParentHat = Ui.Holder(hat, "HatGift", HatIntroUI());
+        c.m_pObjParentHat = Ui.Holder(hat, "HatGift", SagaWidgets.HatIntroUI());   // the saga side's hat widget
         c.m_pImgDrop = Ui.Image(hat, "Drop");
         c.m_pTxtDropAmount = Ui.Text(hat, "DropAmount");
         c.m_pObjTxtTapToContinue = Ui.Text(go, "TapToContinue", Ui.Label("TAP_TO_CONTINUE"), false).gameObject;
     });
-
-    // The hat shown by the opening chest for magic dust: the saga helper's hat intro widget.
-    static GameObject HatIntroUI() => SagaWidgets.HatIntroUI();
 
     // The list of every gift received, one item (icon and amount) per wallet item.
     public static GameObject RewardsRecap() => Once("RewardsRecap", go =>
