@@ -24,7 +24,19 @@ public static class LevelDisplay
         {
             sb.Append(" hidden");
         }
-        sb.Append('\n');
+        if (pacman.effectFromMovingBadFruitsTime > 0f)
+        {
+            sb.Append(" sick");
+        }
+        if (pacman.effectZeusHatStunTime > 0f)
+        {
+            sb.Append(" zeus stun");
+        }
+        if (pacman.eUsingPortalState == ETeleportState.ENTER || pacman.eUsingPortalState == ETeleportState.EXIT)
+        {
+            sb.Append(" portal ").Append(pacman.eUsingPortalState);
+        }
+        sb.Append(Covered(logics, pacman.transform.position)).Append('\n');
         foreach (Ghost ghost in logics.pGhostsManager.m_ghostsList)
         {
             sb.Append("ghost ").Append(ghost.ghostId).Append(": ").Append(Tile(logics, ghost.transform.position)).Append(' ').Append(ghost.crtState)
@@ -33,7 +45,15 @@ public static class LevelDisplay
             {
                 sb.Append(" hidden");
             }
-            sb.Append('\n');
+            if (ghost.stunEffect)
+            {
+                sb.Append(" stunned");
+            }
+            if (ghost.eUsingVortexState == ETeleportState.ENTER || ghost.eUsingVortexState == ETeleportState.EXIT)
+            {
+                sb.Append(" vortex ").Append(ghost.eUsingVortexState);
+            }
+            sb.Append(Covered(logics, ghost.transform.position)).Append('\n');
         }
 
         if (level.textReady != null && level.textReady.crtState != TextReady.EStates.HIDDEN)
@@ -47,7 +67,7 @@ public static class LevelDisplay
         foreach (InteractiveObject o in logics.pInteractiveManager.m_interactiveObjectsList)
         {
             if (o.markedToDestroy || o.type == EInteractiveObjectType.PELLET || o.type == EInteractiveObjectType.POWER_PELLET
-                || o.type == EInteractiveObjectType.NEST_DOOR || o.type == EInteractiveObjectType.TIMER)
+                || o.type == EInteractiveObjectType.TIMER)
             {
                 continue;
             }
@@ -68,8 +88,15 @@ public static class LevelDisplay
             {
                 continue;
             }
-            sb.Append("object ").Append(o.type).Append(": ").Append(Tile(logics, o.transform.position)).Append('\n');
+            sb.Append("object ").Append(o.type).Append(": ").Append(Tile(logics, o.transform.position)).Append(State(o)).Append('\n');
         }
+        // the fruits row under the maze: the stage's fruit and those of the stages before
+        StringBuilder fruits = new StringBuilder();
+        foreach (UnityEngine.SpriteRenderer r in logics.pUIFruits.GetComponentsInChildren<UnityEngine.SpriteRenderer>())
+        {
+            fruits.Append(fruits.Length > 0 ? ", " : "").Append(r.sprite.name.Replace("fruit_", ""));
+        }
+        sb.Append("fruits: ").Append(fruits).Append('\n');
 
         if (level.isATimedLevel)
         {
@@ -91,11 +118,39 @@ public static class LevelDisplay
             }
             sb.Append('\n');
         }
+        GameScreenMenu hud = MenuManager.Instance.Get_GameScreenMenu();
+        if (hud != null && hud.m_PanelClassicTierChest != null && hud.m_PanelClassicTierChest.activeInHierarchy)
+        {
+            sb.Append("classic tier chest").Append('\n');
+        }
         if (level.IsGameInPause())
         {
             sb.Append("paused").Append('\n');
         }
         return sb.ToString().TrimEnd('\n');
+    }
+
+    // What an object shows beyond its place: a fire on or off, the fruit, a hat's object's phase, a portal's other end.
+    static string State(InteractiveObject o)
+    {
+        InteractiveObjectRMSData d = o.m_pInteractiveObjectRMSData;
+        switch (o)
+        {
+            case Fire _: return d.m_bActive ? " on" : " off";
+            case Fruit f when o.type == EInteractiveObjectType.FRUIT: return " " + f.fruitSpriteRenderer.sprite.name.Replace("fruit_", "");
+            case Parrot _: return " " + d.m_eParrotState;
+            case Mine _: return " " + d.m_eMineState;
+            case Spell _: return " " + d.m_eSpellState;
+            case Portal _: return " to " + Tile(LogicsManager.Instance.GetLogics(), LogicsManager.Instance.GetLogics().pStageMaze.m_arrStageMazeTiles[d.m_nCurrentTargetTileIDX].tileCenterPosition);
+            default: return "";
+        }
+    }
+
+    // " under HIDING_PLACE" when a hiding place's foreground is drawn over this position.
+    static string Covered(Logics logics, UnityEngine.Vector3 position)
+    {
+        int tileId = logics.pStageMaze.GetCellAtPosition(position);
+        return tileId >= 0 && logics.pStageMaze.m_arrStageMazeTiles[tileId].HasContentOfType(EInteractiveObjectType.HIDING_PLACE) ? " under HIDING_PLACE" : "";
     }
 
     // "row R col C" of the maze tile at a position, or "tunnel" outside the maze.

@@ -81,26 +81,26 @@ public static class SagaWidgets
     // popup's out animation, whose event hands the action to the popup screen (OnOut); the X dismisses it (OnDismiss).
     public static GameObject HatPopup() => Once("HatPopup", go =>
     {
-        HatPopup p = PopupParts<HatPopup>(go);
-        p.m_pTxtDesciption = Ui.Text(go, "Description");
-        p.m_pPanelAbilityTrigger = Ui.Panel(go, "AbilityTrigger");
+        HatPopup p = PopupParts<HatPopup>(go, out GameObject content);
+        p.m_pTxtDesciption = Ui.Text(content, "Description");
+        p.m_pPanelAbilityTrigger = Ui.Panel(content, "AbilityTrigger");
         p.m_pAbilityTriggerHighlight = Ui.Image(p.m_pPanelAbilityTrigger, "Highlight");
         p.m_pTxtAbilityTriggerDesc = Ui.Text(p.m_pPanelAbilityTrigger, "Trigger");
-        p.m_pPanelAbilityInfo = Ui.Panel(go, "AbilityInfo");
+        p.m_pPanelAbilityInfo = Ui.Panel(content, "AbilityInfo");
         p.m_pAbilityTitleHighlight = Ui.Image(p.m_pPanelAbilityInfo, "Highlight");
         p.m_pTxtAbilityTitle = Ui.Text(p.m_pPanelAbilityInfo, "Title");
         p.m_pTxtAbilityDesc = Ui.Text(p.m_pPanelAbilityInfo, "Description");
-        Ui.Button(go, "OK", p, "OnButtonClicked", Ui.Label("OK"));
+        Ui.Button(content, "OK", p, "OnButtonClicked", Ui.Label("OK"));
     });
 
     // The out-of-magic-dust popup: the hat with its fuel, "find fuel..." (or the free-recharge hint), and the recharge
     // button with its price (hidden when free). The button plays the out animation, then the popup screen recharges.
     public static GameObject HatChargePopup() => Once("HatChargePopup", go =>
     {
-        HatChargePopup p = PopupParts<HatChargePopup>(go);
-        p.m_pImgHatFuel = Ui.Image(go, "Fuel");
-        p.m_pTxtFuelDesc = Ui.Text(go, "FuelDescription");
-        Button b = Ui.Button(go, "Recharge", p, "OnButtonClicked");
+        HatChargePopup p = PopupParts<HatChargePopup>(go, out GameObject content);
+        p.m_pImgHatFuel = Ui.Image(content, "Fuel");
+        p.m_pTxtFuelDesc = Ui.Text(content, "FuelDescription");
+        Button b = Ui.Button(content, "Recharge", p, "OnButtonClicked");
         b.gameObject.SetActive(false);
         p.m_pTxtButton = Ui.Text(b.gameObject, "Label");
         GameObject price = Ui.Panel(b.gameObject, "Price", false);
@@ -108,21 +108,24 @@ public static class SagaWidgets
         p.m_pImgButtonCurrency = Ui.Image(price, "Currency");
     });
 
-    static T PopupParts<T>(GameObject go) where T : HatPopup
+    // The popup's Animator (in, out: its events) and its content, which the out animation hides.
+    static T PopupParts<T>(GameObject go, out GameObject content) where T : HatPopup
     {
         ((RectTransform)go.transform).sizeDelta = new Vector2(900f, 1100f);
-        go.AddComponent<Image>().sprite = Ui.Sprite("popup_bg");
-        Ui.Animator(go, "Popup");
+        Ui.Animator(go, "HatPopup");
+        AnimatedParts parts = go.AddComponent<AnimatedParts>();
         T p = go.AddComponent<T>();
-        p.m_pImgPanelBorder = Ui.Image(go, "Border", "popup_border");
-        p.m_pImgPanelTitle = Ui.Image(go, "TitleBg", "popup_title");
+        content = Ui.Image(go, "Content", "popup_bg").gameObject;
+        parts.m_arrParts.Add(content);
+        p.m_pImgPanelBorder = Ui.Image(content, "Border", "popup_border");
+        p.m_pImgPanelTitle = Ui.Image(content, "TitleBg", "popup_title");
         p.m_pImgPanelTitleRibbonLeft = Ui.Image(p.m_pImgPanelTitle.gameObject, "RibbonLeft", "popup_ribbon_left");
         p.m_pImgPanelTitleRibbonRight = Ui.Image(p.m_pImgPanelTitle.gameObject, "RibbonRight", "popup_ribbon_right");
         p.m_pTxtTitle = Ui.Text(p.m_pImgPanelTitle.gameObject, "Title");
-        p.m_pHatAnimation = Ui.Holder(go, "Hat", HatIntroUI(), false);
-        p.m_pDefaultHatAnimPrefab = Ui.Holder(go, "NoHat", HatIntroUI(), false);
-        p.m_pBadgePref = Ui.Holder(go, "Badge", InfoBadge(), false);
-        p.m_pBtnXPref = Ui.Holder(go, "Close", Widgets.ButtonX());
+        p.m_pHatAnimation = Ui.Holder(content, "Hat", HatIntroUI(), false);
+        p.m_pDefaultHatAnimPrefab = Ui.Holder(content, "NoHat", HatIntroUI(), false);
+        p.m_pBadgePref = Ui.Holder(content, "Badge", InfoBadge(), false);
+        p.m_pBtnXPref = Ui.Holder(content, "Close", Widgets.ButtonX());
         return p;
     }
 

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class SagaMenuPrefab
 {
-    const float WorldWidth = 1080f, WorldHeight = 900f;
+    const float WorldWidth = 1080f;
 
     public static MenuScreen Build()
     {
@@ -27,11 +27,11 @@ public static class SagaMenuPrefab
         s.m_EditWorlds = (RectTransform)edit.transform;
         s.m_ImageWorldsTOP = WorldsPicture(edit, "ImageWorldsTop");
         s.m_ImageWorldsBOTTOM = WorldsPicture(edit, "ImageWorldsBottom");
-        int worlds = Data.Get<WorldListData>("WorldListData").m_arrWorldEntityList.Length;
+        WorldEntity[] worlds = Data.Get<WorldListData>("WorldListData").m_arrWorldEntityList;
         s.m_arrWorld_UI = new List<World_UI>();
-        for (int w = 0; w < worlds; w++)
+        for (int w = 0, first = 1; w < worlds.Length; first += worlds[w].m_arrLevels.m_arrSagaMazeEntityList.Length, w++)
         {
-            s.m_arrWorld_UI.Add(World(w));
+            s.m_arrWorld_UI.Add(World(w, first, worlds[w].m_arrLevels.m_arrSagaMazeEntityList.Length));
         }
 
         // debug: show every level unlocked (SagaMenu.Start hides it)
@@ -66,24 +66,29 @@ public static class SagaMenuPrefab
         return (RectTransform)img.transform;
     }
 
-    // A world's map page: its picture with three level spots (each a road from the previous level, the level button and
-    // a tutorial highlight, on a Canvas for drawing on top), the epic chest, and the gate to the world (after world 0).
-    static World_UI World(int w)
+    // A world's map page: its picture with a spot per level of the world (each a road from the previous level, the level
+    // button and a tutorial highlight, on a Canvas for drawing on top), the epic chest, and the gate to the world (after
+    // world 0). The whole map fits the screen.
+    static World_UI World(int w, int firstLevel, int levels)
     {
         GameObject go = Ui.Prefab("World_UI_" + w);
         World_UI world = go.AddComponent<World_UI>();
         Image picture = Ui.Image(go, "Image", "saga_world_" + w, false);
-        ((RectTransform)picture.transform).sizeDelta = new Vector2(WorldWidth, WorldHeight);
+        ((RectTransform)picture.transform).sizeDelta = new Vector2(WorldWidth, 150f + 250f * levels);
         world.m_Image = (RectTransform)picture.transform;
         world.m_pUnLockedTextsToColor = Color.white;
         world.m_pColorForFirstLevel = w == 0 ? new Color(1f, 0.8f, 0.2f, 1f) : new Color(0.9f, 0.4f, 0.7f, 1f);
         world.m_pColorForLastLevel = w == 0 ? new Color(1f, 0.4f, 0.1f, 1f) : new Color(0.6f, 0.2f, 0.8f, 1f);
-        world.m_arrLevels = new List<GameObject>();
-        float[] xs = { 300f, 750f, 400f };
-        for (int i = 0; i < xs.Length; i++)
+        if (w > 0)
         {
-            GameObject level = Ui.Panel(picture.gameObject, "Level" + (w * xs.Length + i + 1));
-            level.transform.localPosition = new Vector3(xs[i], 150f + 250f * i, 0f);
+            world.m_pGatePrefab = Ui.Holder(picture.gameObject, "Gate", SagaMapGate());
+            world.m_pGatePrefab.transform.localPosition = new Vector3(540f, 20f, 0f);
+        }
+        world.m_arrLevels = new List<GameObject>();
+        for (int i = 0; i < levels; i++)
+        {
+            GameObject level = Ui.Panel(picture.gameObject, "Level" + (firstLevel + i));
+            level.transform.localPosition = new Vector3(i % 2 == 0 ? 300f : 750f, 150f + 250f * i, 0f);
             Ui.Canvas(level);
             Ui.Image(level, "TutorialHighlight", "level_highlight", false);
             if (w > 0 || i > 0)
@@ -93,15 +98,10 @@ public static class SagaMenuPrefab
             Ui.Holder(level, "Button", SagaMapLevel());
             world.m_arrLevels.Add(level);
         }
-        PrefabInstance chest = Ui.Holder(picture.gameObject, "EpicChest" + (w + 1), SagaMapEpicChest());
-        chest.transform.localPosition = new Vector3(850f, 820f, 0f);
+        PrefabInstance chest = Ui.Holder(picture.gameObject, "EpicChest", SagaMapEpicChest(w));
+        chest.transform.localPosition = new Vector3(900f, 250f * levels, 0f);
         Ui.Canvas(chest.gameObject);
         world.m_pEpicChestPrefab = chest;
-        if (w > 0)
-        {
-            world.m_pGatePrefab = Ui.Holder(picture.gameObject, "Gate", SagaMapGate());
-            world.m_pGatePrefab.transform.localPosition = new Vector3(540f, 20f, 0f);
-        }
         return world;
     }
 
@@ -173,32 +173,32 @@ public static class SagaMenuPrefab
     });
 
     // The gate to a world: closed with the previous worlds' items collected ("1/3", a fill bar and the item), or open.
+    // (The button is a child: SagaMapGate restarts the button's own Animator.)
     static GameObject SagaMapGate() => Once("SagaMapGate", go =>
     {
-        ((RectTransform)go.transform).sizeDelta = new Vector2(600f, 200f);
-        go.AddComponent<Image>().sprite = Ui.Sprite("saga_gate");
-        SagaMapGate g = go.AddComponent<SagaMapGate>();
-        g.pButton = go.AddComponent<Button>();
         Ui.Animator(go, "SagaMapGate");
         AnimatedParts parts = go.AddComponent<AnimatedParts>();
-        GameObject closed = Part(go, parts, "GateClosed", "[gate closed]");
+        SagaMapGate g = go.AddComponent<SagaMapGate>();
+        g.pButton = Ui.Button(go, "Gate", null, null);
+        ((RectTransform)g.pButton.transform).sizeDelta = new Vector2(600f, 200f);
+        GameObject closed = Part(g.pButton.gameObject, parts, "GateClosed", "[gate closed]");
         Progress(closed, out g.pGoalImage, out g.pTxtCondition, out g.m_pParentFillRectTransform, out g.m_pFillRectTransform);
-        Part(go, parts, "GateOpen", "[gate open]");
+        Part(g.pButton.gameObject, parts, "GateOpen", "[gate open]");
     });
 
-    // A world's epic chest: locked with the world's items collected ("1/3", a fill bar), ready to open, or opened.
-    static GameObject SagaMapEpicChest() => Once("SagaMapEpicChest", go =>
+    // A world's epic chest: locked with the world's items collected ("1/3", a fill bar), ready to open, or opened. Each
+    // world has its own (its art), whose button goes by the world's number.
+    static GameObject SagaMapEpicChest(int w) => Once("SagaMapEpicChest" + (w + 1), go =>
     {
-        ((RectTransform)go.transform).sizeDelta = new Vector2(200f, 200f);
-        go.AddComponent<Image>().sprite = Ui.Sprite("saga_epic_chest");
-        SagaMapEpicChest c = go.AddComponent<SagaMapEpicChest>();
-        c.pButton = go.AddComponent<Button>();
         Ui.Animator(go, "SagaMapEpicChest");
         AnimatedParts parts = go.AddComponent<AnimatedParts>();
-        GameObject locked = Part(go, parts, "ChestLocked", "[epic chest]");
+        SagaMapEpicChest c = go.AddComponent<SagaMapEpicChest>();
+        c.pButton = Ui.Button(go, "EpicChest" + (w + 1), null, null);
+        ((RectTransform)c.pButton.transform).sizeDelta = new Vector2(200f, 200f);
+        GameObject locked = Part(c.pButton.gameObject, parts, "ChestLocked", "[epic chest]");
         Progress(locked, out c.pGoalImage, out c.pTxtCondition, out c.m_pParentFillRectTransform, out c.m_pFillRectTransform);
-        Part(go, parts, "ChestReady", "[epic chest ready]");
-        Part(go, parts, "ChestOpened", "[epic chest opened]");
+        Part(c.pButton.gameObject, parts, "ChestReady", "[epic chest ready]");
+        Part(c.pButton.gameObject, parts, "ChestOpened", "[epic chest opened]");
     });
 
     static void Progress(GameObject parent, out Image item, out Text condition, out RectTransform bar, out RectTransform fill)

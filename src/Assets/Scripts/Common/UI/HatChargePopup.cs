@@ -11,7 +11,7 @@ public class HatChargePopup : HatPopup
 
 	public void Init(MenuScreen pParent, HatInfoPopupUIProperties pHatProperties, bool bIsFreeCharge)
 	{
-		Init(pParent, pHatProperties, true);
+		base.Init(pParent, pHatProperties, true);
 
 		if (m_pTxtTitle != null)
 		{
