@@ -3,8 +3,10 @@ using System.Text;
 
 public static class LevelDisplay
 {
-    // "" when no level runs; else score, lives, pellets left, Pac-Man and each ghost (tile and state), the texts over the
-    // maze, the other objects on it, the timer of a timed level, the hat charge, and whether the game is paused.
+    // "" when no level runs; else score, lives, pellets left, Pac-Man and each ghost (tile and state, with what shows on them:
+    // sick, Zeus's stun, a portal or vortex, a hiding place drawn over them), the texts over the maze, the other objects on
+    // it (a fire on or off, the fruit, a hat's object's phase, a portal's other end), the fruits row, the timer of a timed
+    // level, the hat charge, the HUD's classic tier chest, and whether the game is paused.
     public static string Describe()
     {
         Logics logics = LogicsManager.Instance != null ? LogicsManager.Instance.GetLogics() : null;

@@ -69,7 +69,9 @@ public static class MazeBot
 
     // Plays the level of the game maze `game` (e.g. SagaGame(0, 1), or "Classic") from the screen shown now until the game
     // is left (results, or a continue popup when `continues` is false) or `until` holds for the screen; returns that screen.
-    public static string Play(LivePlayer p, string game, Func<string, bool> until = null, bool continues = true, int maxSteps = 3000)
+    // With `flee`, Pac-Man only keeps away from the ghosts (to let a timed level's time run out); with `chase`, he heads
+    // for that object (e.g. MOVING_BAD_FRUIT) instead of the pellets.
+    public static string Play(LivePlayer p, string game, Func<string, bool> until = null, bool continues = true, int maxSteps = 3000, bool flee = false, string chase = null)
     {
         string s = "", heading = null;
         int stage = -1, width = 0, height = 0;
@@ -143,9 +145,21 @@ public static class MazeBot
             {
                 targets.Add((int.Parse(f.Groups[1].Value), int.Parse(f.Groups[2].Value)));
             }
+            if (chase != null)
+            {
+                targets.Clear();
+                foreach (Match f in Regex.Matches(s, @"\nobject " + chase + @": row (\d+) col (\d+)"))
+                {
+                    targets.Add((int.Parse(f.Groups[1].Value), int.Parse(f.Groups[2].Value)));
+                }
+            }
             HashSet<(int, int)> danger = new HashSet<(int, int)>(fixedBlock);
             foreach (Match g in Regex.Matches(s, @"\n(?:ghost \w+: row (\d+) col (\d+) NORMAL IN_MAZE(?! hidden)|object (?:FIRE__MOVING_BLUE_GHOSTS|MOVING_BAD_FRUIT): row (\d+) col (\d+))"))
             {
+                if (chase != null && g.Value.Contains(chase))
+                {
+                    continue;
+                }
                 int r = int.Parse(g.Groups[1].Success ? g.Groups[1].Value : g.Groups[3].Value), c = int.Parse(g.Groups[2].Success ? g.Groups[2].Value : g.Groups[4].Value);
                 danger.Add((r, c));
                 foreach ((string _, int dr, int dc) in Dirs)
@@ -155,7 +169,7 @@ public static class MazeBot
             }
             danger.Remove(at);
             Func<int, int, bool> ok = (r, c) => r >= 0 && r < height && c >= 0 && c < width && walk[r * width + c];
-            string dir = Toward(at, targets, ok, danger) ?? Toward(at, targets, ok, fixedBlock);
+            string dir = flee ? Away(at, s, ok, fixedBlock) : Toward(at, targets, ok, danger) ?? Toward(at, targets, ok, fixedBlock);
             if (dir != null && (dir != heading || pac.Groups[3].Value == "WAITING"))
             {
                 heading = dir;
@@ -163,6 +177,45 @@ public static class MazeBot
             }
         }
         return s;
+    }
+
+    // The move to the neighbouring tile farthest (by the maze's paths) from the ghosts that are not blue, if it is farther
+    // than where Pac-Man is.
+    static string Away((int r, int c) from, string screen, Func<int, int, bool> walk, HashSet<(int, int)> blocked)
+    {
+        Dictionary<(int, int), int> dist = new Dictionary<(int, int), int>();
+        Queue<(int r, int c)> queue = new Queue<(int, int)>();
+        foreach (Match g in Regex.Matches(screen, @"\nghost \w+: row (\d+) col (\d+) NORMAL IN_MAZE(?! hidden)"))
+        {
+            (int, int) x = (int.Parse(g.Groups[1].Value), int.Parse(g.Groups[2].Value));
+            dist[x] = 0;
+            queue.Enqueue(x);
+        }
+        while (queue.Count > 0)
+        {
+            (int r, int c) x = queue.Dequeue();
+            foreach ((string _, int dr, int dc) in Dirs)
+            {
+                (int, int) y = (x.r + dr, x.c + dc);
+                if (walk(y.Item1, y.Item2) && !dist.ContainsKey(y))
+                {
+                    dist[y] = dist[x] + 1;
+                    queue.Enqueue(y);
+                }
+            }
+        }
+        string best = null;
+        int far = dist.TryGetValue(from, out int d) ? d : int.MaxValue;
+        foreach ((string name, int dr, int dc) in Dirs)
+        {
+            (int, int) y = (from.r + dr, from.c + dc);
+            if (walk(y.Item1, y.Item2) && !blocked.Contains(y) && dist.TryGetValue(y, out int dy) && dy > far)
+            {
+                far = dy;
+                best = name;
+            }
+        }
+        return best;
     }
 
     // The first move of the shortest way to a target, not through the blocked tiles.

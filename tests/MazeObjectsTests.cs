@@ -38,7 +38,7 @@ public class MazeObjectsTests
     // Job 1: level 1's cherry shows after 10 pellets at its place and in the fruits row; eaten, it scores 100 and drops its
     // reward (10 diamonds, the level's m_arrIngameDropRewards), paid with the level won (30 diamonds at first, the score
     // chest's gifts on top). Level 3: the moving fruit runs about the maze (after 8 pellets, announced by its variation
-    // hint), the bad fruit comes after 20 pellets.
+    // hint), the bad fruit comes after 20 pellets; caught, it makes Pac-Man sick (he eats nothing for a while).
     [Fact]
     public void FruitsAppearScoreDropRewardsAndMove()
     {
@@ -74,6 +74,16 @@ public class MazeObjectsTests
             List<string> tiles = level3.Select(x => Regex.Match(x, @"\nobject MOVING_FRUIT: (row \d+ col \d+)").Groups[1].Value).Where(x => x != "").Distinct().ToList();
             Assert.True(tiles.Count >= 2, "the moving fruit moves: " + string.Join(", ", tiles));
             Assert.Contains("\nobject MOVING_BAD_FRUIT: ", moving);
+
+            // caught, the bad fruit makes Pac-Man sick: no pellet is eaten while he is
+            from = p.Output.Length;
+            string sick = MazeBot.Play(p, MazeBot.SagaGame(0, 2), s => s.Contains(" sick\n"), chase: "MOVING_BAD_FRUIT");
+            Assert.Matches(@"\npacman: row \d+ col \d+ \w+ sick\n", sick);
+            Assert.DoesNotContain("\nobject MOVING_BAD_FRUIT: ", sick);
+            string left = Regex.Match(sick, @"\npellets left: (\d+)\n").Groups[1].Value;
+            string later = p.Do(Routes.Fine("wait 2"));
+            Assert.Contains(" sick\n", later);
+            Assert.Contains("\npellets left: " + left + "\n", later);
         }
     }
 
@@ -85,6 +95,16 @@ public class MazeObjectsTests
         return Screens.Of(p.Output.ToString(from, p.Output.Length - from));
     }
 
+    // The points scored in the tenth of a second when an object of this kind was eaten (the first time one went).
+    static int Eaten(List<string> screens, string kind)
+    {
+        System.Func<string, int> count = x => Regex.Matches(x, "\nobject " + kind + ": ").Count;
+        System.Func<string, int> score = x => int.Parse(Regex.Match(x, @"\nscore: (\d+)\n").Groups[1].Value);
+        int i = screens.FindIndex(1, x => x.StartsWith("screen: MENU_SCREEN_INGAME\n") && count(x) > 0 && count(x) < count(screens[0]));
+        int before = screens.FindLastIndex(i - 1, x => x.StartsWith("screen: MENU_SCREEN_INGAME\n"));
+        return score(screens[i]) - score(screens[before]);
+    }
+
     static List<string> Tiles(List<string> screens, string line) =>
         screens.Select(x => Regex.Match(x, "\n" + line + @": (row \d+ col \d+)").Groups[1].Value).Where(x => x != "").Distinct().ToList();
 
@@ -92,9 +112,9 @@ public class MazeObjectsTests
     // stage is cleared), the tunnel arrows shown as Pac-Man nears a tunnel, the points shown where a ghost was eaten.
     // Level 2: fat (20 points) and fast pellets, the bonus-fruit pellet (the fruit's points). Level 3: the hat trigger.
     // Level 4: the static fire turns ghosts blue, the on/off fire and dragon switch on and off (3 s on, 2 s off: the stage's
-    // m_nFireOnTime/OffTime), the dragon kills ghosts, the moving fire patrols the bottom corridor. Level 5: the portal takes
+    // m_nFireOnTime/OffTime), the moving fire patrols the bottom corridor. Level 5: the portal takes
     // Pac-Man across the maze, the vortexes take ghosts across, the speed tiles and the hiding place lie on his way. Level 6:
-    // the timer counts down, and when it runs out the level is over (GAME OVER with lives left, the continue popup).
+    // the timer counts down, and when it runs out the level is over (GAME OVER, Pac-Man alive, the continue popup).
     [Fact]
     public void EachMazeObjectBehavesAsItsCodeSays()
     {
@@ -115,12 +135,10 @@ public class MazeObjectsTests
 
             MazeBot.StartSagaLevel(p, 2);
             level = PlaySaga(p, 2);
-            int fat = level.FindIndex(x => x.Contains("\nobject FAT_PELLET: ")) ;
             Assert.Equal(2, Tiles(level, "object FAT_PELLET").Count);
             Assert.Equal(2, Tiles(level, "object FAST_PELLET").Count);
-            List<int> scores = level.Select(x => Regex.Match(x, @"\nscore: (\d+)\n")).Where(m => m.Success).Select(m => int.Parse(m.Groups[1].Value)).ToList();
-            int fatEaten = level.FindIndex(x => Regex.Matches(x, "\nobject FAT_PELLET: ").Count == 1);
-            Assert.True(fatEaten > 0, "a fat pellet eaten");
+            Assert.Equal(20, Eaten(level, "FAT_PELLET"));
+            Assert.Equal(10, Eaten(level, "FAST_PELLET"));
             int bonus = level.FindIndex(x => x.Contains("\nobject BONUS_FRUIT_PELLET: row 9 col 6\n"));
             int bonusEaten = level.FindIndex(bonus, x => !x.Contains("\nobject BONUS_FRUIT_PELLET: "));
             Assert.Contains("\npoints: 100\n", level[bonusEaten]);
@@ -152,18 +170,17 @@ public class MazeObjectsTests
             Assert.Contains(level, x => x.Contains("\npacman: row 5 col 2 "));
             Assert.Contains(level, x => Regex.IsMatch(x, @"\npacman: row 9 col 6 \w+ under HIDING_PLACE\n"));
 
+            // level 6, played only to keep away from the ghosts: the time runs out
             MazeBot.StartSagaLevel(p, 6);
-            level = PlaySaga(p, 6, x => x.Contains("\ntimer: 10\n"));
-            Assert.Contains(level, x => x.Contains("\ntimer: 19\n"));
-            string over = p.Do("wait 1");
-            for (int i = 0; i < 40 && !over.StartsWith("screen: MENU_POPUP_CONTINUE"); i++)
-            {
-                over = p.Do(over.StartsWith("screen: MENU_POPUP_TUTORIAL_GAMEPLAY") ? "tap HintOk" : "wait 1");
-            }
+            int from = p.Output.Length;
+            string over = MazeBot.Play(p, MazeBot.SagaGame(1, 2), continues: false, flee: true);
+            level = Screens.Of(p.Output.ToString(from, p.Output.Length - from));
+            Assert.Contains(level, x => x.Contains("\ntimer: 24\n"));
+            Assert.Contains(level, x => x.Contains("\ntimer: 10\n"));
             Assert.StartsWith("screen: MENU_POPUP_CONTINUE (over MENU_SCREEN_INGAME)\n", over);
             Assert.Contains("\nmaze text: GAME OVER\n", over);
             Assert.Contains("\ntimer: 0\n", over);
-            Assert.DoesNotContain("\nlives: 0\n", over);
+            Assert.DoesNotMatch(@"\npacman: [^\n]*DYING", over);                  // the time ran out, not his last life
             Assert.DoesNotContain("[Exception]", p.Errors.ToString());
         }
     }

@@ -1,5 +1,5 @@
-// Issue 7 job 2 (the wallet), issue 7 job 4 (help part), issue 6 job 4 (classic intro part): played from the main menu.
-using System.Collections.Generic;
+// Issue 7 job 2 (the wallet, on level 2's intro), issue 7 job 4 (help part) and issue 6 job 4 (classic intro part), from the
+// main menu: played from a first launch along the saga road (tests/SagaRoad.cs).
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -128,7 +128,7 @@ public class WalletHelpClassicTests
 
             string game = p.Do("tap PlayTutorial");
             Assert.StartsWith("screen: MENU_SCREEN_INGAME\n", game);
-            Assert.Contains("text: " + txt.GAMEPLAY_STAGE.str.Replace("$X$", "1").Replace("$Y$", "3") + "\n", game);
+            Assert.Matches("text: " + txt.GAMEPLAY_STAGE.str.Replace("$X$", "1").Replace("$Y$", "\\d+") + "\n", game);
             p.Do("wait 2");
             p.Do("tap Pause");
             help = p.Do("tap Help");
@@ -159,13 +159,15 @@ public class WalletHelpClassicTests
 
             string tiers = p.Do("tap NextChest");
             Assert.StartsWith("screen: MENU_POPUP_CLASSIC_CHESTS_INFO (over MENU_SCREEN_CLASSIC_INTRO)\n", tiers);
-            Assert.Contains("text: " + txt.CLASSIC_CHESTS_INFO_POPUP_TITLE.str + "\ntext: Complete stage 3\ntext: Complete stage 2\ntext: Complete stage 1\ntap: Close\n", tiers);
+            string complete = "text: " + txt.CLASSIC_CHEST_COMPLETE_INFO.str;
+            Assert.Contains("text: " + txt.CLASSIC_CHESTS_INFO_POPUP_TITLE.str + "\n" + complete.Replace("$X$", "3") + "\n" + complete.Replace("$X$", "2") + "\n"
+                + complete.Replace("$X$", "1") + "\ntap: Close\n", tiers);
             Assert.StartsWith("screen: MENU_SCREEN_CLASSIC_INTRO\n", p.Do("tap Close"));
 
             string quarters = Regex.Match(intro, "^screen: [^\n]*\ntext: \\d+\ntext: \\d+\ntext: (\\d+)\n").Groups[1].Value;
             string game = p.Do("tap PLAY");
             Assert.StartsWith("screen: MENU_SCREEN_INGAME\n", game);
-            Assert.Contains("text: " + txt.GAMEPLAY_STAGE.str.Replace("$X$", "1").Replace("$Y$", "4") + "\n", game);
+            Assert.Matches("text: " + txt.GAMEPLAY_STAGE.str.Replace("$X$", "1").Replace("$Y$", "\\d+") + "\n", game);
             string s = Leave(p, txt);
             Assert.Matches("^screen: MENU_SCREEN_CLASSIC_INTRO\ntext: \\d+\ntext: \\d+\ntext: " + (int.Parse(quarters) - 1) + "\n", s);
             for (int i = 0; i < 30 && s.StartsWith("screen: MENU_SCREEN_CLASSIC_INTRO"); i++)

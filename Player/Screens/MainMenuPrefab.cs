@@ -11,6 +11,7 @@ public static class MainMenuPrefab
         MainMenu s = Ui.Screen<MainMenu>(EMenuScreenType.MENU_SCREEN_MAIN);
         GameObject go = s.gameObject;
         go.AddComponent<Image>().sprite = Ui.Sprite("menu_bg");
+        WalletWidgets.TopBar(s);
         Ui.Image(go, "Logo", "pacman_logo");
 
         GameObject buttons = Ui.Panel(go, "Buttons");
