@@ -8,21 +8,10 @@ using UnityEngine.UI;
 
 public static class ChestWidgets
 {
-    static GameObject Once(string name, Action<GameObject> build)
-    {
-        GameObject go = Ui.Find(name);
-        if (go == null)
-        {
-            go = Ui.Prefab(name);
-            build(go);
-        }
-        return go;
-    }
-
     // A chest opening over the screen, one gift at a time (animations FirstOpen/Open + Inventory/Hat, whose events
     // count the gift into the wallet and then wait for a tap); a wallet item rises above the chest (its amount counts
     // up), a hat with its fuel drops for magic dust.
-    public static GameObject OpenChest() => Once("OpenChest", go =>
+    public static GameObject OpenChest() => Ui.Once("OpenChest", go =>
     {
         ((RectTransform)go.transform).sizeDelta = new Vector2(UnityEngine.Screen.width, UnityEngine.Screen.height);
         go.AddComponent<Image>().sprite = Ui.Sprite("chest_open_bg");
@@ -48,14 +37,14 @@ public static class ChestWidgets
     });
 
     // The list of every gift received, one item (icon and amount) per wallet item.
-    public static GameObject RewardsRecap() => Once("RewardsRecap", go =>
+    public static GameObject RewardsRecap() => Ui.Once("RewardsRecap", go =>
     {
         RewardsRecap r = go.AddComponent<RewardsRecap>();
-        r.m_pPrefParentRewardItem = (RectTransform)Once("RewardItemSlot", slot => { }).transform;
+        r.m_pPrefParentRewardItem = (RectTransform)Ui.Once("RewardItemSlot", slot => { }).transform;
         r.m_pPrefRewardItem = RewardItemRecap();
     });
 
-    public static RewardItemRecap RewardItemRecap() => Once("RewardItemRecap", go =>
+    public static RewardItemRecap RewardItemRecap() => Ui.Once("RewardItemRecap", go =>
     {
         RewardItemRecap i = go.AddComponent<RewardItemRecap>();
         i.m_pImgReward = Ui.Image(go, "Reward");
@@ -71,7 +60,7 @@ public static class ChestWidgets
     // The classic results' version: its animation starts with the count each time the results show.
     public static GameObject ScoreResultsWidgetCount() => ScoreWidget("ScoreResultsWidgetCount", "ScoreResultsWidgetCount");
 
-    static GameObject ScoreWidget(string name, string controller) => Once(name, go =>
+    static GameObject ScoreWidget(string name, string controller) => Ui.Once(name, go =>
     {
         Ui.Animator(go, controller);
         ScoreResultsWidget w = go.AddComponent<ScoreResultsWidget>();
@@ -81,7 +70,7 @@ public static class ChestWidgets
 
     // The three score chests with the score each needs: the results fill it up to the chest won (ScoreChest1..3 /
     // ScoreChestNone), a tap on it presses and opens that chest (_Press, _Release); the pause screens show the fill (_Pause).
-    public static GameObject ScoreChestsBar() => Once("ScoreChestsBar", go =>
+    public static GameObject ScoreChestsBar() => Ui.Once("ScoreChestsBar", go =>
     {
         ((RectTransform)go.transform).sizeDelta = new Vector2(UnityEngine.Screen.width, 300f);
         go.AddComponent<Image>().sprite = Ui.Sprite("score_chests_bar");
@@ -105,7 +94,7 @@ public static class ChestWidgets
     });
 
     // The help page's picture of the three score chests.
-    public static GameObject ScoreChestWidget() => Once("ScoreChestWidget", go =>
+    public static GameObject ScoreChestWidget() => Ui.Once("ScoreChestWidget", go =>
     {
         Ui.Canvas(go);
         Ui.Animator(go, "ScoreChestWidget");
@@ -122,7 +111,7 @@ public static class ChestWidgets
         }
     });
 
-    static GameObject PanelScoreChest() => Once("PanelScoreChest", go =>
+    static GameObject PanelScoreChest() => Ui.Once("PanelScoreChest", go =>
     {
         PanelScoreChest p = go.AddComponent<PanelScoreChest>();
         p.m_pImgChest = Ui.Image(go, "Chest");
@@ -130,7 +119,7 @@ public static class ChestWidgets
     });
 
     // A closed chest's picture (epic, classic tier, score chests).
-    public static GameObject ChestUI() => Once("ChestUI", go =>
+    public static GameObject ChestUI() => Ui.Once("ChestUI", go =>
     {
         ChestUI c = go.AddComponent<ChestUI>();
         c.m_pImgBottom = Ui.Image(go, "Bottom", "chest_bottom");
@@ -138,7 +127,7 @@ public static class ChestWidgets
     });
 
     // The classic tier chests received in this game ("xN"), gray when none; a press-and-release button on the results.
-    public static GameObject ClassicChestsReceived() => Once("ClassicChestsReceived", go =>
+    public static GameObject ClassicChestsReceived() => Ui.Once("ClassicChestsReceived", go =>
     {
         Ui.Canvas(go);
         Ui.Animator(go, "ButtonRelease");

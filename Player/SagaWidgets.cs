@@ -8,17 +8,6 @@ using UnityEngine.UI;
 
 public static class SagaWidgets
 {
-    static GameObject Once(string name, Action<GameObject> build)
-    {
-        GameObject go = Ui.Find(name);
-        if (go == null)
-        {
-            go = Ui.Prefab(name);
-            build(go);
-        }
-        return go;
-    }
-
     // A part of a widget that its animation clips show or hide (a placeholder icon with its caption).
     static GameObject Part(GameObject parent, AnimatedParts parts, string name, string caption, bool active = false)
     {
@@ -33,7 +22,7 @@ public static class SagaWidgets
 
     // A hat: its picture, name and charges ("x3"), the fuel drop with its fill and "7/10" (shown on demand), a lock and a
     // "selected" highlight shown by the state's animation. Tapped (pointer down) by the player; Init(hat) sets it up.
-    public static GameObject HatIntroUI() => Once("HatIntroUI", go =>
+    public static GameObject HatIntroUI() => Ui.Once("HatIntroUI", go =>
     {
         ((RectTransform)go.transform).sizeDelta = new Vector2(200f, 260f);
         Ui.Canvas(go);
@@ -54,7 +43,7 @@ public static class SagaWidgets
 
     // The level's goal: the goal icon and text ("Score 450 points"), the progress ("0 / 450") and the world item it wins;
     // its animation (neutral, completed, failed) ends with OnAnimEnded, which the win results wait for.
-    public static GameObject InfoGoalUI() => Once("InfoGoalUI", go =>
+    public static GameObject InfoGoalUI() => Ui.Once("InfoGoalUI", go =>
     {
         ((RectTransform)go.transform).sizeDelta = new Vector2(900f, 300f);
         Ui.Canvas(go);
@@ -69,7 +58,7 @@ public static class SagaWidgets
     });
 
     // The "x3 FREE CHARGES" badge of the hat-unlocked popup.
-    public static GameObject InfoBadge() => Once("InfoBadge", go =>
+    public static GameObject InfoBadge() => Ui.Once("InfoBadge", go =>
     {
         go.AddComponent<Image>().sprite = Ui.Sprite("info_badge");
         InfoBadge b = go.AddComponent<InfoBadge>();
@@ -79,7 +68,7 @@ public static class SagaWidgets
 
     // The hat popup (info, or "hat unlocked!" with its badge): title, the hat, its description and ability. OK plays the
     // popup's out animation, whose event hands the action to the popup screen (OnOut); the X dismisses it (OnDismiss).
-    public static GameObject HatPopup() => Once("HatPopup", go =>
+    public static GameObject HatPopup() => Ui.Once("HatPopup", go =>
     {
         HatPopup p = PopupParts<HatPopup>(go, out GameObject content);
         p.m_pTxtDesciption = Ui.Text(content, "Description");
@@ -95,7 +84,7 @@ public static class SagaWidgets
 
     // The out-of-magic-dust popup: the hat with its fuel, "find fuel..." (or the free-recharge hint), and the recharge
     // button with its price (hidden when free). The button plays the out animation, then the popup screen recharges.
-    public static GameObject HatChargePopup() => Once("HatChargePopup", go =>
+    public static GameObject HatChargePopup() => Ui.Once("HatChargePopup", go =>
     {
         HatChargePopup p = PopupParts<HatChargePopup>(go, out GameObject content);
         p.m_pImgHatFuel = Ui.Image(content, "Fuel");
@@ -130,7 +119,7 @@ public static class SagaWidgets
     }
 
     // The help page's hat button: picture and name; a tap shows the hat's info popup.
-    public static GameObject ButtonHelpHat() => Once("ButtonHelpHat", go =>
+    public static GameObject ButtonHelpHat() => Ui.Once("ButtonHelpHat", go =>
     {
         ((RectTransform)go.transform).sizeDelta = new Vector2(200f, 260f);
         go.AddComponent<Image>().sprite = Ui.Sprite("help_hat_btn_bg");

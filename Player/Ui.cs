@@ -45,6 +45,18 @@ public static class Ui
     // The prefab registered under this name, or null (a prefab builder builds once per scene with it).
     public static GameObject Find(string name) => Engine.Asset<GameObject>(name);
 
+    // The prefab registered under this name, built by build the first time it is asked for (once per scene).
+    public static GameObject Once(string name, System.Action<GameObject> build)
+    {
+        GameObject go = Find(name);
+        if (go == null)
+        {
+            go = Prefab(name);
+            build(go);
+        }
+        return go;
+    }
+
     // A menu screen prefab: its root is inactive (screens wake when first shown), carries the screen script with its
     // type and popup flag, and the screen Animator whose FadeIn event ends each transition (MenuScreen.FadeIn).
     public static T Screen<T>(EMenuScreenType type, bool popup = false, string name = null) where T : MenuScreen

@@ -7,17 +7,6 @@ using UnityEngine.UI;
 
 public static class WalletWidgets
 {
-    static GameObject Once(string name, Action<GameObject> build)
-    {
-        GameObject go = Ui.Find(name);
-        if (go == null)
-        {
-            go = Ui.Prefab(name);
-            build(go);
-        }
-        return go;
-    }
-
     // The top bar with the whole wallet: saga energy, tournament energy, quarters and diamonds.
     public static void TopBar(MenuScreen screen)
     {
@@ -25,7 +14,7 @@ public static class WalletWidgets
     }
 
     // A wallet item's icon and amount (TopBarInventoryItem).
-    public static GameObject InventoryItem() => Once("TopBarInventoryItem", go =>
+    public static GameObject InventoryItem() => Ui.Once("TopBarInventoryItem", go =>
     {
         TopBarInventoryItem item = go.AddComponent<TopBarInventoryItem>();
         item.m_pImgItem = Ui.Image(go, "Item");
@@ -33,14 +22,14 @@ public static class WalletWidgets
     });
 
     // A close button one level down in its prefab: the scripts take the first child that has a Button.
-    public static GameObject CloseChild() => Once("ButtonX_Nested", go =>
+    public static GameObject CloseChild() => Ui.Once("ButtonX_Nested", go =>
     {
         Ui.Button(go, "Close", null, null);
     });
 
     // One of a StaminaPopupMenu's four popups for a wallet item; its parts as the item and the popup type use them.
     // FULL is a floating text that closes the menu by itself; the others are panels with their X ("Close").
-    public static GameObject InventoryPopup(EEntityInventory item, EInventoryPopupType type) => Once("InventoryPopup_" + item + "_" + type, go =>
+    public static GameObject InventoryPopup(EEntityInventory item, EInventoryPopupType type) => Ui.Once("InventoryPopup_" + item + "_" + type, go =>
     {
         bool stamina = item == EEntityInventory.STAMINA_SAGA || item == EEntityInventory.STAMINA_TOURNAMENT;
         InventoryPopup p;

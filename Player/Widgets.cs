@@ -7,17 +7,6 @@ using UnityEngine.UI;
 
 public static class Widgets
 {
-    static GameObject Once(string name, Action<GameObject> build)
-    {
-        GameObject go = Ui.Find(name);
-        if (go == null)
-        {
-            go = Ui.Prefab(name);
-            build(go);
-        }
-        return go;
-    }
-
     // ---- the ButtonRelease family: pressed and released by animation, the click comes with the release event ----
 
     static void Release(GameObject go, ButtonRelease b)
@@ -34,7 +23,7 @@ public static class Widgets
     }
 
     // Round button with a background and a centered icon (navigation bar, help, ...), set up by its screen's Init.
-    public static GameObject ButtonBgImageCentered() => Once("Button_Bg_Image_Centered", go =>
+    public static GameObject ButtonBgImageCentered() => Ui.Once("Button_Bg_Image_Centered", go =>
     {
         ReleaseParts(go);
         Button_Bg_Image_Centered b = go.AddComponent<Button_Bg_Image_Centered>();
@@ -45,7 +34,7 @@ public static class Widgets
     });
 
     // The on/off version (sound); the "Off" images show while off.
-    public static GameObject ToggleBgImageCentered() => Once("Toggle_Bg_Image_Centered", go =>
+    public static GameObject ToggleBgImageCentered() => Ui.Once("Toggle_Bg_Image_Centered", go =>
     {
         ReleaseParts(go);
         Toggle_Bg_Image_Centered b = go.AddComponent<Toggle_Bg_Image_Centered>();
@@ -58,7 +47,7 @@ public static class Widgets
     });
 
     // The main menu's big picture button with its label on top.
-    public static GameObject ButtonRectangleTopLabelWithBg() => Once("Button_Rectangle_TopLabelWithBg", go =>
+    public static GameObject ButtonRectangleTopLabelWithBg() => Ui.Once("Button_Rectangle_TopLabelWithBg", go =>
     {
         ((RectTransform)go.transform).sizeDelta = new Vector2(900f, 400f);
         ReleaseParts(go);
@@ -96,7 +85,7 @@ public static class Widgets
 
     // ---- navigation bar: one container per ENavigationButton (hidden until a screen's settings ask for it) ----
 
-    public static GameObject NavigationBar() => Once("NavigationBar", go =>
+    public static GameObject NavigationBar() => Ui.Once("NavigationBar", go =>
     {
         ((RectTransform)go.transform).sizeDelta = new Vector2(UnityEngine.Screen.width, 250f);
         NavigationBar bar = go.AddComponent<NavigationBar>();
@@ -154,7 +143,7 @@ public static class Widgets
 
     // ---- top bar: the wallet items shown at the top of a screen; a spending plays the transaction animation ----
 
-    public static GameObject ButtonTopBarInventory() => Once("ButtonTopBarInventory", go =>
+    public static GameObject ButtonTopBarInventory() => Ui.Once("ButtonTopBarInventory", go =>
     {
         ((RectTransform)go.transform).sizeDelta = new Vector2(250f, 100f);
         go.AddComponent<Image>().sprite = Ui.Sprite("topbar_btn_bg");
@@ -166,7 +155,7 @@ public static class Widgets
     });
 
     // A top bar with these wallet buttons, each in a holder named after its EEntityInventory value.
-    public static GameObject TopBar(params EEntityInventory[] types) => Once("TopBar_" + string.Join("_", types), go =>
+    public static GameObject TopBar(params EEntityInventory[] types) => Ui.Once("TopBar_" + string.Join("_", types), go =>
     {
         ((RectTransform)go.transform).sizeDelta = new Vector2(UnityEngine.Screen.width, 150f);
         go.AddComponent<Image>().sprite = Ui.Sprite("topbar_bg");
@@ -189,7 +178,7 @@ public static class Widgets
 
     // ---- hints (tutorials) ----
 
-    public static GameObject HintWidget() => Once("HintWidget", go =>
+    public static GameObject HintWidget() => Ui.Once("HintWidget", go =>
     {
         Ui.Canvas(go);
         go.AddComponent<LayoutElement>();
@@ -238,7 +227,7 @@ public static class Widgets
     }
 
     // A text that appears, stays a moment and fades out, then closes its screen (animation events).
-    public static GameObject FloatingText() => Once("FloatingText", go =>
+    public static GameObject FloatingText() => Ui.Once("FloatingText", go =>
     {
         Ui.Animator(go, "FloatingText");
         FloatingText f = go.AddComponent<FloatingText>();
@@ -246,7 +235,7 @@ public static class Widgets
     });
 
     // Title, description and up to two buttons, each shown once Init gives it something.
-    public static InfoPopup InfoPopup() => Once("InfoPopup", go =>
+    public static InfoPopup InfoPopup() => Ui.Once("InfoPopup", go =>
     {
         ((RectTransform)go.transform).sizeDelta = new Vector2(900f, 700f);
         go.AddComponent<Image>().sprite = Ui.Sprite("popup_bg");
@@ -260,7 +249,7 @@ public static class Widgets
     }).GetComponent<InfoPopup>();
 
     // The popups' close button ("X").
-    public static GameObject ButtonX() => Once("ButtonX", go =>
+    public static GameObject ButtonX() => Ui.Once("ButtonX", go =>
     {
         go.AddComponent<Image>().sprite = Ui.Sprite("btn_x");
         go.AddComponent<Button>();

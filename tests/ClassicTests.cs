@@ -1,8 +1,7 @@
-// Issue 6, job 4 (the classic mode, its play): from the main menu (a new player gets there after saga levels 1 and 2,
-// the map's home button, the free chest, and the map's main-menu hint),
-// Classic, Play: stage after stage, the tier chest shown on the HUD as a chest stage is cleared, the pause menu and back,
-// then game over: the continue popup, declined, and the classic results with the score (the HUD's high score) and
-// the tier chests won.
+// Menus job 9, the classic mode, from the main menu (a new player's, played once: MazeBot.MainMenuProfile): its intro (the
+// tier chests, a quarter a game, the quarters pack), and its play: stage after stage, the tier chest shown on the HUD as a
+// chest stage is cleared, the pause menu and back, then game over: the continue popup, declined, and the classic results
+// with the score (the HUD's high score) and the tier chests won.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -14,23 +13,10 @@ public class ClassicTests
     public void ClassicStagesFollowWithTheirTierChestsUntilGameOver()
     {
         TextsData txt = Screens.Texts();
-        using (PlayerRun run = new PlayerRun())
-        using (LivePlayer p = new LivePlayer(run.DataPath))
+        using (PlayerRun run = new PlayerRun(MazeBot.MainMenuProfile))
+        using (LivePlayer p = new LivePlayer(run))
         {
-            p.Do(Routes.WinSagaLevel1);
-            MazeBot.StartSagaLevel(p, 2);
-            MazeBot.Play(p, MazeBot.SagaGame(0, 1));
-            SagaRoad.Next(p);
-            p.Do("wait 3");
-            string s = p.Do("tap BACK");
-            s = p.Do("tap FreeChest");
-            for (int i = 0; i < 5 && !s.Contains("tap: Saga"); i++)
-            {
-                s = p.Do(s.Contains("tap: HintOk") ? "tap HintOk" : "tap Chest");
-            }
-            p.Do("tap Saga");
-            p.Do("wait 3");
-            p.Do("tap BACK");
+            Assert.Contains("Classic", Screens.Taps(MazeBot.ToMainMenu(p)));
             Assert.StartsWith("screen: MENU_SCREEN_CLASSIC_INTRO\n", p.Do("tap Classic"));
 
             // stage 1: the classic HUD (high score, score, the stage), the four ghosts of the arcade
@@ -45,9 +31,7 @@ public class ClassicTests
             Assert.StartsWith("screen: MENU_SCREEN_INGAME\n", p.Do("tap PLAY"));
 
             // stages 1 and 2 cleared: each a tier chest (stages 1-3 are chest stages), shown as the maze blinks
-            int from = p.Output.Length;
-            MazeBot.Play(p, "Classic", x => x.Contains("text: " + txt.GAMEPLAY_STAGE.str.Replace("$X$", "3").Replace("$Y$", "255") + "\n"));
-            List<string> played = Screens.Of(p.Output.ToString(from, p.Output.Length - from));
+            List<string> played = MazeBot.Play(p, "Classic", x => x.Contains("text: " + txt.GAMEPLAY_STAGE.str.Replace("$X$", "3").Replace("$Y$", "255") + "\n"));
             foreach (string stage in new[] { "1", "2" })
             {
                 string stageText = "text: " + txt.GAMEPLAY_STAGE.str.Replace("$X$", stage).Replace("$Y$", "255") + "\n";
@@ -75,5 +59,63 @@ public class ClassicTests
             Assert.Contains("text: " + txt.STAGE_NO_COMPLETED.str.Replace("$X$", "2") + "\ntext: x2\n", results);   // two tier chests won
             Assert.DoesNotContain("[Exception]", p.Errors.ToString());
         }
+    }
+
+    // Classic intro from the main menu: the next tier chest (stage 1) and the checkpoints unlocked so far (stage 1 only), the
+    // play hint; the tiers list; Play spends a quarter and starts stage 1; once the quarters are spent, Play offers a pack of
+    // quarters for diamonds, and the game starts with one of them.
+    [Fact]
+    public void TheClassicIntroListsTheTiersAndPlayCostsAQuarter()
+    {
+        TextsData txt = Screens.Texts();
+        using (PlayerRun run = new PlayerRun(MazeBot.MainMenuProfile))
+        using (LivePlayer p = new LivePlayer(run))
+        {
+            Assert.Contains("Classic", Screens.Taps(MazeBot.ToMainMenu(p)));
+            string intro = p.Do("tap Classic");
+            Assert.StartsWith("screen: MENU_SCREEN_CLASSIC_INTRO\n", intro);
+            Assert.Contains("text: " + txt.NEXT_CHEST.str + "\ntext: " + txt.STAGE_NO.str.Replace("$X$", "1") + "\ntext: 1\ntext: x1\n", intro);
+            Assert.Contains("text: " + txt.CLASSIC_INTRO_PLAY_HINT.str + "\n", intro);
+            Assert.Contains("tap: ClassicIntroMenu, STAMINA_SAGA, STAMINA_TOURNAMENT, QUARTERS, DIAMONDS, NextChest, Left, Right, BACK, PLAY\n", intro);
+            Assert.Contains("text: " + txt.STAGE_NO.str.Replace("$X$", "1") + "\ntext: 1\n", p.Do("tap Right"));
+
+            string tiers = p.Do("tap NextChest");
+            Assert.StartsWith("screen: MENU_POPUP_CLASSIC_CHESTS_INFO (over MENU_SCREEN_CLASSIC_INTRO)\n", tiers);
+            string complete = "text: " + txt.CLASSIC_CHEST_COMPLETE_INFO.str;
+            Assert.Contains("text: " + txt.CLASSIC_CHESTS_INFO_POPUP_TITLE.str + "\n" + complete.Replace("$X$", "3") + "\n" + complete.Replace("$X$", "2") + "\n"
+                + complete.Replace("$X$", "1") + "\ntap: Close\n", tiers);
+            Assert.StartsWith("screen: MENU_SCREEN_CLASSIC_INTRO\n", p.Do("tap Close"));
+
+            string quarters = Regex.Match(intro, "^screen: [^\n]*\ntext: \\d+\ntext: \\d+\ntext: (\\d+)\n").Groups[1].Value;
+            string game = p.Do("tap PLAY");
+            Assert.StartsWith("screen: MENU_SCREEN_INGAME\n", game);
+            Assert.Matches("text: " + txt.GAMEPLAY_STAGE.str.Replace("$X$", "1").Replace("$Y$", "\\d+") + "\n", game);
+            string s = Leave(p, txt);
+            Assert.Matches("^screen: MENU_SCREEN_CLASSIC_INTRO\ntext: \\d+\ntext: \\d+\ntext: " + (int.Parse(quarters) - 1) + "\n", s);
+            for (int i = 0; i < 30 && s.StartsWith("screen: MENU_SCREEN_CLASSIC_INTRO"); i++)
+            {
+                s = p.Do("tap PLAY");
+                if (s.StartsWith("screen: MENU_SCREEN_INGAME"))
+                {
+                    s = Leave(p, txt);
+                }
+            }
+            Assert.StartsWith("screen: MENU_POPUP_QUARTERS (over MENU_SCREEN_CLASSIC_INTRO)\n", s);
+            Assert.Contains("text: " + txt.TITLE_OUT_OF_QUARTERS.str + "\ntext: " + txt.OUT_OF_QUARTERS_GET_PACK.str.Replace("$X$", "3") + "\n", s);
+            Assert.Contains("tap: Refill, Close\n", s);
+            Assert.Matches("^screen: MENU_SCREEN_CLASSIC_INTRO\ntext: \\d+\ntext: \\d+\ntext: 3\n", p.Do("tap Refill"));
+            Assert.StartsWith("screen: MENU_SCREEN_INGAME\n", p.Do("tap PLAY"));
+            Assert.DoesNotContain("[Exception]", p.Errors.ToString());
+        }
+    }
+
+    // Pause the classic game, leave it (the main menu) and open the classic intro again.
+    static string Leave(LivePlayer p, TextsData txt)
+    {
+        p.Do("wait 1");
+        p.Do("tap Pause");
+        p.Do("tap HOME");
+        p.Do("tap " + txt.ABANDON_GAME_YES.str);
+        return p.Do("tap Classic");
     }
 }

@@ -1,4 +1,4 @@
-// Issue 5, jobs 2 and 3 (the level itself), played in saga level 1, where a first launch goes straight away: swipes steer
+// Gameplay jobs 2 to 5 (the level itself), played in saga level 1, where a first launch goes straight away: swipes steer
 // Pac-Man and pellets score; the power pellet of stage 2, the blue ghost eaten, its eyes going home, a life lost.
 using System.Collections.Generic;
 using System.Linq;
@@ -7,12 +7,9 @@ using Xunit;
 
 public class GameplayTests
 {
-    // The screens printed after the given commands, each wait cut into tenths of a second so that every change shows.
-    static List<string> Fine(PlayerRun player, params string[] commands) => Screens.Of(player.Run(Routes.Fine(string.Join("\n", commands))));
-
-    // Job 2: Pac-Man sets off left along the bottom corridor eating its pellets (10 points each). A swipe up under the wall
-    // does not take him through it: he keeps going and turns up at the first opening (the left corridor); a swipe right
-    // there is kept until the corridor of row 3 opens on the right.
+    // Jobs 2, 3 (and the HUD, menus job 5): Pac-Man sets off left along the bottom corridor eating its pellets (10 points
+    // each). A swipe up under the wall does not take him through it: he keeps going and turns up at the first opening (the
+    // left corridor); a swipe right there is kept until the corridor of row 3 opens on the right.
     [Fact]
     public void SwipesSteerPacManAlongTheCorridorsAndPelletsScore()
     {
@@ -29,22 +26,34 @@ public class GameplayTests
         }
     }
 
-    // Job 3: stage 2 of level 1 starts with Pac-Man on a power pellet: Blinky turns blue (FRIGHTENED) and the hint says to
-    // eat him; Pac-Man catches him: 200 points shown where he was, his eyes (DEAD) go back into the nest and he comes out
-    // again (EXIT_NEST). Left alone, Pac-Man is caught: a life less, and the hint about losing lives.
+    // Jobs 4, 5: in stage 2 of level 1 (stage 1 played by MazeBot) Pac-Man eats a power pellet: Blinky turns blue (FRIGHTENED)
+    // and the hint says to eat him; Pac-Man catches him: 200 points shown where he was, his eyes (DEAD) go back into the nest
+    // and he comes out again (EXIT_NEST). Left alone, Pac-Man is caught: a life less, and the hint about losing lives.
     [Fact]
     public void APowerPelletTurnsTheGhostsBlueEatingOneSendsItsEyesHomeAndACatchCostsALife()
     {
         TextsData txt = Screens.Texts();
-        using (PlayerRun player = new PlayerRun())
+        string hint = "text: " + txt.TUTORIAL_SAGA_LEVEL_1_V2_POWER_PELLET_HINT.str + "\n", caughtHint = "text: " + txt.TUTORIAL_SAGA_LEVEL_1_V2_LOSE_LIFE_HINT.str + "\n";
+        using (PlayerRun run = new PlayerRun())
+        using (LivePlayer p = new LivePlayer(run))
         {
-            List<string> s = Fine(player, Routes.SagaLevel1ToStage2, "tap HintOk", "swipe up", "wait 0.8", "swipe right", "wait 1.4",
-                "swipe up", "wait 0.2", "swipe left", "wait 3", "wait 10", "tap HintOk", "wait 3");
-            int stage2 = s.FindIndex(x => x.Contains("text: STAGE 2/3\n") && x.StartsWith("screen: MENU_POPUP_TUTORIAL_GAMEPLAY "));
-            List<string> play = s.Skip(stage2).ToList();
+            MazeBot.StartSagaLevel(p, 1);
+            string popup = MazeBot.Play(p, MazeBot.SagaGame(1), x => x.Contains(hint) && x.Contains("text: STAGE 2/3\n")).Last();
+            int from = p.Output.Length;
+            p.Do("tap HintOk");
+            MazeBot.Play(p, MazeBot.SagaGame(1), x => x.Contains("\npoints: 200\n"), chase: "BLINKY");
+            string left = "";
+            for (int i = 0; i < 300 && !left.Contains(caughtHint); i++)
+            {
+                left = p.Do("wait 0.1");                                       // Pac-Man left alone
+            }
+            p.Do("tap HintOk");
+            p.Do("wait 3");
+            List<string> play = Screens.Of(p.Output.ToString(from, p.Output.Length - from));
+            play.Insert(0, popup);
 
             Assert.StartsWith("screen: MENU_POPUP_TUTORIAL_GAMEPLAY (over MENU_SCREEN_INGAME)\n", play[0]);
-            Assert.Contains("text: " + txt.TUTORIAL_SAGA_LEVEL_1_V2_POWER_PELLET_HINT.str + "\n", play[0]);
+            Assert.Contains(hint, play[0]);
             Assert.Matches(@"ghost BLINKY: row \d+ col \d+ FRIGHTENED IN_MAZE\n", play[0]);
             string lives = Regex.Match(play[0], @"lives: (\d+)\n").Groups[1].Value;
 
@@ -55,10 +64,10 @@ public class GameplayTests
             int back = play.FindIndex(eaten, x => Regex.IsMatch(x, @"ghost BLINKY: row \d+ col \d+ NORMAL EXIT_NEST\n"));
             Assert.True(back > eaten, "Blinky back out of the nest");
 
-            int caught = play.FindIndex(back, x => x.Contains("text: " + txt.TUTORIAL_SAGA_LEVEL_1_V2_LOSE_LIFE_HINT.str + "\n"));
+            int caught = play.FindIndex(back, x => x.Contains(caughtHint));
             Assert.True(caught > back, "Pac-Man caught");
             Assert.Contains(play.Skip(caught), x => x.Contains("lives: " + (int.Parse(lives) - 1) + "\n"));
-            Assert.DoesNotContain("[Exception]", player.Errors);
+            Assert.DoesNotContain("[Exception]", p.Errors.ToString());
         }
     }
 }

@@ -1,21 +1,13 @@
-// Issue 6, job 3 (the hats in play), along the saga road from a first launch: each hat found in a maze unlocks with its
-// popup and comes pre-charged; a hat charges as pellets are eaten (the HUD's hat widget) and, charged,
-// does what its code says: the pirate drops a parrot, Zeus stuns the ghosts, the magician stacks a spell and casts it at a
-// ghost in line, the alien drops a mine. The intro's hat choice starts a level with that hat.
+// Gameplay jobs 19 to 24 (the hats in play), along the saga road from a first launch (MazeBot): each hat found in a maze
+// unlocks with its popup and comes pre-charged; a hat charges as pellets are eaten (the HUD's hat widget) and, charged, does
+// what its code says: the pirate drops a parrot, Zeus stuns the ghosts, the magician stacks a spell and casts it at a ghost
+// in line, the alien drops a mine. The intro's hat choice starts a level with that hat.
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
 public class HatsTests
 {
-    // The screens printed while the level `level` (1..6 along the saga road) is played by MazeBot.
-    static List<string> PlaySaga(LivePlayer p, int level)
-    {
-        int from = p.Output.Length;
-        MazeBot.Play(p, MazeBot.SagaGame((level - 1) / 3, (level - 1) % 3));
-        return Screens.Of(p.Output.ToString(from, p.Output.Length - from));
-    }
-
     // The hat found: its tile, then its popup over the game with the hat selected and pre-charged (HatsGlobalsData's
     // m_nNbOfPelletsAfterUnlock of the charge, e.g. "10/15").
     static void Found(List<string> level, string hat, string charge)
@@ -30,11 +22,11 @@ public class HatsTests
     public void HatsFoundInTheMazesUnlockChargeWithPelletsAndAct()
     {
         using (PlayerRun run = new PlayerRun())
-        using (LivePlayer p = new LivePlayer(run.DataPath))
+        using (LivePlayer p = new LivePlayer(run))
         {
             // level 1, stage 3: the pirate hat; the HUD's widget shows 10/15, at 15 pellets a parrot drops and the charge restarts
-            p.Do(Routes.Fine(Routes.WinSagaLevel1));
-            List<string> level = Screens.Of(p.Output.ToString());
+            MazeBot.StartSagaLevel(p, 1);
+            List<string> level = MazeBot.Play(p, MazeBot.SagaGame(1));
             Found(level, "PIRATE", "10/15");
             int popup = level.FindIndex(x => x.StartsWith("screen: MENU_POPUP_HAT_INTRO"));
             Assert.StartsWith("screen: MENU_SCREEN_INGAME\ntext: 10/15\n", level[level.FindIndex(popup, x => x.StartsWith("screen: MENU_SCREEN_INGAME\n"))]);
@@ -46,29 +38,30 @@ public class HatsTests
             // level 2: the intro's tutorial picks the pirate hat; the level starts with it, uncharged, and drops parrots
             string game = MazeBot.StartSagaLevel(p, 2);
             Assert.Contains("\nhat: HAT_PIRATE charge 0/15\n", game);
-            Assert.Contains(PlaySaga(p, 2), x => x.Contains("\nobject HAT_PIRATE__PARROT: "));
+            Assert.Contains(MazeBot.Play(p, MazeBot.SagaGame(2)), x => x.Contains("\nobject HAT_PIRATE__PARROT: "));
 
             // level 3: Zeus found; charged, Pac-Man's lightning stuns the ghosts
             MazeBot.StartSagaLevel(p, 3);
-            level = PlaySaga(p, 3);
+            level = MazeBot.Play(p, MazeBot.SagaGame(3));
             Found(level, "ZEUS", "10/15");
             string stun = level.First(x => x.Contains(" zeus stun\n"));
             Assert.Contains("\nhat: HAT_ZEUS charge 0/15\n", stun);
             Assert.Matches(@"\nghost \w+: row \d+ col \d+ \w+ IN_MAZE stunned\n", stun);
 
-            // level 4: the magician found; charged, a spell is stacked and cast at a ghost in line with Pac-Man
+            // level 4: the magician found; charged, a spell is stacked
             MazeBot.StartSagaLevel(p, 4);
-            level = PlaySaga(p, 4);
+            level = MazeBot.Play(p, MazeBot.SagaGame(4));
             Found(level, "MAGICIAN", "5/10");
             Assert.Contains(level, x => x.Contains("\nhat: HAT_MAGICIAN charge 0/10 spells 1\n"));
-            Assert.Contains(level, x => x.Contains("\nobject HAT_MAGICIAN__SPELL: "));
 
-            // level 5 with the magician picked in the intro; level 6: the alien found; charged, a mine on Pac-Man's tile
+            // level 5 with the magician picked in the intro: a spell stacked is cast at a ghost in line with Pac-Man
             game = MazeBot.StartSagaLevel(p, 5, "HAT_MAGICIAN");
             Assert.Contains("\nhat: HAT_MAGICIAN charge 0/10 spells 0\n", game);
-            PlaySaga(p, 5);
+            Assert.Contains(MazeBot.Play(p, MazeBot.SagaGame(5)), x => x.Contains("\nobject HAT_MAGICIAN__SPELL: "));
+
+            // level 6: the alien found; charged, a mine on Pac-Man's tile
             MazeBot.StartSagaLevel(p, 6);
-            level = PlaySaga(p, 6);
+            level = MazeBot.Play(p, MazeBot.SagaGame(6));
             Found(level, "ALIEN", "10/15");
             Assert.Contains(level, x => x.Contains("\nhat: HAT_ALIEN charge 0/15\n") && x.Contains("\nobject HAT_ALIEN__MINE: "));
             Assert.DoesNotContain("[Exception]", p.Errors.ToString());

@@ -1,56 +1,87 @@
-// Job 2: the main menu: each button reaches its screen, the back key asks to quit, "no" stays, "yes" quits and the
-// progress is there at the next launch.
+// Menus jobs 2 and 13, from the main menu (a new player's, played once: MazeBot.MainMenuProfile): each button reaches its
+// screen, the back key asks to quit, "no" stays, "yes" quits and the progress is there at the next launch; the help.
 using System.Collections.Generic;
 using Xunit;
 
 public class MainMenuTests
 {
-    // How a player reaches the main menu. With the data's tutorials a new player goes from the first launch straight into
-    // saga level 1, and the title screen leads to the saga map until the map's home-button hint has been shown (after
-    // saga levels 1 and 2); the main menu then opens with its free chest and Saga hints. That road needs the level
-    // results, saga map, level intro and free chest screens, which are not in the Player yet.
-    const string Road = "the main menu is reached only after the saga onboarding (levels 1 and 2 won, the saga map's home button, "
-        + "the free chest): those screens are not in the Player yet";
-
-    static readonly string[] ToMainMenu = { };
-
-    [Fact(Skip = Road)]
+    [Fact]
     public void EachButtonReachesItsScreenAndTheBackKeyQuitsWithTheProgressSaved()
     {
         TextsData txt = Screens.Texts();
-        using (PlayerRun player = new PlayerRun())
+        using (PlayerRun run = new PlayerRun(MazeBot.MainMenuProfile))
         {
-            List<string> commands = new List<string>(ToMainMenu)
+            using (LivePlayer p = new LivePlayer(run))
             {
-                "tap Tournaments", "wait 2",
-                "tap Survey", "tap Close",
-                "tap Sound",
-                "key Escape", "tap " + txt.ABANDON_GAME_NO.str,
-                "key Escape", "tap " + txt.ABANDON_GAME_YES.str
-            };
-            string output = player.Run(commands.ToArray());
-            List<string> s = Screens.Of(output);
-            int main = s.FindIndex(x => x.StartsWith("screen: MENU_SCREEN_MAIN\n"));
-            Assert.True(main >= 0);
-            Assert.Contains("tap: Saga, Classic, Tournaments (disabled), FreeChest, Survey, Sound (on), HELP, MAZES\n", s[main]);
+                string main = MazeBot.ToMainMenu(p);
+                Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", main);
+                foreach (string button in new[] { "Saga", "Classic", "Tournaments (disabled)", "Survey", "Sound (on)", "HELP", "MAZES" })
+                {
+                    Assert.Contains(button, Screens.Taps(main));
+                }
 
-            Assert.StartsWith("screen: MENU_POPUP_COMING_SOON (over MENU_SCREEN_MAIN)\n", s[main + 1]);
-            Assert.Contains("text: " + txt.COMING_SOON_TOURNAMENTS.str + "\n", s[main + 1]);
-            Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", s[main + 2]);          // the floating text closes itself
-            Assert.StartsWith("screen: MENU_SURVEY_POPUP (over MENU_SCREEN_MAIN)\n", s[main + 3]);
-            Assert.Contains("text: " + txt.SURVEY_TITLE.str + "\n", s[main + 3]);
-            Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", s[main + 4]);          // X closes the survey
-            Assert.Contains("Sound (off)", s[main + 5]);
-            Assert.StartsWith("screen: MENU_POPUP_QUIT_CONFIRM (over MENU_SCREEN_MAIN)\n", s[main + 6]);
-            Assert.Contains("text: " + txt.QUIT_GAME.str + "\n", s[main + 6]);
-            Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", s[main + 7]);          // no
-            Assert.StartsWith("screen: MENU_POPUP_QUIT_CONFIRM", s[main + 8]);
-            Assert.EndsWith("the game has closed\n", output.Replace("\r\n", "\n"));          // yes
+                string soon = p.Do("tap Tournaments");
+                Assert.StartsWith("screen: MENU_POPUP_COMING_SOON (over MENU_SCREEN_MAIN)\n", soon);
+                Assert.Contains("text: " + txt.COMING_SOON_TOURNAMENTS.str + "\n", soon);
+                Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", p.Do("wait 2"));          // the floating text closes itself
+                string survey = p.Do("tap Survey");
+                Assert.StartsWith("screen: MENU_SURVEY_POPUP (over MENU_SCREEN_MAIN)\n", survey);
+                Assert.Contains("text: " + txt.SURVEY_TITLE.str + "\n", survey);
+                Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", p.Do("tap Close"));      // X closes the survey
+                Assert.Contains("Sound (off)", p.Do("tap Sound"));
+                string quit = p.Do("key Escape");
+                Assert.StartsWith("screen: MENU_POPUP_QUIT_CONFIRM (over MENU_SCREEN_MAIN)\n", quit);
+                Assert.Contains("text: " + txt.QUIT_GAME.str + "\n", quit);
+                Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", p.Do("tap " + txt.ABANDON_GAME_NO.str));
+                Assert.StartsWith("screen: MENU_POPUP_QUIT_CONFIRM", p.Do("key Escape"));
+                p.Do("tap " + txt.ABANDON_GAME_YES.str);
+                Assert.EndsWith("the game has closed\n", p.Output.ToString());
+                Assert.DoesNotContain("[Exception]", p.Errors.ToString());
+            }
 
             // the next launch: the title leads to the main menu, the sound is still off
-            List<string> again = Screens.Of(player.Run("tap " + txt.TAP_SCREEN_TO_CONTINUE.str));
+            List<string> again = Screens.Of(run.Run("tap " + txt.TAP_SCREEN_TO_CONTINUE.str));
             Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", again[1]);
             Assert.Contains("Sound (off)", again[1]);
+        }
+    }
+
+    // Help from the main menu: the page with its tutorial block, the version and player id; a maze variation's explanation;
+    // a hat's info; the tutorial level played from Help; Help from that level's pause has no tutorial block.
+    [Fact]
+    public void TheHelpShowsItsPagesAVariationAHatAndPlaysTheTutorial()
+    {
+        TextsData txt = Screens.Texts();
+        using (PlayerRun run = new PlayerRun(MazeBot.MainMenuProfile))
+        using (LivePlayer p = new LivePlayer(run))
+        {
+            Assert.Contains("HELP", Screens.Taps(MazeBot.ToMainMenu(p)));
+            string help = p.Do("tap HELP");
+            Assert.StartsWith("screen: MENU_SCREEN_HELP\n", help);
+            Assert.Contains("text: " + txt.HELP_MENU_TITLE.str + "\ntext: " + txt.HELP_GAMEPLAY_TUTORIAL.str + "\n", help);
+            Assert.Contains("text: " + txt.HELP_SAGA_BASICS_CLEAR_MAZE.str + "\n", help);
+            Assert.Contains("text: " + txt.HELP_CLASSIC_CHECK_POINT.str + "\ntext: " + txt.HELP_CLIENT_VERSION.str + " 1.0\ntext: PID: ", help);
+            Assert.Contains("tap: PlayTutorial, HAT_PIRATE, HAT_ZEUS, HAT_MAGICIAN, HAT_ALIEN, ButtonHelpVariation, ", help);
+
+            string variation = p.Do("tap ButtonHelpVariation");
+            Assert.StartsWith("screen: MENU_POPUP_HELP_VARIATION (over MENU_SCREEN_HELP)\n", variation);
+            Assert.Contains("text: " + txt.TUTORIAL_DESC_GAMEPLAY_VAR_TIMED_LEVEL.str + "\n", variation);
+            Assert.StartsWith("screen: MENU_SCREEN_HELP\n", p.Do("tap " + txt.OK.str));
+            string hat = p.Do("tap PIRATE");
+            Assert.StartsWith("screen: MENU_POPUP_HAT_INTRO (over MENU_SCREEN_HELP)\n", hat);
+            Assert.Contains("text: " + txt.HAT_DESC_PIRATE.str + "\n", hat);
+            Assert.StartsWith("screen: MENU_SCREEN_HELP\n", p.Do("tap " + txt.OK.str));
+
+            string game = p.Do("tap PlayTutorial");
+            Assert.StartsWith("screen: MENU_SCREEN_INGAME\n", game);
+            Assert.Matches("text: " + txt.GAMEPLAY_STAGE.str.Replace("$X$", "1").Replace("$Y$", "\\d+") + "\n", game);
+            p.Do("wait 2");
+            p.Do("tap Pause");
+            help = p.Do("tap Help");
+            Assert.StartsWith("screen: MENU_SCREEN_HELP\n", help);
+            Assert.DoesNotContain(txt.HELP_GAMEPLAY_TUTORIAL.str, help);
+            Assert.StartsWith("screen: MENU_SCREEN_SAGA_MAZE_PAUSE\n", p.Do("tap BACK"));
+            Assert.DoesNotContain("[Exception]", p.Errors.ToString());
         }
     }
 }

@@ -1,5 +1,5 @@
-// Issue 6, jobs 1 and 2: the fruits, and the objects of the mazes, met along the saga road as a user meets them (the first
-// levels by Routes, the later ones played by MazeBot; the menus between them tapped).
+// Gameplay jobs 8 to 18: the fruits, and the objects of the mazes, met along the saga road as a user meets them (the levels
+// played by MazeBot, the menus between them tapped).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -10,32 +10,7 @@ public class MazeObjectsTests
     // The wallet on a level intro's top bar: saga energy, tournament energy, quarters, diamonds.
     static int Diamonds(string intro) => int.Parse(Regex.Match(intro, @"^screen: [^\n]*\ntext: \d+\ntext: \d+\ntext: \d+\ntext: (\d+)\n").Groups[1].Value);
 
-    // From the win results of a saga level to the intro of level `level` (1-based) on the map.
-    static string ToIntro(LivePlayer p, int level)
-    {
-        SagaRoad.Next(p);
-        p.Do("wait 3");
-        return p.Do("tap " + level);
-    }
-
-    // From level 2's win results: the map sends a new player home once (its home-button hint), the main menu's free chest
-    // is opened, its Saga button leads back to the map, and the level tapped (its number, or its variation's icon) opens its intro.
-    static string ToIntroAfterLevel2(LivePlayer p, string level)
-    {
-        SagaRoad.Next(p);
-        p.Do("wait 3");
-        string main = p.Do("tap BACK");
-        main = p.Do("tap FreeChest");
-        for (int i = 0; i < 5 && !main.Contains("tap: Saga"); i++)
-        {
-            main = p.Do(main.Contains("tap: HintOk") ? "tap HintOk" : "tap Chest");
-        }
-        p.Do("tap Saga");
-        p.Do("wait 3");
-        return p.Do("tap " + level);
-    }
-
-    // Job 1: level 1's cherry shows after 10 pellets at its place and in the fruits row; eaten, it scores 100 and drops its
+    // Jobs 8, 9, 18: level 1's cherry shows after 10 pellets at its place and in the fruits row; eaten, it scores 100 and drops its
     // reward (10 diamonds, the level's m_arrIngameDropRewards), paid with the level won (30 diamonds at first, the score
     // chest's gifts on top). Level 3: the moving fruit runs about the maze (after 8 pellets, announced by its variation
     // hint), the bad fruit comes after 20 pellets; caught, it makes Pac-Man sick (he eats nothing for a while).
@@ -44,10 +19,10 @@ public class MazeObjectsTests
     {
         TextsData txt = Screens.Texts();
         using (PlayerRun run = new PlayerRun())
-        using (LivePlayer p = new LivePlayer(run.DataPath))
+        using (LivePlayer p = new LivePlayer(run))
         {
-            p.Do(Routes.Fine(Routes.WinSagaLevel1));
-            List<string> level1 = Screens.Of(p.Output.ToString());
+            MazeBot.StartSagaLevel(p, 1);
+            List<string> level1 = MazeBot.Play(p, MazeBot.SagaGame(1));
             string fruit = level1.First(x => x.Contains("\nobject FRUIT: "));
             Assert.Contains("\npellets left: 27\n", fruit);
             Assert.Contains("\nobject FRUIT: row 9 col 5 cherry\n", fruit);
@@ -56,46 +31,37 @@ public class MazeObjectsTests
             Assert.Contains("\nobject DROP_REWARD__DIAMOND: ", eaten);
             Assert.DoesNotContain("\nobject FRUIT: ", eaten);
 
-            string intro = ToIntro(p, 2);
+            string intro = MazeBot.ToIntro(p, 2);
             Assert.StartsWith("screen: MENU_SCREEN_SAGA_MAZE_INTRO\n", intro);
             Assert.InRange(Diamonds(intro), 40, 46);
 
             p.Do("tap HintOk");
             p.Do("tap PIRATE");
             p.Do("tap PLAY");
-            MazeBot.Play(p, MazeBot.SagaGame(0, 1));
-            intro = ToIntroAfterLevel2(p, "[variation]");
+            MazeBot.Play(p, MazeBot.SagaGame(2));
+            intro = MazeBot.ToIntro(p, 3);
             Assert.StartsWith("screen: MENU_SCREEN_SAGA_MAZE_INTRO\n", intro);
             p.Do("tap PLAY");
-            int from = p.Output.Length;
-            string moving = MazeBot.Play(p, MazeBot.SagaGame(0, 2), s => s.Contains("\nobject MOVING_BAD_FRUIT: "));
-            List<string> level3 = Screens.Of(p.Output.ToString(from, p.Output.Length - from));
+            List<string> level3 = MazeBot.Play(p, MazeBot.SagaGame(3), s => s.Contains("\nobject MOVING_BAD_FRUIT: ") || Regex.IsMatch(s, @"\npacman: [^\n]* sick\n"));
+            string moving = level3.Last();
             Assert.Contains(level3, x => x.StartsWith("screen: MENU_POPUP_TUTORIAL_GAMEPLAY_VARIATION") && x.Contains("text: " + txt.TUTORIAL_DESC_GAMEPLAY_VAR_MOVING_FRUIT.str + "\n"));
             List<string> tiles = level3.Select(x => Regex.Match(x, @"\nobject MOVING_FRUIT: (row \d+ col \d+)").Groups[1].Value).Where(x => x != "").Distinct().ToList();
             Assert.True(tiles.Count >= 2, "the moving fruit moves: " + string.Join(", ", tiles));
-            Assert.Contains("\nobject MOVING_BAD_FRUIT: ", moving);
 
-            // caught, the bad fruit makes Pac-Man sick: no pellet is eaten while he is
-            from = p.Output.Length;
-            string sick = MazeBot.Play(p, MazeBot.SagaGame(0, 2), s => s.Contains(" sick\n"), chase: "MOVING_BAD_FRUIT");
+            // caught, the bad fruit makes Pac-Man sick: no pellet is eaten while he is (it comes out at the fruit's place
+            // in the maze, so when Pac-Man is there he catches it at once)
+            string sick = moving.Contains(" sick\n") ? moving
+                : MazeBot.Play(p, MazeBot.SagaGame(3), s => s.Contains(" sick\n"), chase: "MOVING_BAD_FRUIT").Last();
             Assert.Matches(@"\npacman: row \d+ col \d+ \w+ sick\n", sick);
             Assert.DoesNotContain("\nobject MOVING_BAD_FRUIT: ", sick);
             string left = Regex.Match(sick, @"\npellets left: (\d+)\n").Groups[1].Value;
-            string later = p.Do(Routes.Fine("wait 2"));
+            string later = p.Do("wait 2");
             Assert.Contains(" sick\n", later);
             Assert.Contains("\npellets left: " + left + "\n", later);
         }
     }
 
-    // The screens printed while the level `level` (1..6 along the saga road) is played by MazeBot, until `until` holds.
-    static List<string> PlaySaga(LivePlayer p, int level, System.Func<string, bool> until = null)
-    {
-        int from = p.Output.Length;
-        MazeBot.Play(p, MazeBot.SagaGame((level - 1) / 3, (level - 1) % 3), until);
-        return Screens.Of(p.Output.ToString(from, p.Output.Length - from));
-    }
-
-    // The points scored in the tenth of a second when an object of this kind was eaten (the first time one went).
+    // The points scored between two looks at the screen when an object of this kind was eaten (the first time one went).
     static int Eaten(List<string> screens, string kind)
     {
         System.Func<string, int> count = x => Regex.Matches(x, "\nobject " + kind + ": ").Count;
@@ -108,7 +74,7 @@ public class MazeObjectsTests
     static List<string> Tiles(List<string> screens, string line) =>
         screens.Select(x => Regex.Match(x, "\n" + line + @": (row \d+ col \d+)").Groups[1].Value).Where(x => x != "").Distinct().ToList();
 
-    // Job 2, along the saga road. Level 1: the tutorial's text over the maze for each stage, the nest door (gone once the
+    // Jobs 10 to 17, along the saga road. Level 1: the tutorial's text over the maze for each stage, the nest door (gone once the
     // stage is cleared), the tunnel arrows shown as Pac-Man nears a tunnel, the points shown where a ghost was eaten.
     // Level 2: fat (20 points) and fast pellets, the bonus-fruit pellet (the fruit's points). Level 3: the hat trigger.
     // Level 4: the static fire turns ghosts blue, the on/off fire and dragon switch on and off (3 s on, 2 s off: the stage's
@@ -120,9 +86,10 @@ public class MazeObjectsTests
     {
         TextsData txt = Screens.Texts();
         using (PlayerRun run = new PlayerRun())
-        using (LivePlayer p = new LivePlayer(run.DataPath))
+        using (LivePlayer p = new LivePlayer(run))
         {
-            p.Do(Routes.Fine(Routes.WinSagaLevel1));
+            MazeBot.StartSagaLevel(p, 1);
+            MazeBot.Play(p, MazeBot.SagaGame(1));
             List<string> level = Screens.Of(p.Output.ToString());
             foreach (string hint in new[] { txt.TUTORIAL_SAGA_LEVEL_1_V2_STAGE0_HINT.str, txt.TUTORIAL_SAGA_LEVEL_1_V2_STAGE1_HINT.str, txt.TUTORIAL_SAGA_LEVEL_1_V2_STAGE2_HINT.str })
             {
@@ -134,7 +101,7 @@ public class MazeObjectsTests
             Assert.Contains(level, x => x.Contains("\npoints: 200\n"));
 
             MazeBot.StartSagaLevel(p, 2);
-            level = PlaySaga(p, 2);
+            level = MazeBot.Play(p, MazeBot.SagaGame(2));
             Assert.Equal(2, Tiles(level, "object FAT_PELLET").Count);
             Assert.Equal(2, Tiles(level, "object FAST_PELLET").Count);
             Assert.Equal(20, Eaten(level, "FAT_PELLET"));
@@ -144,11 +111,11 @@ public class MazeObjectsTests
             Assert.Contains("\npoints: 100\n", level[bonusEaten]);
 
             MazeBot.StartSagaLevel(p, 3);
-            level = PlaySaga(p, 3);
+            level = MazeBot.Play(p, MazeBot.SagaGame(3));
             Assert.Contains(level, x => x.Contains("\nobject UNLOCK_HAT_ZEUS: row 3 col 5\n"));
 
             MazeBot.StartSagaLevel(p, 4);
-            level = PlaySaga(p, 4);
+            level = MazeBot.Play(p, MazeBot.SagaGame(4));
             Assert.Contains(level, x => Regex.IsMatch(x, @"\nghost \w+: row \d+ col \d+ FRIGHTENED_FIRE "));
             foreach (string fire in new[] { "FIRE__STATIC_BLUE_GHOSTS_ON_OFF: row 3 col 6", "FIRE__STATIC_KILL_GHOSTS_ON_OFF: row 2 col 5" })
             {
@@ -159,10 +126,14 @@ public class MazeObjectsTests
             Assert.True(Tiles(level, "object FIRE__MOVING_BLUE_GHOSTS").Count >= 2, "the moving fire moves");
 
             MazeBot.StartSagaLevel(p, 5);
-            level = PlaySaga(p, 5, x => x.Contains("\npacman: row 9 col 4 MOVING"));
+            level = MazeBot.Play(p, MazeBot.SagaGame(5), x => x.Contains("\npacman: row 9 col 4 MOVING"));
             p.Do("swipe right");
             p.Do("swipe down");
-            level.AddRange(PlaySaga(p, 5));
+            for (int i = 0; i < 15; i++)
+            {
+                level.Add(p.Do("wait 0.1"));                                   // into the portal, before the bot plays on
+            }
+            level.AddRange(MazeBot.Play(p, MazeBot.SagaGame(5)));
             Assert.Contains(level, x => x.Contains("\nobject PORTAL_1: row 10 col 5 to row 1 col 6\n"));
             Assert.Contains(level, x => Regex.IsMatch(x, @"\npacman: row 1 col 6 MOVING portal (EXIT|ENTER)"));
             Assert.Contains(level, x => Regex.IsMatch(x, @"\nghost \w+: row 3 col (3|8) \w+ IN_MAZE vortex EXIT"));
@@ -172,9 +143,8 @@ public class MazeObjectsTests
 
             // level 6, played only to keep away from the ghosts: the time runs out
             MazeBot.StartSagaLevel(p, 6);
-            int from = p.Output.Length;
-            string over = MazeBot.Play(p, MazeBot.SagaGame(1, 2), continues: false, flee: true);
-            level = Screens.Of(p.Output.ToString(from, p.Output.Length - from));
+            level = MazeBot.Play(p, MazeBot.SagaGame(6), continues: false, flee: true);
+            string over = level.Last();
             Assert.Contains(level, x => x.Contains("\ntimer: 24\n"));
             Assert.Contains(level, x => x.Contains("\ntimer: 10\n"));
             Assert.StartsWith("screen: MENU_POPUP_CONTINUE (over MENU_SCREEN_INGAME)\n", over);

@@ -9,13 +9,18 @@ public sealed class PlayerRun : IDisposable
     // The phone's storage for this run (PERSISTENT_DATA_PATH): a fresh folder, kept across Run calls for a relaunch.
     public readonly string DataPath = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
 
-    public PlayerRun()
+    // A fresh phone, or one holding a copy of the files the game saved in another run's folder (its profile).
+    public PlayerRun(string profile = null)
     {
         Directory.CreateDirectory(DataPath);
+        foreach (string file in profile != null ? Directory.GetFiles(profile) : new string[0])
+        {
+            File.Copy(file, Path.Combine(DataPath, Path.GetFileName(file)));
+        }
     }
 
-    // Starts the Player, types these command lines and returns everything it printed.
-    public string Run(params string[] commands)
+    // Starts the Player on this phone's storage, offline unless a game server's URL is given.
+    public Process Start(string serverUrl = null)
     {
         ProcessStartInfo psi = new ProcessStartInfo("dotnet")
         {
@@ -27,7 +32,17 @@ public sealed class PlayerRun : IDisposable
         psi.ArgumentList.Add(typeof(Game).Assembly.Location);
         psi.Environment["PERSISTENT_DATA_PATH"] = DataPath;
         psi.Environment.Remove("GAME_SERVER_URL");
-        using (Process p = Process.Start(psi))
+        if (serverUrl != null)
+        {
+            psi.Environment["GAME_SERVER_URL"] = serverUrl;
+        }
+        return Process.Start(psi);
+    }
+
+    // Starts the Player, types these command lines and returns everything it printed.
+    public string Run(params string[] commands)
+    {
+        using (Process p = Start())
         {
             Task<string> output = p.StandardOutput.ReadToEndAsync();
             Task<string> errors = p.StandardError.ReadToEndAsync();
@@ -52,5 +67,27 @@ public sealed class PlayerRun : IDisposable
     public void Dispose()
     {
         try { Directory.Delete(DataPath, true); } catch (IOException) { }
+    }
+
+    // Runs a test in this process (on the static engine, in the "Engine" collection) on a fresh phone's storage, offline.
+    public static void InProcess(Action<string> test)
+    {
+        string saved = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+        string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+        using (PlayerRun storage = new PlayerRun())
+        {
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", storage.DataPath);
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+            try
+            {
+                test(storage.DataPath);
+            }
+            finally
+            {
+                UnityEngine.Engine.Reset();
+                Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saved);
+                Environment.SetEnvironmentVariable("GAME_SERVER_URL", server);
+            }
+        }
     }
 }

@@ -1,6 +1,8 @@
-// Issue 5 jobs 4, 5 (menus) and 6, issue 7 job 3 (part): losing (continue, lose results), winning (results, score chest,
-// rewards, the map), pausing (resume, retry, help, sound, abandon, a closed app resumed paused) and the free chest.
+// Menus jobs 8 (continue), 7 (results), 6 (pause) and 12 (the free chest): losing (continue, lose results), winning
+// (results, score chest, rewards, the map), pausing (resume, retry, help, sound, abandon, a closed app resumed paused) and
+// the main menu's free chest.
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -8,24 +10,6 @@ public class ResultsChestsTests
 {
     // A first launch: the title leads straight into saga level 1, whose swipe hint shows once Pac-Man has stopped.
     static readonly string[] IntoLevel1 = { "tap TitleScreen", "wait 10", "tap OK" };
-
-    // Saga level 1 played to the last pellet from the first launch, dodging Blinky (the maze "Plain": a ring of 37 pellets):
-    // each swipe, then how long to wait (tenths of a second). The game is deterministic, so the route always works on this maze.
-    public static readonly string[] WinLevel1 = Route(IntoLevel1,
-        "right 9, up 7, down 1, right 6, down 6, right 9, up 8, left 1, up 1, left 4, down 1, left 1, down 1, left 4, up 3, right 4, "
-        + "down 2, right 6, down 2, right 6, up 1");
-
-    static string[] Route(string[] start, string route)
-    {
-        List<string> c = new List<string>(start);
-        foreach (string step in route.Split(", "))
-        {
-            string[] p = step.Split(' ');
-            c.Add("swipe " + p[0]);
-            c.Add("wait " + (int.Parse(p[1]) / 10f).ToString(System.Globalization.CultureInfo.InvariantCulture));
-        }
-        return c.ToArray();
-    }
 
     static string[] Then(string[] first, params string[] more)
     {
@@ -44,7 +28,7 @@ public class ResultsChestsTests
 
     static string Score(string screen) => Regex.Match(screen, @"\nscore: (\d+)\n").Groups[1].Value;
 
-    // Job 1: Blinky catches Pac-Man until the last life is gone: GAME OVER, the continue popup with the wallet's diamonds and
+    // Job 8: Blinky catches Pac-Man until the last life is gone: GAME OVER, the continue popup with the wallet's diamonds and
     // the first continue free; declined (X), the lose results; Retry starts level 1 again.
     [Fact]
     public void LosingTheLastLifeOffersTheFreeContinueThenTheLoseResultsRetry()
@@ -73,24 +57,42 @@ public class ResultsChestsTests
         }
     }
 
-    // Job 2: the last pellet of level 1 leads to the win results: the goal, the score counted up, the score chests (with the
-    // first-time hint); a tap on the chests bar opens the chest won, which shows its gift; a tap shows the rewards recap and
-    // Next (with its hint); Next goes to the saga map, where level 2 is open; the map is the same after a relaunch.
+    // Job 7: the last pellet of level 1 (played by MazeBot) leads to the win results: the goal, the score counted up, the
+    // score chests (with the first-time hint); a tap on the chests bar opens the best chest the score reached, which shows
+    // its gifts one tap at a time, then the rewards recap and Next (with its hint); Next goes to the saga map, where level 2
+    // is open; the map is the same after a relaunch.
     [Fact]
     public void ClearingLevel1ShowsTheWinResultsOpensTheScoreChestAndOpensLevel2()
     {
         TextsData txt = Screens.Texts();
-        using (PlayerRun player = new PlayerRun())
+        using (PlayerRun run = new PlayerRun())
         {
-            List<string> s = Screens.Of(player.Run(Then(WinLevel1,
-                "wait 5", "tap " + txt.TAP_TO_OPEN.str, "wait 1", "tap Chest", "tap PLAY", "wait 3", "quit")));
+            List<string> s;
+            string errors;
+            using (LivePlayer p = new LivePlayer(run))
+            {
+                MazeBot.StartSagaLevel(p, 1);
+                MazeBot.Play(p, MazeBot.SagaGame(1));
+                p.Do("wait 5");
+                p.Do("tap " + txt.TAP_TO_OPEN.str);
+                string gift = p.Do("wait 1");
+                for (int i = 0; i < 6 && !gift.Contains("\ntap: PLAY\n"); i++)
+                {
+                    gift = p.Do("tap Chest");                                   // each gift, then the rewards recap
+                }
+                p.Do("tap PLAY");
+                p.Do("wait 3");
+                s = Screens.Of(p.Output.ToString());
+                errors = p.Errors.ToString();
+            }
 
             int win = Find(s, 0, "screen: MENU_SCREEN_SAGA_MAZE_WIN_RESULTS\n", "text: " + txt.TAP_TO_OPEN.str + "\n");
-            string score = Score(s[Find(s, 0, "screen: MENU_SCREEN_INGAME\n", "pellets left: 0\n")]);
+            string score = Score(s.Last(x => x.StartsWith("screen: MENU_SCREEN_INGAME\n") && x.Contains("pellets left: 0\n")));
             Assert.Contains("text: " + txt.MAZE_TITLE.str.Replace("$X$", "1") + "\n", s[win]);
             Assert.Contains("text: " + txt.GOAL_GET_X_SCORE.str.Replace("$X$", "300") + "\n", s[win]);
             Assert.Contains("text: " + txt.SCORE_TITLE.str + "\ntext: " + score + "\n", s[win]);
-            Assert.Contains("text: 100\ntext: " + txt.TAP_TO_OPEN.str + "\ntext: 600\ntext: 1200\n", s[win]);   // chest 1 won
+            string chests = string.Join("", new[] { 100, 600, 1200 }.Select(c => "text: " + c + "\n" + (c == new[] { 100, 600, 1200 }.Last(x => x <= int.Parse(score)) ? "text: " + txt.TAP_TO_OPEN.str + "\n" : "")));
+            Assert.Contains(chests, s[win]);                                    // the best chest the score reached is won
             Assert.Contains("text: " + txt.SAGA_RESULTS_WIN_MENU_SCORE_CHESTS_HINT.str + "\n", s[win]);
 
             int chest = Find(s, win, "screen: MENU_SCREEN_SAGA_MAZE_WIN_RESULTS\n", "text: " + txt.TAP_TO_CONTINUE.str + "\n");
@@ -101,14 +103,14 @@ public class ResultsChestsTests
             Assert.DoesNotContain(txt.TAP_TO_CONTINUE.str, s[recap]);
 
             Find(s, recap, "screen: MENU_SCREEN_SAGA\n", "text: " + txt.TUTORIAL_SAGA_MAP_LEVEL_2_OPEN_HINT.str + "\n");
-            Assert.DoesNotContain("[Exception]", player.Errors);
+            Assert.DoesNotContain("[Exception]", errors);
 
-            List<string> relaunch = Screens.Of(player.Run("tap TitleScreen", "wait 3"));
+            List<string> relaunch = Screens.Of(run.Run("tap TitleScreen", "wait 3"));
             Find(relaunch, 1, "screen: MENU_SCREEN_SAGA\n", "text: " + txt.TUTORIAL_SAGA_MAP_LEVEL_2_OPEN_HINT.str + "\n");
         }
     }
 
-    // Job 3: the pause screen (title, goal, score, sound, help) over level 1: resume, sound off, help and back, abandon asked
+    // Job 6: the pause screen (title, goal, score, sound, help) over level 1: resume, sound off, help and back, abandon asked
     // and refused, retry; the app closed in the level opens on the pause screen at the next launch, with the same score,
     // and abandoning (confirmed) leads to the saga map.
     [Fact]
@@ -155,34 +157,39 @@ public class ResultsChestsTests
         }
     }
 
-    // Job 4: the main menu's free chest (ready at the first launch) opens: each gift shows and counts into the wallet, then
-    // the menu shows the next chest's timer. A new player reaches the main menu after saga levels 1 and 2 (their results,
-    // the map, level 2's intro) and the map's home button; level 2's score chest counts into the wallet likewise.
-    const string Level2Road = "the road to the main menu needs saga level 2: level 1 does not unlock the Pirate hat (its maze has no hat), "
-        + "so level 2's intro tutorial (select the Pirate hat) cannot go on; then a winning route through level 2 is to be recorded";
-
-    static readonly string[] ThroughLevel2 = { "tap OK", "tap HAT_PIRATE", "tap OK", "tap PLAY", "wait 2" };
-
-    [Fact(Skip = Level2Road)]
+    // Job 12: the main menu's free chest, ready for a new player who reaches the main menu (MazeBot.MainMenuProfile), opens:
+    // each gift shows and counts into the wallet (the top bar), then the menu shows the next chest's timer.
+    [Fact]
     public void TheFreeChestOpensAndItsGiftsCountIntoTheWallet()
     {
         TextsData txt = Screens.Texts();
-        using (PlayerRun player = new PlayerRun())
+        using (PlayerRun run = new PlayerRun(MazeBot.MainMenuProfile))
+        using (LivePlayer p = new LivePlayer(run))
         {
-            List<string> commands = new List<string>(WinLevel1) { "wait 5", "tap " + txt.TAP_TO_OPEN.str, "wait 1", "tap Chest", "tap PLAY", "wait 3", "tap Level", "wait 1" };
-            commands.AddRange(ThroughLevel2);
-            commands.AddRange(new[] { "wait 5", "tap " + txt.TAP_TO_OPEN.str, "wait 1", "tap Chest", "tap PLAY", "wait 3", "tap BACK", "wait 1",
-                "tap FreeChest", "wait 1", "tap Chest", "wait 1", "tap Chest", "wait 1" });
-            List<string> s = Screens.Of(player.Run(commands.ToArray()));
+            string main = p.Do("tap TitleScreen");
+            Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", main);
+            Assert.Contains("FreeChest", Screens.Taps(main));
+            int[] before = Wallet(main);
+            List<string> s = new List<string> { p.Do("tap FreeChest") };
+            for (int i = 0; i < 5 && s[s.Count - 1].StartsWith("screen: MENU_POPUP_FREE_CHEST"); i++)
+            {
+                p.Do("wait 1");
+                s.Add(p.Do("tap Chest"));
+            }
+            s.Add(p.Do("wait 1"));
 
-            int main = Find(s, 0, "screen: MENU_SCREEN_MAIN\n");
-            int open = Find(s, main, "screen: MENU_POPUP_FREE_CHEST\n");
+            int open = Find(s, 0, "screen: MENU_POPUP_FREE_CHEST\n");
             Assert.Contains("text: " + txt.FREE_CHEST_TITLE.str + "\n", s[open]);
             int shown = Find(s, open, "screen: MENU_POPUP_FREE_CHEST\n", "text: " + txt.TAP_TO_CONTINUE.str + "\n");
-            Match before = Regex.Match(s[open], @"\ntext: (\d+)\ntext: x(\d+)\n"), after = Regex.Match(s[shown], @"\ntext: (\d+)\ntext: x(\d+)\n");
-            Assert.True(int.Parse(after.Groups[1].Value) > int.Parse(before.Groups[1].Value));      // the wallet counted up
-            Find(s, shown, "screen: MENU_SCREEN_MAIN\n", "text: " + txt.MAIN_MENU_FREE_CHEST_TIMER_HINT.str.Replace("$TIMER$", "04h 00m") + "\n");
-            Assert.DoesNotContain("[Exception]", player.Errors);
+            Assert.Matches(@"\ntext: \d+\ntext: x\d+\ntext: " + txt.TAP_TO_CONTINUE.str + "\n", s[shown]);     // the wallet, the gift
+            int back = Find(s, shown, "screen: MENU_SCREEN_MAIN\n");
+            Assert.Matches("text: " + Regex.Escape(txt.MAIN_MENU_FREE_CHEST_TIMER_HINT.str).Replace(@"\$TIMER\$", @"0(4h 00|3h 59)m") + "\n", s[back]);
+            int[] after = Wallet(s[back]);
+            Assert.True(after.Sum() > before.Sum() && after.Zip(before, (a, b) => a >= b).All(x => x), "the wallet counted up: " + string.Join(" ", before) + " -> " + string.Join(" ", after));
+            Assert.DoesNotContain("[Exception]", p.Errors.ToString());
         }
     }
+
+    // The wallet on the main menu's top bar: saga energy, tournament energy, quarters, diamonds.
+    static int[] Wallet(string main) => Regex.Match(main, @"^screen: [^\n]*\ntext: (\d+)\ntext: (\d+)\ntext: (\d+)\ntext: (\d+)\n").Groups.Values.Skip(1).Select(g => int.Parse(g.Value)).ToArray();
 }

@@ -1,5 +1,5 @@
-// Issue 7 job 1 (the saga map), issue 5 job 1 (a level's intro and Play), issue 6 job 3 (the intro's hat choice): played
-// from a first launch along the saga road (SagaRoad: level 1 played and won, its results, the map).
+// Menus jobs 3 (the saga map), 4 (a level's intro and Play), 11 (the intro's hats) and 10 (the wallet, on level 2's intro):
+// played from a first launch along the saga road (MazeBot: level 1 played and won, its results, the map).
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -7,7 +7,7 @@ public class SagaTests
 {
     static string Stamina(string screen) => Regex.Match(screen, @"^screen: [^\n]*\ntext: (\d+)\n").Groups[1].Value;
 
-    // Job 1: level 1 won, the map plays its animations: level 1's goal won and completed, the road to level 2 and level 2
+    // Job 3: level 1 won, the map plays its animations: level 1's goal won and completed, the road to level 2 and level 2
     // unlocked; the levels after are locked, world 2 behind its gate (1 of 3 pizzas), the epic chest at 1/3; level 2's hint.
     // Tapping level 2 opens its intro. After level 2, the home button's hint leads to the main menu, whose Saga button brings
     // the map back with no hint: the epic chest's popup (locked: collect the pizzas), the gate's (1 more pizza). Level 3 won
@@ -17,9 +17,9 @@ public class SagaTests
     {
         TextsData txt = Screens.Texts();
         using (PlayerRun run = new PlayerRun())
-        using (LivePlayer p = new LivePlayer(run.DataPath))
+        using (LivePlayer p = new LivePlayer(run))
         {
-            string map = SagaRoad.ToMapAfterLevel1(p);
+            string map = MazeBot.ToMapAfterLevel1(p);
             Assert.StartsWith("screen: MENU_SCREEN_SAGA\n", map);
             Assert.Contains("text: 1\ntext: [current]\n", map);
             Assert.Contains("text: [locked]\ntext: 2\n", map);
@@ -41,19 +41,15 @@ public class SagaTests
             p.Do("tap HintOk");
             p.Do("tap PIRATE");
             p.Do("tap PLAY");
-            SagaRoad.PlayLevel(p, 0, 1);
-            SagaRoad.Next(p);
+            MazeBot.Play(p, MazeBot.SagaGame(2));
+            MazeBot.Next(p);
             map = p.Do("wait 3");
             Assert.Contains("text: 2\ntext: [completed]\ntext: [goal done]\n", map);
             Assert.Contains("text: [epic chest]\ntext: 2/3\ntext: [gate closed]\ntext: 2/3\n", map);
             Assert.Contains("text: " + txt.TUTORIAL_SAGA_MAP_HOME_BUTTON_HINT.str + "\ntap: BACK\n", map);
             string main = p.Do("tap BACK");
             Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", main);
-            main = p.Do("tap FreeChest");
-            for (int i = 0; i < 5 && !main.Contains("tap: Saga"); i++)
-            {
-                main = p.Do(main.Contains("tap: HintOk") ? "tap HintOk" : "tap Chest");
-            }
+            MazeBot.OpenFreeChest(p);
             map = p.Do("tap Saga");
             Assert.Contains("\ntap: Level, Level, Level, EpicChest1, Gate, EpicChest2, BACK\n", map);
 
@@ -69,8 +65,8 @@ public class SagaTests
             // level 3 (the last level open) won: its pizza opens the gate and the epic chest, which then opens, and is claimed
             Assert.StartsWith("screen: MENU_SCREEN_SAGA_MAZE_INTRO\n", p.Do("tap Level"));
             p.Do("tap PLAY");
-            SagaRoad.PlayLevel(p, 0, 2);
-            SagaRoad.Next(p);
+            MazeBot.Play(p, MazeBot.SagaGame(3));
+            MazeBot.Next(p);
             map = p.Do("wait 4");
             Assert.Contains("text: [epic chest ready]\ntext: [gate open]\n", map);
             Assert.Contains("text: " + txt.EPIC_CHEST_COMPLETED.str + "\ntap: EpicChest1\n", map);
@@ -89,16 +85,16 @@ public class SagaTests
         }
     }
 
-    // Job 2: level 2's intro shows its goal and the wallet (5 saga energy); after its tutorial (goal, pirate hat, Play) Play
+    // Job 4: level 2's intro shows its goal and the wallet (5 saga energy); after its tutorial (goal, pirate hat, Play) Play
     // starts the level: PLAYER ONE, then READY. Back on the map (pause, leave), the intro shows one energy less.
     [Fact]
     public void TheIntroShowsTheGoalAndPlaySpendsOneEnergyAndStartsTheLevel()
     {
         TextsData txt = Screens.Texts();
         using (PlayerRun run = new PlayerRun())
-        using (LivePlayer p = new LivePlayer(run.DataPath))
+        using (LivePlayer p = new LivePlayer(run))
         {
-            SagaRoad.ToMapAfterLevel1(p);
+            MazeBot.ToMapAfterLevel1(p);
             p.Do("wait 3");
             string intro = p.Do("tap 2");
             Assert.StartsWith("screen: MENU_SCREEN_SAGA_MAZE_INTRO\n", intro);
@@ -124,7 +120,7 @@ public class SagaTests
         }
     }
 
-    // Job 3: the hats of level 2's intro: a locked hat tells the level that unlocks it; the pirate hat is selected (Play
+    // Job 11: the hats of level 2's intro: a locked hat tells the level that unlocks it; the pirate hat is selected (Play
     // lights up), pressed again it shows its info; out of charges it offers a free recharge the first time, then one for
     // 5 diamonds; with less than 5 diamonds the recharge leads to the out-of-diamonds popup.
     [Fact]
@@ -132,9 +128,9 @@ public class SagaTests
     {
         TextsData txt = Screens.Texts();
         using (PlayerRun run = new PlayerRun())
-        using (LivePlayer p = new LivePlayer(run.DataPath))
+        using (LivePlayer p = new LivePlayer(run))
         {
-            SagaRoad.ToMapAfterLevel1(p);
+            MazeBot.ToMapAfterLevel1(p);
             p.Do("wait 3");
             p.Do("tap 2");
             p.Do("tap HintOk");
@@ -196,6 +192,63 @@ public class SagaTests
             // the recharge popup has played its way out: the back key leaves the hat popup
             Assert.StartsWith("screen: MENU_POPUP_HAT_INTRO (over MENU_SCREEN_SAGA_MAZE_INTRO)\n", p.Do("wait 3"));
             Assert.StartsWith("screen: MENU_SCREEN_SAGA_MAZE_INTRO\n", p.Do("key Escape"));
+            Assert.DoesNotContain("[Exception]", p.Errors.ToString());
+        }
+    }
+
+    // Job 10: the wallet on level 2's intro (the saga road: level 1 won, the map): energy spent by Play shows its recharge
+    // timer and is refilled for diamonds, then full; tournament energy full; out of energy, Play offers the first refill
+    // free; quarters bought with diamonds until the diamonds run short (the out-of-diamonds popup); the diamonds left.
+    [Fact]
+    public void TheTopBarOpensEachWalletPopupRefillsAndRunsOutOfDiamonds()
+    {
+        TextsData txt = Screens.Texts();
+        using (PlayerRun run = new PlayerRun())
+        using (LivePlayer p = new LivePlayer(run))
+        {
+            MazeBot.ToMapAfterLevel1(p);
+            p.Do("wait 3");
+            p.Do("tap 2");
+            p.Do("tap HintOk");
+            p.Do("tap PIRATE");
+            string intro = PlayAndLeave(p, txt);
+            Assert.Matches("^screen: MENU_SCREEN_SAGA_MAZE_INTRO\ntext: 4\ntext: 5\ntext: \\d+\ntext: \\d+\n", intro);
+
+            string s = p.Do("tap STAMINA_SAGA");
+            Assert.StartsWith("screen: MENU_POPUP_STAMINA (over MENU_SCREEN_SAGA_MAZE_INTRO)\n", s);
+            Assert.Matches("text: " + txt.TITLE_AVAILABLE_STAMINA_SAGA.str + "\ntext: 4/5\ntext: " + txt.TIME_TO_NEXT_STAMINA_UNIT.str
+                + "\ntext: \\d\\d:\\d\\d\ntext: 10\ntext: " + txt.REFILL.str + "\ntap: Refill, Close\n", s);
+            Assert.Contains("text: " + txt.TITLE_FULL_STAMINA_SAGA.str + "\n", p.Do("tap Refill"));
+            Assert.Matches("^screen: MENU_SCREEN_SAGA_MAZE_INTRO\ntext: 5\n", p.Do("wait 2"));
+            Assert.Contains("text: " + txt.TITLE_FULL_STAMINA_TOURNAMENT.str + "\n", p.Do("tap STAMINA_TOURNAMENT"));
+            p.Do("wait 2");
+
+            for (int i = 0; i < 5; i++)
+            {
+                p.Do("tap HAT_NONE");
+                PlayAndLeave(p, txt);
+            }
+            p.Do("tap HAT_NONE");
+            s = p.Do("tap PLAY");
+            Assert.StartsWith("screen: MENU_POPUP_STAMINA (over MENU_SCREEN_SAGA_MAZE_INTRO)\n", s);
+            Assert.Contains("text: " + txt.TITLE_OUT_OF_STAMINA_SAGA.str + "\ntext: " + txt.FREE_SAGA_STAMINA_CHARGE_HINT.str + "\n", s);
+            Assert.Contains("\ntap: RefillFree, Close\n", s);
+            Assert.Contains("text: " + txt.TITLE_FULL_STAMINA_SAGA.str + "\n", p.Do("tap RefillFree"));
+            Assert.Matches("^screen: MENU_SCREEN_SAGA_MAZE_INTRO\ntext: 5\n", p.Do("wait 2"));
+
+            s = "";
+            for (int i = 0; i < 40 && !s.StartsWith("screen: MENU_POPUP_OUT_OF_DIAMONDS"); i++)
+            {
+                Assert.StartsWith("screen: MENU_POPUP_QUARTERS (over MENU_SCREEN_SAGA_MAZE_INTRO)\n", p.Do("tap QUARTERS"));
+                s = p.Do("tap Refill");
+            }
+            Assert.StartsWith("screen: MENU_POPUP_OUT_OF_DIAMONDS (over MENU_SCREEN_SAGA_MAZE_INTRO, MENU_POPUP_QUARTERS)\n", s);
+            Assert.Contains("text: " + txt.OUT_OF_DIAMONDS_QUARTERS.str + "\n", s);
+            Assert.StartsWith("screen: MENU_POPUP_QUARTERS (over MENU_SCREEN_SAGA_MAZE_INTRO)\n", p.Do("wait 2"));
+            Assert.StartsWith("screen: MENU_SCREEN_SAGA_MAZE_INTRO\n", p.Do("tap Close"));
+            s = p.Do("tap DIAMONDS");
+            Assert.StartsWith("screen: MENU_POPUP_DIAMONDS (over MENU_SCREEN_SAGA_MAZE_INTRO)\n", s);
+            Assert.Matches("text: " + txt.TITILE_AVAILABLE_DIAMONDS.str + "\ntext: [0-4]\ntap: Close\n", s);     // less than a pack's price
             Assert.DoesNotContain("[Exception]", p.Errors.ToString());
         }
     }

@@ -1,6 +1,7 @@
-// Reading the Player's output as a user reads the phone: the screens it printed, and the game's English texts.
+// Reading the Player's output as a user reads the phone: the screens it printed, what a tap reaches, and the game's English texts.
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static class Screens
@@ -21,6 +22,12 @@ public static class Screens
             }
         }
         return list;
+    }
+
+    // What a tap reaches on this screen (its "tap:" line), by name.
+    public static string[] Taps(string screen)
+    {
+        return Regex.Match(screen, "\ntap: (.*)\n").Groups[1].Value.Split(", ");
     }
 
     // The game's texts (src/Data/TextsData.json, as the Player loads it).

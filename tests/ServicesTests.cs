@@ -1,10 +1,8 @@
 // Issue 8, the services: analytics, the game server, local notifications and sound, each run as a user would.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -69,7 +67,7 @@ public class ServicesTests
     [Fact]
     public void PausingSchedulesTheNotificationsAndResumingCancelsThem()
     {
-        InProcess(folder =>
+        PlayerRun.InProcess(folder =>
         {
             Game game = new Game();
             // what the main menu's free chest and the saga intro's Play button do: the chest's timer restarted, a stamina spent
@@ -104,7 +102,7 @@ public class ServicesTests
     [Fact]
     public void TheSoundToggleStopsTheMusicAndTheChoiceIsRemembered()
     {
-        InProcess(folder =>
+        PlayerRun.InProcess(folder =>
         {
             Game game = new Game();
             SpecificAudioManager sounds = SpecificAudioManager.Instance;
@@ -144,76 +142,27 @@ public class ServicesTests
     // Returns what the Player printed.
     static string PlayOnline(PlayerRun player, ServerRun server, string[] commands, string[] lastCommands)
     {
-        StringBuilder output = new StringBuilder();
-        ProcessStartInfo psi = new ProcessStartInfo("dotnet")
+        using (LivePlayer p = new LivePlayer(player, server.Url))
         {
-            RedirectStandardInput = true,
-            RedirectStandardOutput = true,
-            RedirectStandardError = true,
-            UseShellExecute = false
-        };
-        psi.ArgumentList.Add(typeof(Game).Assembly.Location);
-        psi.Environment["PERSISTENT_DATA_PATH"] = player.DataPath;
-        psi.Environment["GAME_SERVER_URL"] = server.Url;
-        using (Process p = Process.Start(psi))
-        {
-            p.OutputDataReceived += (sender, e) => { if (e.Data != null) { lock (output) { output.Append(e.Data).Append('\n'); } } };
-            p.ErrorDataReceived += (sender, e) => { };
-            p.BeginOutputReadLine();
-            p.BeginErrorReadLine();
             foreach (string c in commands)
             {
-                p.StandardInput.WriteLine(c);
+                p.Do(c);
             }
-            for (DateTime end = DateTime.UtcNow.AddSeconds(60); !server.Saw("POST /event") && !p.HasExited && DateTime.UtcNow < end; )
+            for (DateTime end = DateTime.UtcNow.AddSeconds(60); !server.Saw("POST /event") && DateTime.UtcNow < end; Thread.Sleep(50))
             {
-                p.StandardInput.WriteLine("wait 1");
-                Thread.Sleep(50);
+                p.Do("wait 1");
             }
-            p.StandardInput.WriteLine("wait 1");
+            p.Do("wait 1");
             foreach (string c in lastCommands)
             {
-                p.StandardInput.WriteLine(c);
+                p.Do(c);
             }
-            p.StandardInput.WriteLine("quit");
-            p.StandardInput.Close();
-            if (!p.WaitForExit(120000))
-            {
-                p.Kill(true);
-                throw new TimeoutException("the Player did not end");
-            }
-            p.WaitForExit();
-        }
-        lock (output)
-        {
-            return output.ToString();
+            return p.Output.ToString();
         }
     }
 
     static PlayerProgressRMSData ReadProfile(PlayerRun player)
     {
         return JsonUtility.FromJson<PlayerProgressRMSData>(File.ReadAllText(Path.Combine(player.DataPath, "player_progress.dat")));
-    }
-
-    // Runs the game in this process (the engine's records are read directly) on a fresh phone storage folder.
-    static void InProcess(Action<string> test)
-    {
-        string saved = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
-        string server = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        using (PlayerRun storage = new PlayerRun())
-        {
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", storage.DataPath);
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-            try
-            {
-                test(storage.DataPath);
-            }
-            finally
-            {
-                Engine.Reset();
-                Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saved);
-                Environment.SetEnvironmentVariable("GAME_SERVER_URL", server);
-            }
-        }
     }
 }

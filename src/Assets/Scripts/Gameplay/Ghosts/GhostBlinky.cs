@@ -17,6 +17,15 @@ public class GhostBlinky : Ghost
 		return new Vector2(mazeRect.xMax - 2.5f, mazeRect.yMax + 2.5f);
 	}
 
+	// a ghost's place in the maze data (StageMazeData.m_arrGhostsList)
+	public static Vector2 GetStaticStartPosition(EGhostID eGhostId)
+	{
+		StageMazeData pStageMazeData = Logics.GetGameplayDataManager().GetStageMazeData();
+		GhostData pGhostData = System.Array.Find(pStageMazeData.m_arrGhostsList, x => x.m_eGhostId == eGhostId);
+		int nTileIdx = pStageMazeData.GetTileIdx(pGhostData.m_nRowPosition, pGhostData.m_nColumnPosition);
+		return LogicsManager.Instance.GetLogics().pStageMaze.m_arrStageMazeTiles[nTileIdx].GetSubPosition(pGhostData.m_eTileSubpositionType);
+	}
+
 	public override void Init(GhostData pGhostData, int nUniqueID)
 	{
 		base.Init(pGhostData, nUniqueID);
@@ -40,11 +49,7 @@ public class GhostBlinky : Ghost
 
 	public override void CalculateStartPosition()
 	{
-		// the ghost's place in the maze data (StageMazeData.m_arrGhostsList)
-		StageMazeData pStageMazeData = Logics.GetGameplayDataManager().GetStageMazeData();
-		GhostData pGhostData = System.Array.Find(pStageMazeData.m_arrGhostsList, x => x.m_eGhostId == ghostId);
-		int nTileIdx = pStageMazeData.GetTileIdx(pGhostData.m_nRowPosition, pGhostData.m_nColumnPosition);
-		positionStart = LogicsManager.Instance.GetLogics().pStageMaze.m_arrStageMazeTiles[nTileIdx].GetSubPosition(pGhostData.m_eTileSubpositionType);
+		positionStart = GhostBlinky.GetStaticStartPosition(ghostId);
 	}
 
 	public override void CalculateInNestPosition()

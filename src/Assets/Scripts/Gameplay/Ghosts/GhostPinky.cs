@@ -19,11 +19,7 @@ public class GhostPinky : Ghost
 
 	public override void CalculateStartPosition()
 	{
-		// the ghost's place in the maze data (StageMazeData.m_arrGhostsList)
-		StageMazeData pStageMazeData = Logics.GetGameplayDataManager().GetStageMazeData();
-		GhostData pGhostData = System.Array.Find(pStageMazeData.m_arrGhostsList, x => x.m_eGhostId == ghostId);
-		int nTileIdx = pStageMazeData.GetTileIdx(pGhostData.m_nRowPosition, pGhostData.m_nColumnPosition);
-		positionStart = LogicsManager.Instance.GetLogics().pStageMaze.m_arrStageMazeTiles[nTileIdx].GetSubPosition(pGhostData.m_eTileSubpositionType);
+		positionStart = GhostBlinky.GetStaticStartPosition(ghostId);
 	}
 
 	public override void CalculateInNestPosition()
