@@ -28,6 +28,21 @@ public class MainMenuTests
                 Assert.StartsWith("screen: MENU_SURVEY_POPUP (over MENU_SCREEN_MAIN)\n", survey);
                 Assert.Contains("text: " + txt.SURVEY_TITLE.str + "\n", survey);
                 Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", p.Do("tap Close"));      // X closes the survey
+                Assert.StartsWith("screen: MENU_SCREEN_SAGA\n", p.Do("tap Saga"));
+                Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", p.Do("tap BACK"));
+                Assert.StartsWith("screen: MENU_SCREEN_CLASSIC_INTRO\n", p.Do("tap Classic"));
+                Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", p.Do("tap BACK"));
+                // the mazes list (a debug screen) starts any maze of the list
+                string mazes = p.Do("tap MAZES");
+                Assert.StartsWith("screen: MENU_SCREEN_MAZES\n", mazes);
+                Assert.Contains("text: Classic\ntext: Saga 1\n", mazes);
+                string maze = p.Do("tap Saga 1");
+                Assert.StartsWith("screen: MENU_SCREEN_INGAME\n", maze);
+                Assert.Contains("\npellets left: ", maze);
+                p.Do("tap Pause");
+                p.Do("tap HOME");
+                Assert.StartsWith("screen: MENU_SCREEN_MAZES\n", p.Do("tap " + txt.ABANDON_GAME_YES.str));
+                Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", p.Do("tap BACK"));
                 Assert.Contains("Sound (off)", p.Do("tap Sound"));
                 string quit = p.Do("key Escape");
                 Assert.StartsWith("screen: MENU_POPUP_QUIT_CONFIRM (over MENU_SCREEN_MAIN)\n", quit);
