@@ -4,6 +4,7 @@
 // in line, the alien drops a mine. The intro's hat choice starts a level with that hat.
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class HatsTests
@@ -38,7 +39,10 @@ public class HatsTests
             // level 2: the intro's tutorial picks the pirate hat; the level starts with it, uncharged, and drops parrots
             string game = MazeBot.StartSagaLevel(p, 2);
             Assert.Contains("\nhat: HAT_PIRATE charge 0/15\n", game);
-            Assert.Contains(MazeBot.Play(p, MazeBot.SagaGame(2)), x => x.Contains("\nobject HAT_PIRATE__PARROT: "));
+            level = MazeBot.Play(p, MazeBot.SagaGame(2));
+            Assert.Contains(level, x => x.Contains("\nobject HAT_PIRATE__PARROT: "));
+            // a parrot waits idle and freezes the first ghost that walks into it
+            Assert.Contains(level, x => Regex.IsMatch(x, @"\nghost \w+: row \d+ col \d+ FRIGHTENED_PARROT "));
 
             // level 3: Zeus found; charged, Pac-Man's lightning stuns the ghosts
             MazeBot.StartSagaLevel(p, 3);
@@ -59,11 +63,14 @@ public class HatsTests
             Assert.Contains("\nhat: HAT_MAGICIAN charge 0/10 spells 0\n", game);
             Assert.Contains(MazeBot.Play(p, MazeBot.SagaGame(5)), x => x.Contains("\nobject HAT_MAGICIAN__SPELL: "));
 
-            // level 6: the alien found; charged, a mine on Pac-Man's tile
+            // level 6: the alien found; charged, a mine on Pac-Man's tile, which waits and traps the ghost that steps on it (Pac-Man
+            // keeps by the mine)
             MazeBot.StartSagaLevel(p, 6);
-            level = MazeBot.Play(p, MazeBot.SagaGame(6));
+            level = MazeBot.Play(p, MazeBot.SagaGame(6), until: x => x.Contains("\nobject HAT_ALIEN__MINE: "));
             Found(level, "ALIEN", "10/15");
-            Assert.Contains(level, x => x.Contains("\nhat: HAT_ALIEN charge 0/15\n") && x.Contains("\nobject HAT_ALIEN__MINE: "));
+            Assert.Contains("\nhat: HAT_ALIEN charge 0/15\n", level.Last());
+            level = MazeBot.Play(p, MazeBot.SagaGame(6), until: x => x.Contains(" FRIGHTENED_KILLED_BY_MINE "), chase: "HAT_ALIEN__MINE", maxSteps: 1000);
+            Assert.Matches(@"\nghost \w+: row \d+ col \d+ FRIGHTENED_KILLED_BY_MINE ", level.Last());
             Assert.DoesNotContain("[Exception]", p.Errors.ToString());
         }
     }

@@ -1,8 +1,9 @@
-// one animation per state from START to TRAP (Mine.InitAnimation); SIZE counts them
+// one animation per state from START to TRAP (Mine.InitAnimation); SIZE counts them;
+// NULL, the state before any other, is the first state, which the idle check counts
 public enum EMineState
 {
-    NULL = -1,
     START,
+    NULL = START,
     IDLE,
     END,
     TRAP,

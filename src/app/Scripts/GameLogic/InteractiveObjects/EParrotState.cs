@@ -1,8 +1,9 @@
-// one animation per state from IDLE_SPAWN to ATTACK_END (Parrot.InitAnimation); SIZE counts them
+// one animation per state from IDLE_SPAWN to ATTACK_END (Parrot.InitAnimation); SIZE counts them;
+// NULL, the state before any other, is the first state, which the idle check counts
 public enum EParrotState
 {
-    NULL = -1,
     IDLE_SPAWN,
+    NULL = IDLE_SPAWN,
     IDLE_IDLE,
     IDLE_END,
     ATTACK_START,

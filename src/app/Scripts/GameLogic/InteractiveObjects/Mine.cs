@@ -111,11 +111,12 @@ public class Mine : InteractiveObject
 
     public override bool OnCollidedWithGhost(Ghost pGhost)
     {
-        bool bPickedUpItem = base.OnCollidedWithGhost(pGhost);
+        bool bPickedUpItem = false;
         bool bDead = false;
 
         if (IsMineInIdleMode() && pGhost.crtState == Ghost.EState.NORMAL)
         {
+            bPickedUpItem = base.OnCollidedWithGhost(pGhost);
             pGhost.SetFrightenedKilledByMine(m_arrAnimDuration[3] * fDestroyAttackedObjectsTimePercent, this.gameObject.transform.position);
             StartDestroy();
         }
