@@ -42,6 +42,10 @@ public class MainMenuTests
                 p.Do("tap Pause");
                 p.Do("tap HOME");
                 Assert.StartsWith("screen: MENU_SCREEN_MAZES\n", p.Do("tap " + txt.ABANDON_GAME_YES.str));
+                // a maze lost, its continue declined (X), or lost again with no continue left: back to the list
+                Assert.StartsWith("screen: MENU_POPUP_CONTINUE (over MENU_SCREEN_INGAME)\n", Lose(p, "Saga 1", 0));
+                Assert.StartsWith("screen: MENU_SCREEN_MAZES\n", p.Do("tap Close"));
+                Assert.StartsWith("screen: MENU_SCREEN_MAZES\n", Lose(p, "Saga 1", 3));
                 Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", p.Do("tap BACK"));
                 Assert.Contains("Sound (off)", p.Do("tap Sound"));
                 string quit = p.Do("key Escape");
@@ -59,6 +63,20 @@ public class MainMenuTests
             Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", again[1]);
             Assert.Contains("Sound (off)", again[1]);
         }
+    }
+
+    // A maze of the mazes list started and left to the ghosts: each continue offered is taken until `continues` are; returns
+    // the next continue popup, or where the game ends.
+    static string Lose(LivePlayer p, string maze, int continues)
+    {
+        string s = p.Do("tap " + maze);
+        for (int i = 0; i < 600 && s.Contains("MENU_SCREEN_INGAME") && !(s.StartsWith("screen: MENU_POPUP_CONTINUE") && continues == 0); i++)
+        {
+            bool more = s.StartsWith("screen: MENU_POPUP_CONTINUE");
+            s = p.Do(more ? "tap Continue" : s.StartsWith("screen: MENU_POPUP_TUTORIAL") ? "tap HintOk" : "wait 1");
+            continues -= more ? 1 : 0;
+        }
+        return s;
     }
 
     // Help from the main menu: the page with its tutorial block, the version and player id; a maze variation's explanation;

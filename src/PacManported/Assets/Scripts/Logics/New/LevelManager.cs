@@ -1042,6 +1042,10 @@ public class LevelManager : MonoBehaviour
             MenuManager.Instance.Get_ClassicResultsMenu().m_eEndGameType = EEndGameType.LOSE;
             MenuManager.Instance.SetNextScreen(EMenuScreenType.MENU_SCREEN_CLASSIC_RESULTS, false, true);
         }
+        else if(eGameType == EGameType.GAME_TYPE_MAZES)
+        {
+            MenuManager.Instance.SetNextScreen(EMenuScreenType.MENU_SCREEN_MAZES, false, true);
+        }
 
         SpecificAudioManager.Instance.OnFromGameplayToMenu();
     }

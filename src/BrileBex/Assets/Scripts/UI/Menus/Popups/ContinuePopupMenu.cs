@@ -152,6 +152,10 @@ public class ContinuePopupMenu : MenuScreen
             MenuManager.Instance.Get_ClassicResultsMenu().m_eEndGameType = EEndGameType.LOSE;
             MenuManager.Instance.SetNextScreen(EMenuScreenType.MENU_SCREEN_CLASSIC_RESULTS, false, true);
         }
+        else if (eLast == EGameType.GAME_TYPE_MAZES)
+        {
+            MenuManager.Instance.SetNextScreen(EMenuScreenType.MENU_SCREEN_MAZES, false, true);
+        }
 
         SpecificAudioManager.Instance.OnFromGameplayToMenu();
     }
