@@ -195,9 +195,14 @@ public static class Display
     }
 
     // The name an object is shown and tapped by: a prefab instance made by a PrefabInstance holder goes by the holder's
-    // name, any other instance by its prefab's name ("(Clone)" dropped).
+    // name, a Help variation button by its variation, any other instance by its prefab's name ("(Clone)" dropped).
     public static string NameOf(GameObject go)
     {
+        ButtonHelpVariation variation = go.GetComponent<ButtonHelpVariation>();
+        if (variation != null)
+        {
+            return variation.m_eType.ToString();
+        }
         string name = go.name;
         if (name.EndsWith("(Clone)"))
         {

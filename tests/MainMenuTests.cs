@@ -94,12 +94,16 @@ public class MainMenuTests
             Assert.Contains("text: " + txt.HELP_MENU_TITLE.str + "\ntext: " + txt.HELP_GAMEPLAY_TUTORIAL.str + "\n", help);
             Assert.Contains("text: " + txt.HELP_SAGA_BASICS_CLEAR_MAZE.str + "\n", help);
             Assert.Contains("text: " + txt.HELP_CLASSIC_CHECK_POINT.str + "\ntext: " + txt.HELP_CLIENT_VERSION.str + " 1.0\ntext: PID: ", help);
-            Assert.Contains("tap: PlayTutorial, HAT_PIRATE, HAT_ZEUS, HAT_MAGICIAN, HAT_ALIEN, ButtonHelpVariation, ", help);
+            Assert.Contains("tap: PlayTutorial, HAT_PIRATE, HAT_ZEUS, HAT_MAGICIAN, HAT_ALIEN, MOVING_FRUIT, MOVING_BAD_FRUIT, ", help);
 
-            string variation = p.Do("tap ButtonHelpVariation");
-            Assert.StartsWith("screen: MENU_POPUP_HELP_VARIATION (over MENU_SCREEN_HELP)\n", variation);
-            Assert.Contains("text: " + txt.TUTORIAL_DESC_GAMEPLAY_VAR_TIMED_LEVEL.str + "\n", variation);
-            Assert.StartsWith("screen: MENU_SCREEN_HELP\n", p.Do("tap " + txt.OK.str));
+            // each variation's page, by the variation's name
+            foreach ((string name, string desc) in new[] { ("TIMED_LEVEL", txt.TUTORIAL_DESC_GAMEPLAY_VAR_TIMED_LEVEL.str), ("PORTAL", txt.TUTORIAL_DESC_GAMEPLAY_VAR_PORTAL.str) })
+            {
+                string variation = p.Do("tap " + name);
+                Assert.StartsWith("screen: MENU_POPUP_HELP_VARIATION (over MENU_SCREEN_HELP)\n", variation);
+                Assert.Contains("text: " + desc + "\n", variation);
+                Assert.StartsWith("screen: MENU_SCREEN_HELP\n", p.Do("tap " + txt.OK.str));
+            }
             string hat = p.Do("tap PIRATE");
             Assert.StartsWith("screen: MENU_POPUP_HAT_INTRO (over MENU_SCREEN_HELP)\n", hat);
             Assert.Contains("text: " + txt.HAT_DESC_PIRATE.str + "\n", hat);

@@ -152,6 +152,17 @@ public class MazeObjectsTests
             Assert.Contains("\ntimer: 0\n", over);
             Assert.DoesNotMatch(@"\npacman: [^\n]*DYING", over);                  // the time ran out, not his last life
             Assert.DoesNotContain("[Exception]", p.Errors.ToString());
+
+            // each variation the saved profile marks seen was shown (those new in one maze one at a time, over the maze loads)
+            p.Do("quit");
+            List<string> shown = Screens.Of(p.Output.ToString()).Where(x => x.StartsWith("screen: MENU_POPUP_TUTORIAL_GAMEPLAY_VARIATION")).ToList();
+            List<ETutorialType> seen = ServicesTests.ReadProfile(run).m_arrTutorialEntities.Where(t => t.m_eType >= ETutorialType.MOVING_FRUIT && t.m_eType <= ETutorialType.TIMED_LEVEL && t.m_nCount == 0).Select(t => t.m_eType).ToList();
+            Assert.NotEmpty(seen);
+            foreach (ETutorialType t in seen)
+            {
+                string desc = ((TextEntity)typeof(TextsData).GetField("TUTORIAL_DESC_GAMEPLAY_VAR_" + t).GetValue(txt)).str.Split('$')[0];
+                Assert.Contains(shown, x => x.Contains("\ntext: " + desc));
+            }
         }
     }
 }

@@ -161,7 +161,7 @@ public class ServicesTests
         }
     }
 
-    static PlayerProgressRMSData ReadProfile(PlayerRun player)
+    internal static PlayerProgressRMSData ReadProfile(PlayerRun player)
     {
         return JsonUtility.FromJson<PlayerProgressRMSData>(File.ReadAllText(Path.Combine(player.DataPath, "player_progress.dat")));
     }

@@ -8,6 +8,9 @@ public class TutorialGameplayVariationPopupMenu : MenuScreen
 
 	public static void Show(ETutorialType eTutorialType)
 	{
+		if (MenuManager.Instance.Get_TutorialGameplayVariationPopupMenu().m_eTutorialType != ETutorialType.NONE)
+			return;
+
 		MenuManager.Instance.Get_TutorialGameplayVariationPopupMenu().Set(eTutorialType);
 		MenuManager.Instance.SetNextScreen(EMenuScreenType.MENU_POPUP_TUTORIAL_GAMEPLAY_VARIATION, true, false);
 	}
@@ -33,6 +36,7 @@ public class TutorialGameplayVariationPopupMenu : MenuScreen
 		SpecificAudioManager.Instance.OnButtonPress();
 
 		Statistics.OnEventTutorial(m_eTutorialType, false);
+		m_eTutorialType = ETutorialType.NONE;
 		
 		LogicsManager.Instance.GetLogics().pLevelManager.OnClosePopup();
 
