@@ -41,15 +41,21 @@ public class Game
                 case "swipe": Swipe(arg); break;
                 case "key": Key(arg); break;
                 case "wait":
+                case "background":
                     float seconds;
                     if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0f)
                     {
-                        return "? wait needs a number of seconds";
+                        return "? " + verb + " needs a number of seconds";
                     }
-                    Wait(seconds);
-                    break;
+                    if (verb == "wait")
+                    {
+                        Wait(seconds);
+                        break;
+                    }
+                    Background(seconds);
+                    return Show();
                 case "quit": Quit(); break;
-                default: return "? unknown command \"" + verb + "\" (tap NAME, swipe up|down|left|right, key NAME, wait SECONDS, show, quit)";
+                default: return "? unknown command \"" + verb + "\" (tap NAME, swipe up|down|left|right, key NAME, wait SECONDS, background SECONDS, show, quit)";
             }
         }
         catch (ArgumentException e)
@@ -163,13 +169,24 @@ public class Game
 
     public void Wait(float seconds) => Frames(seconds);
 
-    // Closes the app as the phone does: it goes to the background, then quits.
+    // The phone's app switch: the app goes to the background, the device's clock moves on while no frame runs, then the app
+    // comes back to the front.
+    public void Background(float seconds)
+    {
+        Engine.Pause(true);
+        Engine.PassTime(seconds);
+        Engine.Pause(false);
+        Frames(0.5f);
+    }
+
+    // Closes the app as the phone does when it is swiped away: it goes to the background, then the process ends (the game's
+    // own quit, Application.Quit, is what sends OnApplicationQuit).
     public void Quit()
     {
         if (!Quitted)
         {
             Engine.Pause(true);
-            Application.Quit();
+            Engine.Close();
         }
     }
 

@@ -62,8 +62,9 @@ public class ServicesTests
         }
     }
 
-    // 3. When the app pauses the come-back, free-chest and full-stamina notifications go to the device (the Android
-    //    stand-in records them) and to the cache file; when it comes back they are cancelled.
+    // 3. When the app goes to the background the come-back, free-chest and full-stamina notifications go to the device (the
+    //    Android stand-in records them) once each; when it comes back they are cancelled. Swiped away from the background,
+    //    the app leaves each in the device's file once.
     [Fact]
     public void PausingSchedulesTheNotificationsAndResumingCancelsThem()
     {
@@ -75,7 +76,7 @@ public class ServicesTests
             PlayerProgressManager.UpdateEntityInventoryAmount(EEntityInventory.STAMINA_SAGA, -1, false);
             game.Wait(1f);
 
-            Engine.Pause(true);
+            game.Run("background 60");
 
             TextsData txt = GlobalDataManager.TXT;
             string[] expected = { txt.NOTIF_INACTIVITY_1_TITLE.str, txt.NOTIF_INACTIVITY_2_TITLE.str, txt.NOTIF_INACTIVITY_3_TITLE.str,
@@ -83,16 +84,14 @@ public class ServicesTests
             List<Engine.AndroidCall> sent = Engine.AndroidCalls.Where(c => c.Method == "SetNotification").ToList();
             Assert.Equal(expected.OrderBy(t => t), sent.Select(c => (string)c.Args[2]).OrderBy(t => t));
             Assert.All(sent, c => Assert.True((long)c.Args[1] > 0));
-            string cacheFile = Path.Combine(folder, "local_notifications.dat");
-            LocalNotificationManager.NotificationsCache cache = JsonUtility.FromJson<LocalNotificationManager.NotificationsCache>(File.ReadAllText(cacheFile));
-            Assert.Equal(expected.OrderBy(t => t), cache.notificationsList.Select(n => n.title).OrderBy(t => t));
-
-            Engine.Pause(false);
-            game.Wait(0.1f);
-
             List<object> cancelled = Engine.AndroidCalls.Where(c => c.Method == "CancelNotification").Select(c => c.Args[0]).ToList();
             Assert.Equal(sent.Select(c => c.Args[0]).OrderBy(id => id), cancelled.OrderBy(id => id));
+            string cacheFile = Path.Combine(folder, "local_notifications.dat");
             Assert.Empty(JsonUtility.FromJson<LocalNotificationManager.NotificationsCache>(File.ReadAllText(cacheFile)).notificationsList);
+
+            game.Run("quit");
+            LocalNotificationManager.NotificationsCache cache = JsonUtility.FromJson<LocalNotificationManager.NotificationsCache>(File.ReadAllText(cacheFile));
+            Assert.Equal(expected.OrderBy(t => t), cache.notificationsList.Select(n => n.title).OrderBy(t => t));
             Assert.Empty(Engine.Exceptions);
         });
     }

@@ -80,7 +80,13 @@ namespace UnityEngine
         public static void Pause(bool paused) => Lifecycle.Pause(paused);
         public static void Focus(bool focused) => Lifecycle.Focus(focused);
 
-        // Set once Application.Quit has run (OnApplicationQuit sent); the host ends its loop.
+        // Time spent in the background: the device's clock (realtimeSinceStartup) moves on while no frame runs.
+        public static void PassTime(float seconds) => Time.s_unscaledTime += seconds;
+
+        // The process ends, as the phone ends an app swiped away from the background: the scripts hear nothing.
+        public static void Close() => Lifecycle.s_quit = true;
+
+        // Set once Application.Quit has run (OnApplicationQuit sent) or Close; the host ends its loop.
         public static bool QuitRequested => Lifecycle.s_quit;
 
         // ---- input for the coming frame ----
