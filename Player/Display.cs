@@ -1,5 +1,7 @@
-// The phone's screen: what the player sees, as text: the current screen, the visible texts and what can be tapped.
+// The phone's screen: what the player sees, as text: the current screen, the visible texts and what can be tapped; and
+// what the phone plays and the pages it opens.
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -47,6 +49,37 @@ public static class Display
         }
         return sb.ToString();
     }
+
+    // "sound: music CLIP; CLIP, CLIP": the looping clips playing and the clips started since Engine.PlayedClips[from] (none
+    // with the sound off).
+    public static string Sound(int from)
+    {
+        List<string> music = new List<string>();
+        foreach (GameObject go in Walk())
+        {
+            foreach (AudioSource a in go.GetComponents<AudioSource>())
+            {
+                if (a.isPlaying && a.loop)
+                {
+                    music.Add(a.clip.name);
+                }
+            }
+        }
+        List<string> started = Engine.PlayedClips.Skip(from).Select(c => c.name).Where(n => !music.Contains(n)).ToList();
+        List<string> parts = new List<string>();
+        if (music.Count > 0)
+        {
+            parts.Add("music " + string.Join(", ", music));
+        }
+        if (started.Count > 0)
+        {
+            parts.Add(string.Join(", ", started));
+        }
+        return parts.Count > 0 ? "\nsound: " + string.Join("; ", parts) : "";
+    }
+
+    // "page opened: URL" for each page opened since Engine.OpenedUrls[from].
+    public static string Pages(int from) => string.Concat(Engine.OpenedUrls.Skip(from).Select(url => "\npage opened: " + url));
 
     public static string Flat(string s) => s.Replace("\r\n", " ").Replace('\n', ' ').Replace('\r', ' ').Trim();
 

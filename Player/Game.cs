@@ -7,6 +7,7 @@ using UnityEngine;
 public class Game
 {
     string m_sLastShown;
+    int m_nClipsHeard, m_nPagesOpened;
 
     public bool Quitted => Engine.QuitRequested;
 
@@ -66,7 +67,7 @@ public class Game
         {
             return "the game has closed";
         }
-        string screen = Display.Describe();
+        string screen = Describe();
         if (screen == m_sLastShown)
         {
             return "";
@@ -77,8 +78,17 @@ public class Game
 
     public string Show()
     {
-        m_sLastShown = Display.Describe();
+        m_sLastShown = Describe();
         return m_sLastShown;
+    }
+
+    // The screen, then what the phone did since the last look: its sound, the pages it opened.
+    string Describe()
+    {
+        string screen = Display.Describe() + Display.Sound(m_nClipsHeard) + Display.Pages(m_nPagesOpened);
+        m_nClipsHeard = Engine.PlayedClips.Count;
+        m_nPagesOpened = Engine.OpenedUrls.Count;
+        return screen;
     }
 
     // A finger on the object named name (case-insensitive) or showing the text name: if several, the tappable one drawn last.

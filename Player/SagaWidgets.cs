@@ -42,9 +42,11 @@ public static class SagaWidgets
     });
 
     // The level's goal: the goal icon and text ("Score 450 points"), the progress ("0 / 450") and the world item it wins;
-    // its animation (neutral, completed, failed) ends with OnAnimEnded, which the win results wait for.
-    public static GameObject InfoGoalUI() => Ui.Once("InfoGoalUI", go =>
+    // its animation (neutral, completed, failed) ends with OnAnimEnded, which the win results wait for. The win results' prefab
+    // holds it inactive (active false): the screen turns it on when its animation reaches the goal.
+    public static GameObject InfoGoalUI(bool active = true) => Ui.Once(active ? "InfoGoalUI" : "InfoGoalUI (inactive)", go =>
     {
+        go.SetActive(active);
         ((RectTransform)go.transform).sizeDelta = new Vector2(900f, 300f);
         Ui.Canvas(go);
         go.AddComponent<Image>().sprite = Ui.Sprite("info_goal_bg");

@@ -168,7 +168,10 @@ public static class Widgets
             bar.m_arrTopBarButtons.Add(new TopBarInventoryButtonPropr { m_eButtonType = t, m_pObjParentBtn = Ui.Holder(go, t.ToString(), ButtonTopBarInventory()) });
         }
         bar.m_pTransactionAnimObj = Ui.Panel(go, "Transaction");
-        Ui.Text(bar.m_pTransactionAnimObj, "Diff");
+        // the amount shows during the transaction only (the controller's ShowParts); its object stays on for the script
+        Text diff = Ui.Text(bar.m_pTransactionAnimObj, "Diff");
+        diff.enabled = false;
+        go.AddComponent<AnimatedParts>().m_arrEnabled.Add(diff);
     });
 
     public static void TopBar(MenuScreen screen, params EEntityInventory[] types)

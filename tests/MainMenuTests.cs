@@ -28,6 +28,12 @@ public class MainMenuTests
                 Assert.StartsWith("screen: MENU_SURVEY_POPUP (over MENU_SCREEN_MAIN)\n", survey);
                 Assert.Contains("text: " + txt.SURVEY_TITLE.str + "\n", survey);
                 Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", p.Do("tap Close"));      // X closes the survey
+                p.Do("tap Survey");
+                survey = p.Do("tap " + txt.SURVEY_BTN.str);                           // the survey's page opens, the reward waits
+                Assert.StartsWith("screen: MENU_SURVEY_POPUP (over MENU_SCREEN_MAIN)\n", survey);
+                Assert.Contains("text: " + txt.SURVEY_REWARD_TITLE.str + "\n", survey);
+                Assert.Contains("\npage opened: https://www.surveymonkey.com/r/SURVEY_ID", p.Output.ToString());
+                Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", p.Do("tap " + txt.CLAIM.str));
                 Assert.StartsWith("screen: MENU_SCREEN_SAGA\n", p.Do("tap Saga"));
                 Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", p.Do("tap BACK"));
                 Assert.StartsWith("screen: MENU_SCREEN_CLASSIC_INTRO\n", p.Do("tap Classic"));

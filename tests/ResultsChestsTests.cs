@@ -89,7 +89,7 @@ public class ResultsChestsTests
             int win = Find(s, 0, "screen: MENU_SCREEN_SAGA_MAZE_WIN_RESULTS\n", "text: " + txt.TAP_TO_OPEN.str + "\n");
             string score = Score(s.Last(x => x.StartsWith("screen: MENU_SCREEN_INGAME\n") && x.Contains("pellets left: 0\n")));
             Assert.Contains("text: " + txt.MAZE_TITLE.str.Replace("$X$", "1") + "\n", s[win]);
-            Assert.Contains("text: " + txt.GOAL_GET_X_SCORE.str.Replace("$X$", "300") + "\n", s[win]);
+            Assert.Contains("text: " + txt.GOAL_GET_X_SCORE.str.Replace("$X$", "300") + "\ntext: " + score + " / 300\n", s[win]);
             Assert.Contains("text: " + txt.SCORE_TITLE.str + "\ntext: " + score + "\n", s[win]);
             string chests = string.Join("", new[] { 100, 600, 1200 }.Select(c => "text: " + c + "\n" + (c == new[] { 100, 600, 1200 }.Last(x => x <= int.Parse(score)) ? "text: " + txt.TAP_TO_OPEN.str + "\n" : "")));
             Assert.Contains(chests, s[win]);                                    // the best chest the score reached is won

@@ -219,7 +219,9 @@ public class SagaTests
             Assert.Matches("text: " + txt.TITLE_AVAILABLE_STAMINA_SAGA.str + "\ntext: 4/5\ntext: " + txt.TIME_TO_NEXT_STAMINA_UNIT.str
                 + "\ntext: \\d\\d:\\d\\d\ntext: 10\ntext: " + txt.REFILL.str + "\ntap: Refill, Close\n", s);
             Assert.Contains("text: " + txt.TITLE_FULL_STAMINA_SAGA.str + "\n", p.Do("tap Refill"));
-            Assert.Matches("^screen: MENU_SCREEN_SAGA_MAZE_INTRO\ntext: 5\n", p.Do("wait 2"));
+            s = p.Do("wait 2");
+            Assert.Matches("^screen: MENU_SCREEN_SAGA_MAZE_INTRO\ntext: 5\n", s);
+            Assert.DoesNotContain("text: -10\n", s);                          // the top bar shows the amount spent only while it counts
             Assert.Contains("text: " + txt.TITLE_FULL_STAMINA_TOURNAMENT.str + "\n", p.Do("tap STAMINA_TOURNAMENT"));
             p.Do("wait 2");
 

@@ -28,6 +28,7 @@ public class ServicesTests
             Assert.Contains("first_launch_rewards(ts=", log);
             Assert.Contains("splash_tap_to_play_tap(ts=", log);
             Assert.Contains("game_started(ts=", log);
+            Assert.Contains("adjust_campaign(ts=", log);                       // Adjust's attribution (organic) once it started
             // offline (no GAME_SERVER_URL, no player id): TransportMSA keeps them, saved by RMSEventsMSA at the pause
             EventsMSARMSData queue = JsonUtility.FromJson<EventsMSARMSData>(File.ReadAllText(Path.Combine(player.DataPath, "rms_events_msa.dat")));
             List<string> queued = queue.m_arrEvents.Select(e => e.m_sName).ToList();
@@ -106,11 +107,17 @@ public class ServicesTests
             Game game = new Game();
             SpecificAudioManager sounds = SpecificAudioManager.Instance;
             Assert.Equal(new[] { sounds.audioBackgroundMenu.name }, Playing());
+            Assert.Contains("\nsound: music " + sounds.audioBackgroundMenu.name + "\n", game.Show() + "\n");
 
-            game.Run("tap TitleScreen");
+            string level = game.Run("tap TitleScreen") + game.Run("wait 3");
             Assert.Contains(sounds.soundStartNewGame, Engine.PlayedClips);
+            Assert.Contains(sounds.soundStartNewGame.name, level);
+            Assert.Matches(@"\nsound: music \w+", level);
+            Assert.DoesNotContain("music " + sounds.audioBackgroundMenu.name, level);
             Assert.Contains("Sound (on)", game.Run("tap Pause"));
-            Assert.Contains("Sound (off)", game.Run("tap Sound"));
+            string off = game.Run("tap Sound");
+            Assert.Contains("Sound (off)", off);
+            Assert.DoesNotContain("\nsound: ", off + game.Run("wait 1") + game.Show());
             Assert.Empty(Playing());
             game.Run("tap Sound");
             Assert.Equal(new[] { sounds.audioBackgroundMenu.name }, Playing());

@@ -12,7 +12,7 @@ public static class ResultsMenusPrefab
         GameObject go = s.gameObject;
         go.AddComponent<Image>().sprite = Ui.Sprite("results_win_bg");
         LevelTitle(go);
-        s.m_pObjParentInfoGoal = Ui.Holder(go, "Goal", SagaWidgets.InfoGoalUI());
+        s.m_pObjParentInfoGoal = Ui.Holder(go, "Goal", SagaWidgets.InfoGoalUI(false));
         s.m_pObjParentScoreWidget = Ui.Holder(go, "Score", ChestWidgets.ScoreResultsWidget());
         // tapped to open the chest won: the screen's pointer handlers look for it under the finger
         s.m_pParentPrefScoreChestBar = Ui.Holder(go, "ScoreChests", ChestWidgets.ScoreChestsBar());

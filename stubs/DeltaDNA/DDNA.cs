@@ -1,12 +1,11 @@
-// Stand-in for the DeltaDNA SDK's DDNA: keeps the settings it is given and records each event (no network).
-using System.Collections.Generic;
+// Stand-in for the DeltaDNA SDK's DDNA: keeps the settings it is given and logs each event recorded (no network).
+using System.Linq;
+using UnityEngine;
 
 namespace DeltaDNA
 {
     public class DDNA : Singleton<DDNA>
     {
-        public readonly List<(string Name, Dictionary<string, object> Parameters)> RecordedEvents = new List<(string Name, Dictionary<string, object> Parameters)>();
-
         public string ClientVersion { get; set; }
         public string HashSecret { get; set; }
         public Logger.Level LoggingLevel { get; private set; }
@@ -30,7 +29,7 @@ namespace DeltaDNA
 
         public void RecordEvent<T>(T gameEvent) where T : GameEvent<T>
         {
-            RecordedEvents.Add((gameEvent.Name, new Dictionary<string, object>(gameEvent.Parameters)));
+            Debug.Log("[DDNA] Recorded event " + gameEvent.Name + " " + string.Join(", ", gameEvent.Parameters.Select(p => p.Key + "=" + p.Value)));
         }
     }
 }

@@ -1,12 +1,12 @@
-// Stand-in for the Flurry plugin's Flurry: keeps the session settings and records each logged event (no network).
+// Stand-in for the Flurry plugin's Flurry: keeps the session settings and logs each event it is handed (no network).
 using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 
 namespace Analytics
 {
     public sealed class Flurry : MonoSingleton<Flurry>, IAnalytics
     {
-        public readonly List<(string Name, Dictionary<string, string> Parameters)> LoggedEvents = new List<(string Name, Dictionary<string, string> Parameters)>();
-
         public string ApiKeyIOS { get; private set; }
         public string ApiKeyAndroid { get; private set; }
         public string UserID { get; private set; }
@@ -32,12 +32,12 @@ namespace Analytics
 
         public void LogEvent(string eventName)
         {
-            LoggedEvents.Add((eventName, new Dictionary<string, string>()));
+            Debug.Log("[Flurry] Logged event " + eventName);
         }
 
         public void LogEvent(string eventName, Dictionary<string, string> parameters)
         {
-            LoggedEvents.Add((eventName, new Dictionary<string, string>(parameters)));
+            Debug.Log("[Flurry] Logged event " + eventName + " " + string.Join(", ", parameters.Select(p => p.Key + "=" + p.Value)));
         }
     }
 }

@@ -25,7 +25,7 @@ namespace UnityEngine
             }
         }
 
-        public static void OpenURL(string url) { Engine.LastOpenedUrl = url; }
+        public static void OpenURL(string url) { Engine.OpenedUrls.Add(url); }
 
         // Sends OnApplicationQuit to the scripts once and asks the host to end its loop (Engine.QuitRequested).
         public static void Quit() { Lifecycle.Quit(); }

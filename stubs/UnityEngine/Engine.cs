@@ -25,7 +25,7 @@ namespace UnityEngine
             Input.Reset();
             Random.InitState(0);
             EventSystem.ResetPointer();
-            LastOpenedUrl = null;
+            OpenedUrls.Clear();
             PlayedClips.Clear();
             AndroidCalls.Clear();
             Exceptions.Clear();
@@ -110,7 +110,8 @@ namespace UnityEngine
 
         // ---- what the game handed to the device ----
 
-        public static string LastOpenedUrl { get; internal set; }
+        // Every page Application.OpenURL opened, in order.
+        public static readonly List<string> OpenedUrls = new List<string>();
 
         // Every clip an AudioSource started with Play, in order.
         public static readonly List<AudioClip> PlayedClips = new List<AudioClip>();
