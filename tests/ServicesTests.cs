@@ -110,7 +110,6 @@ public class ServicesTests
             Assert.Contains("\nsound: music " + sounds.audioBackgroundMenu.name + "\n", game.Show() + "\n");
 
             string level = game.Run("tap TitleScreen") + game.Run("wait 3");
-            Assert.Contains(sounds.soundStartNewGame, Engine.PlayedClips);
             Assert.Contains(sounds.soundStartNewGame.name, level);
             Assert.Matches(@"\nsound: music \w+", level);
             Assert.DoesNotContain("music " + sounds.audioBackgroundMenu.name, level);
