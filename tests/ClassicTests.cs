@@ -1,7 +1,7 @@
 // Menus job 9, the classic mode, from the main menu (a new player's, played once: MazeBot.MainMenuProfile): its intro (the
 // tier chests, a quarter a game, the quarters pack), and its play: stage after stage, the tier chest shown on the HUD as a
 // chest stage is cleared, the pause menu and back, then game over: the continue popup, declined, and the classic results
-// with the score (the HUD's high score) and the tier chests won.
+// with the score (the HUD's high score) and the tier chests won, then HOME, the score loop stopped.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -57,6 +57,18 @@ public class ClassicTests
             }
             Assert.Contains("text: " + score + "\n", results);
             Assert.Contains("text: " + txt.STAGE_NO_COMPLETED.str.Replace("$X$", "2") + "\ntext: x2\n", results);   // two tier chests won
+            Assert.Contains("soundScoreLoop", results);
+
+            // the chests opened, each gift, then the rewards recap and HOME: the main menu, the score loop stopped with the results
+            string gift = p.Do("tap ChestsReceived");
+            for (int i = 0; i < 10 && !Screens.Taps(gift).Contains("HOME"); i++)
+            {
+                p.Do("wait 1");
+                gift = p.Do("tap Chest");
+            }
+            string home = p.Do("tap HOME");
+            Assert.StartsWith("screen: MENU_SCREEN_MAIN\n", home);
+            Assert.DoesNotContain("soundScoreLoop", home);
             Assert.DoesNotContain("[Exception]", p.Errors.ToString());
         }
     }

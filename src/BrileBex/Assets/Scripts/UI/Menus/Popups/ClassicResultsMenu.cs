@@ -197,12 +197,16 @@ public class ClassicResultsMenu : MenuScreen
 
         LogicsManager.Instance.DestroyLogicsObject();
 
+        SpecificAudioManager.Instance.StopScoreLoop();
+
         MenuManager.Instance.SetNextScreen(EMenuScreenType.MENU_SCREEN_CLASSIC_INTRO, false/*resume possible screens*/, true/*bAddPreviousScreen*/);
     }
 
     public void OnButtonHomeClicked()
     {
         Statistics.OnEventClassicResultsHomeButtonTap(m_eEndGameType == EEndGameType.WIN);
+
+        SpecificAudioManager.Instance.StopScoreLoop();
 
         MenuManager.Instance.SetNextScreen(EMenuScreenType.MENU_SCREEN_MAIN, false/*resume possible screens*/, true/*bAddPreviousScreen*/);
     }
