@@ -49,7 +49,7 @@ public class InteractiveScore : InteractiveObject
 	{
 		transform.position = new Vector3( pPosition.x, pPosition.y, 0.0f );
 		
-		EGamplayZOrderType drawZType = ( type == EInteractiveObjectType.FRUIT )? 
+		EGamplayZOrderType drawZType = ( type == EInteractiveObjectType.INTERACTIVE_SCORE_FRUIT )? 
 			EGamplayZOrderType.ZORDER_WORLD_SCORE_FRUIT : EGamplayZOrderType.ZORDER_WORLD_SCORE;
 		pCanvas.sortingOrder = Logics.GetGameplayDataManager().GetDrawOrder( drawZType );
 		

@@ -159,7 +159,7 @@ public class Fruit : InteractiveObject
 					
 					if (Logics.GetGameplayDataManager().GetStageMazeData().m_arrTilesData[nTestTileIdx].m_eTileType != StageMazeTileData.ETileType.PATH)
 					{
-						canPlaceTile = true;
+						canPlaceTile = false;
 					}
 					
 					//Only moving/normal fruits can't intersect with pellets.

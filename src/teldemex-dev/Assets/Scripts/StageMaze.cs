@@ -229,7 +229,7 @@ public class StageMaze : MonoBehaviour
 		}
 		
 		flAbs = Mathf.Abs(m_pStageMazeRect.yMax - pos.y);
-		row = pStageMazeData.m_nHeight - 1 - Mathf.FloorToInt(flAbs);
+		row = Mathf.FloorToInt(flAbs);
 		if(pos.y > m_pStageMazeRect.yMax)
 		{
 			row = -1 * (row + 1);

@@ -151,10 +151,10 @@ public class StageMazeData : ScriptableObject
         GetTileRowColumn(nTileIdx_1, ref nTile_1_Row, ref nTile_1_Column);
         GetTileRowColumn(nTileIdx_2, ref nTile_2_Row, ref nTile_2_Column);
 
-        if( nTile_1_Row == (nTile_2_Row + 1) || 
-            nTile_1_Row == (nTile_2_Row - 1) ||
-            nTile_1_Column == (nTile_2_Column + 1) ||
-            nTile_1_Column == (nTile_2_Column - 1)
+        if( nTile_1_Column == nTile_2_Column && (nTile_1_Row == (nTile_2_Row + 1) || 
+            nTile_1_Row == (nTile_2_Row - 1)) ||
+            nTile_1_Row == nTile_2_Row && (nTile_1_Column == (nTile_2_Column + 1) ||
+            nTile_1_Column == (nTile_2_Column - 1))
           )
         {
             return true;
