@@ -20,7 +20,9 @@ public class AbandonGamePopupMenu : MenuScreen
 
 		if(m_pInfoPopup == null)
 		{
-			m_pInfoPopup = Instantiate(m_pPrefInfoPopup, transform);
+			m_pInfoPopup = GetComponentInChildren<InfoPopup>(true);
+			if(m_pInfoPopup == null)
+				m_pInfoPopup = Instantiate(m_pPrefInfoPopup, transform);
 
 			string sText = null;
 			string sYes = null;

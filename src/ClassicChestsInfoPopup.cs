@@ -52,13 +52,13 @@ public class ClassicChestsInfoPopup : MenuScreen
 	}
 
 	//-----------------------------------------------
-	private static bool						s_bInitialized = false;
+	private bool								m_bInitialized = false;
 	private void InitInfos()
 	{
-		if(s_bInitialized)
+		if(m_bInitialized)
 			return;
 
-		s_bInitialized = true;
+		m_bInitialized = true;
 
 		m_pEditChestInfo.gameObject.SetActive(false);
 

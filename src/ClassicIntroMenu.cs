@@ -136,7 +136,7 @@ public class ClassicIntroMenu : MenuScreen, IPointerClickHandler
 		int nLevelIndex = 1;
 		int nCount = m_arrStagesToStart.Count;
 		int nCurrentLevelIndex = nCount - 1;
-		if(nCurrentLevelIndex > 0)
+		if(nCurrentLevelIndex >= 0)
 		{
 			nLevelIndex = m_arrStagesToStart[nCurrentLevelIndex] + 1;
 		}

@@ -1,5 +1,6 @@
 // Menus jobs 3 (the saga map), 4 (a level's intro and Play), 11 (the intro's hats) and 10 (the wallet, on level 2's intro):
 // played from a first launch along the saga road (MazeBot: level 1 played and won, its results, the map).
+using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -61,6 +62,7 @@ public class SagaTests
             Assert.StartsWith("screen: MENU_POPUP_TUTORIAL_SAGA_GATE (over MENU_SCREEN_SAGA)\n", gate);
             Assert.Contains("text: " + txt.SAGA_GATE_CLICK_ON_LOCKED_GATE_HINT.str.Replace("$X$", "1").Replace("$ITEMS$", txt.WORLD_0_ITEMS_NAME.str) + "\n", gate);
             Assert.StartsWith("screen: MENU_SCREEN_SAGA\n", p.Do("tap HintOk"));
+            Assert.Matches(@"\ndismiss_hint\(.*SAGA_GATE_CLICK_ON_LOCKED_GATE_HINT", File.ReadAllText(Path.Combine(run.DataPath, "analytics.log")));
 
             // level 3 (the last level open) won: its pizza opens the gate and the epic chest, which then opens, and is claimed
             Assert.StartsWith("screen: MENU_SCREEN_SAGA_MAZE_INTRO\n", p.Do("tap Level"));

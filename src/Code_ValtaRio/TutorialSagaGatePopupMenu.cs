@@ -30,9 +30,8 @@ public class TutorialSagaGatePopupMenu : MenuScreen
 	public void OnOkButtonClicked()
 	{
 		SpecificAudioManager.Instance.OnButtonPress();
-		m_eTutorialType = ETutorialType.NONE;
-
 		Statistics.OnEventTutorial(m_eTutorialType, false);
+		m_eTutorialType = ETutorialType.NONE;
 		
 		MenuManager.Instance.OnBack();
 	}

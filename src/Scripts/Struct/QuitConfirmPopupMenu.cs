@@ -13,7 +13,9 @@ public class QuitConfirmPopupMenu : MenuScreen
 		
 		if (m_pInfoPopup == null)
 		{
-			m_pInfoPopup = GameObject.Instantiate(m_pPrefInfoPopup, this.transform);
+			m_pInfoPopup = GetComponentInChildren<InfoPopup>(true);
+			if (m_pInfoPopup == null)
+				m_pInfoPopup = GameObject.Instantiate(m_pPrefInfoPopup, this.transform);
 			
 			//init the menu
 			string title= null;

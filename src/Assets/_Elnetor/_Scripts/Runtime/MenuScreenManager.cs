@@ -240,7 +240,7 @@ public class MenuScreen : MonoBehaviour
             yield break;
         }
 
-        if (m_pPrefHint == null)
+        if (m_pPrefHint == null && m_pCustomPrefHint == null)
         {
             yield break;
         }

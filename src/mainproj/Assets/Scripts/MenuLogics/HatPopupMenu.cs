@@ -175,7 +175,7 @@ public class HatPopupMenu : MenuScreen
 				Statistics.OnEventTutorial (ETutorialType.FREE_CHARGE_HAT_HINT);
 				break;
 			case EHatPopupType.INFO:
-				DismissPopup ();
+				MenuManager.Instance.OnBack (true);
 				break;
 			case EHatPopupType.UNLOCKED:
 				UnlockHatDismiss ();

@@ -23,7 +23,7 @@ public class SagaMenu : MenuScreen {
 
 	private Button_Bg_Image_Centered m_pBtnBack	= null;
 
-	private static bool s_bInitialized	= false;
+	private bool m_bInitialized	= false;
 
 	private List<World_UI> m_arrInstWorld_UI = null;
 
@@ -248,11 +248,10 @@ public class SagaMenu : MenuScreen {
 	}
 
 	private void InitWorlds() {
-		if( s_bInitialized ) {
+		if( m_bInitialized ) {
 			return;
 		}
 		m_Canvas		= MenuManager.Instance.m_Canvas;
-		s_bInitialized	= true;
 
 		m_EditWorlds.gameObject.SetActive( false );
 
@@ -265,6 +264,7 @@ public class SagaMenu : MenuScreen {
 			Debug.Log( "WORLD UI LIST NOT SET" );
 			return;
 		}
+		m_bInitialized	= true;
 
 		m_fContentWidth			= 1152f;
 		m_fContentHeight		= 0f;

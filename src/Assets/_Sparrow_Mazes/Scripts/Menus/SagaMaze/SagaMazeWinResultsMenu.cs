@@ -82,7 +82,7 @@ public class SagaMazeWinResultsMenu : MenuScreen, IPointerClickHandler, IPointer
             {
                 case ETutorialType.SAGA_RESULTS_WIN_MENU_LEVEL1_SCORE_CHEST_HINT:
                     {
-                        if (m_pScoreChestBar != null && Logics.s_pRoundStaticRMSData.pScoreChestResult != null)
+                        if (m_pScoreChestBar != null && Logics.s_pRoundStaticRMSData.pScoreChestResult != null && Logics.s_pRoundStaticRMSData.pScoreChestResult.m_nChestIndex >= 0)
                         {
                             hint.m_pReferenceObject = m_pScoreChestBar.m_arrScoreChestsInfo[Logics.s_pRoundStaticRMSData.pScoreChestResult.m_nChestIndex].m_pTxtTap.gameObject;
                         }
