@@ -471,7 +471,7 @@ public class Statistics
         string strGameId = pStatisticsUtilsRMSData.game_id.ToString();
         string strPrice = nPrice.ToString();
         string strGameMode = pStatisticsUtilsRMSData.game_mode.ToString();
-        string strStageId = Logics.s_pRoundStaticRMSData.nRoundToStart.ToString();
+        string strStageId = (Logics.s_pRoundStaticRMSData.nRoundToStart + 1).ToString();
         string strChapterId = (pStatisticsUtilsRMSData.game_mode == EGameType.GAME_TYPE_SAGA) ? (Logics.s_pRoundStaticRMSData.nWorldID + 1).ToString() : "0";
         string strHatId = Logics.s_pRoundStaticRMSData.eSelectedHatType.ToString();
 

@@ -107,7 +107,7 @@ public class AudioManager : MonoBehaviour
 
     public void ContinueBackgroundMusic(float fadeInTime = 0.0f)
     {
-        StartBackgroundMusic(m_backgroundMusic.m_audio.clip, true, m_backgroundMusic.m_targetVolume, fadeInTime);
+        StartBackgroundMusic(m_backgroundMusic.m_audio.clip, true, 1.0f, fadeInTime);
     }
 
     /// <summary>

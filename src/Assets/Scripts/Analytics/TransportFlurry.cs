@@ -195,7 +195,7 @@ public class TransportFlurry : TransportBase
                 }
 				Dictionary<string, string> parameters = new Dictionary<string, string> ();
 				parameters.Clear ();
-                for (int k = 0; k < decl.m_paramNameList.Count; ++k)
+                for (int k = 0; k < decl.m_paramNameList.Count && k < evt.m_params.Count; ++k)
                 {
 					parameters.Add (decl.m_paramNameList [k], FormatParam (evt.m_params [k], decl.m_paramNameList [k]));
                 }

@@ -28,7 +28,7 @@ public class ChestBaseResult
     
     public void PreprocessTotalByTypeGifts(bool bUpdateInventory)
     {
-        if(bUpdateInventory)
+        if(bUpdateInventory && null != m_arrChestGiftsList)
         {
             PlayerProgressManager.SetKeepAmountUpdate(true);
             for(int nI = 0; nI < m_arrChestGiftsList.Count; nI ++)

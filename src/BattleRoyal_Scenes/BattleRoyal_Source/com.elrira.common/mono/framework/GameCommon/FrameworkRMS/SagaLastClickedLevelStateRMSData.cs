@@ -21,6 +21,7 @@ public class SagaLastClickedLevelStateRMSData
 		m_nWorldIdx = -1;
 		m_nLevelIdx = -1;
 		m_nNoSagaMazeObjectiveCompleted = 0;
+		m_nLastUnlockedWordIdx = -1;
 		m_nLastWordIdxWithLevelsUnlocked = -1;
 		m_nLastUnlockedLevelId = -1;
 		

@@ -254,7 +254,7 @@ public class LocalNotificationManager : MonoBehaviour
 
 		for (var i = 0; i < m_notificationsList.Count; i++)
 		{
-			if (m_notificationsList[i].idEmiterObject == idEmiterObject)
+			if (idEmiterObject.Length <= 0 || m_notificationsList[i].idEmiterObject == idEmiterObject)
 			{
 				hasChanged |= UnpauseScheduleNotification(m_notificationsList[i].channel, false);
 			}
@@ -294,7 +294,7 @@ public class LocalNotificationManager : MonoBehaviour
 
 		for (var i = m_notificationsList.Count - 1; i >= 0; i--)
 		{
-			if (UtcTime() >= m_notificationsList[i].timeToShow - timeRemoveAlarmBeforeTrigger)
+			if (m_notificationsList[i].pauseTime <= 0 && UtcTime() >= m_notificationsList[i].timeToShow - timeRemoveAlarmBeforeTrigger)
 			{
 				if (m_notificationsList[i].isRepeating)
 				{
