@@ -106,8 +106,8 @@ public class World_UI : MonoBehaviour
 				{
 					m_fEpicChestY = m_pEpicChestPrefab.transform.localPosition.y;
 					m_pSagaMapEpicChest.pButton.onClick.AddListener(() => { OnEpicChestClicked(); });
+					m_pSagaMapEpicChest.m_pCanvas = m_pEpicChestPrefab.gameObject.transform.GetComponent<Canvas>() ;
 				}
-				m_pSagaMapEpicChest.m_pCanvas = m_pEpicChestPrefab.gameObject.transform.GetComponent<Canvas>() ;
 			}
 		}
 	}

@@ -98,9 +98,9 @@ public class HatIntroUI : MonoBehaviour, IPointerDownHandler
 		if (m_aQuantityUpdateListener == null)
 		{
 			m_aQuantityUpdateListener = RefreshAmount;
-			string str = GlobalDataManager.hats.GetHatEntityInventory(m_eType).ToString();
-			LogicEventManager.StartListening(str, m_aQuantityUpdateListener);
 		}
+		string str = GlobalDataManager.hats.GetHatEntityInventory(m_eType).ToString();
+		LogicEventManager.StartListening(str, m_aQuantityUpdateListener);
 		
 		RefreshUI();
 	}

@@ -152,7 +152,7 @@ public class ButtonDropDown : MonoBehaviour, IPointerDownHandler, IPointerUpHand
 
     private void Update()
     {
-        if (m_eUpdateLayout != EUpdateLayout.NONE)
+        if (m_eUpdateLayout != EUpdateLayout.NONE && m_pRtPanelDrop != null)
         {
             //We need to wait a few frames to show to/hide the panel and the rebuild the UI, so it won't be seen
             m_nFrames--;

@@ -78,6 +78,10 @@ public class Button_Rectangle_TopLabelWithBg : ButtonRelease
             float finalRatio = Mathf.Max(xRatio, yRatio);
             rtBtnImg.localScale = new Vector3(finalRatio, finalRatio, finalRatio);
         }
+        else
+        {
+            rtBtnImg.localScale = Vector3.one;
+        }
         m_pImgBtn.sprite = m_pSprite;
     }
 }

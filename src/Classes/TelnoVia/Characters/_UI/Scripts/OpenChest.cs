@@ -281,8 +281,7 @@ public class OpenChest : MonoBehaviour,
 
         AnimatorStateInfo animState = m_pAnimator.GetCurrentAnimatorStateInfo(0);
 
-        float length = animState.length;
-        m_pAnimator.Play(animState.shortNameHash, 0, length - 0.2f * length);
+        m_pAnimator.Play(animState.shortNameHash, 0, 0.8f);
 
         OnAnimEnded();
     }

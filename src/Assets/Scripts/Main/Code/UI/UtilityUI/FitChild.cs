@@ -23,7 +23,7 @@ public class FitChild : MonoBehaviour
 		{
 			m_nFrames--;
 			
-			if(m_nFrames <= 2)
+			if(m_nFrames <= 0)
 			{
 				RefreshLayout();
 				m_bInitialized = true;
