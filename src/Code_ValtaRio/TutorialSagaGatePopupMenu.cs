@@ -30,6 +30,7 @@ public class TutorialSagaGatePopupMenu : MenuScreen
 	public void OnOkButtonClicked()
 	{
 		SpecificAudioManager.Instance.OnButtonPress();
+
 		Statistics.OnEventTutorial(m_eTutorialType, false);
 		m_eTutorialType = ETutorialType.NONE;
 		
