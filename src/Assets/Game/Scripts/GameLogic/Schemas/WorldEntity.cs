@@ -10,6 +10,6 @@ public class WorldEntity
     public Sprite m_pImgItemForLevelBtn = null;
     public int m_nNoPrevWorldItemsNeededToUnlock;
     public SagaMazesListData m_arrLevels = null;
-    public ScoreChest[] m_arrScoreChests = new ScoreChest[3] { new ScoreChest(), new ScoreChest(), new ScoreChest() };
+    public ScoreChest[] m_arrScoreChests = new ScoreChest[Globals.NO_CHESTS_SCORE] { new ScoreChest(), new ScoreChest(), new ScoreChest() };
     public EpicChest m_pEpicChest = new EpicChest();
 }
