@@ -417,7 +417,7 @@ public class GameplayDataManager
     public int GetStartNumberOfLives() { return m_pProgressInfoData.m_nStartNumberOfLives; }
     public int GetBonusLifeMinScore() { return m_pProgressInfoData.m_nBonusLifeMinScore; }
     public bool GetAddExtraLifeOnEveryMultiple() { return m_pProgressInfoData.m_bAddExtraLifeOnEveryMultiple; }
-    public ETilsetMode m_eGlobalTilsetMode() { return m_pProgressInfoData.m_eGlobalTilsetMode; }
+    public ETilsetMode GetGlobalTilsetMode() { return m_pProgressInfoData.m_eGlobalTilsetMode; }
 
 
     public int GetPelletSmallScore() { return m_pProgressInfoData.m_pPelletSmallData.m_nScore; }
