@@ -576,7 +576,7 @@ public class GameplayDataManager
         float fBlueTime = 0f;
         if (m_pMazePerStageData.m_nOverwriteBlueTime > 0)
         {
-            fBlueTime = (float)m_pMazePerStageData.m_nOverwriteBlueTime * 1f / 1000f;         // from milliseconds to seconds
+            fBlueTime = m_pMazePerStageData.m_nOverwriteBlueTime * 1f / 1000f;         // from milliseconds to seconds
         }else if (m_pGameMazeEntity.m_fOverwriteBlueTime >= 0)
         {
             fBlueTime = m_pGameMazeEntity.m_fOverwriteBlueTime;
