@@ -63,11 +63,11 @@ public class HatPopup : Popup
 
 		m_eHatType = pHatProperties.m_eHatType;
 
-        PrefabInstance pow = null;
+        PrefabInstance pHatAnimPrefab = null;
 
 		if (m_pHatAnimation != null && m_eHatType > EHatType.HAT_NONE && (int)m_eHatType < 5)
 		{
-			pow = m_pHatAnimation;
+			pHatAnimPrefab = m_pHatAnimation;
 			m_pHatAnimation.gameObject.SetActive(true);
 			if (m_pDefaultHatAnimPrefab != null)
 			{
@@ -76,7 +76,7 @@ public class HatPopup : Popup
 		}
 		else if (m_pDefaultHatAnimPrefab != null)
 		{
-			pow = m_pDefaultHatAnimPrefab;
+			pHatAnimPrefab = m_pDefaultHatAnimPrefab;
 			m_pDefaultHatAnimPrefab.gameObject.SetActive(true);
 			if (m_pHatAnimation != null)
 			{
@@ -85,9 +85,9 @@ public class HatPopup : Popup
 
 		}
 
-        if(pow != null)
+        if(pHatAnimPrefab != null)
         {
-            HatIntroUI anim = pow.GetObject().GetComponent<HatIntroUI>();
+            HatIntroUI anim = pHatAnimPrefab.GetObject().GetComponent<HatIntroUI>();
             anim.Init(m_eHatType, bShowFuelInfo, bWasPreviouslyUnlocked);
         }
 
