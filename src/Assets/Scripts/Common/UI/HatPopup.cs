@@ -99,27 +99,26 @@ public class HatPopup : Popup
 			pInfoBadge.Init("x" + GlobalDataManager.hats.GetInitialFreeCharges(), GlobalDataManager.TXT.FREE_CHARGES.str);
 		}
 
-		var pHatPopupUi = pHatProperties;
-		if (pHatPopupUi != null)
+		if (pHatProperties != null)
         {
 			if (m_pImgPanelBorder != null)
 			{
-				m_pImgPanelBorder.color = pHatPopupUi.m_pBorderColor;
+				m_pImgPanelBorder.color = pHatProperties.m_pBorderColor;
 			}
 
 			if (m_pImgPanelTitle != null)
 			{
-				m_pImgPanelTitle.color = pHatPopupUi.m_pBorderColor;
+				m_pImgPanelTitle.color = pHatProperties.m_pBorderColor;
 			}
 
 			if (m_pImgPanelTitleRibbonLeft != null)
 			{
-				m_pImgPanelTitleRibbonLeft.color = pHatPopupUi.m_pTitleRibbonColor;
+				m_pImgPanelTitleRibbonLeft.color = pHatProperties.m_pTitleRibbonColor;
 			}
 
 			if (m_pImgPanelTitleRibbonRight != null)
 			{
-				m_pImgPanelTitleRibbonRight.color = pHatPopupUi.m_pTitleRibbonColor;
+				m_pImgPanelTitleRibbonRight.color = pHatProperties.m_pTitleRibbonColor;
 			}
 
 			if (m_pTxtTitle != null)
@@ -128,7 +127,7 @@ public class HatPopup : Popup
 				str = str.Replace("$HAT$", GlobalDataManager.hats.GetHatName(m_eHatType));
 				m_pTxtTitle.text = str.ToUpper();
 
-				m_pTxtTitle.color = pHatPopupUi.m_pTextTitleColor;
+				m_pTxtTitle.color = pHatProperties.m_pTextTitleColor;
             }
 
 			if (m_pTxtDesciption != null)
@@ -136,7 +135,7 @@ public class HatPopup : Popup
 				m_pTxtDesciption.text = GlobalDataManager.hats.GetHatDescription(m_eHatType);
 			}
 
-			InitHatInfoZone(pHatPopupUi);
+			InitHatInfoZone(pHatProperties);
 		}
 	}
 
