@@ -303,7 +303,7 @@ public class HatIntroUI : MonoBehaviour, IPointerDownHandler
 		LogicEventManager.TriggerEvent(LogicEventManager.GetEventName(ELogicEventType.BUTTON_HAT_INTRO_SELECTED), ref ev);
 
 		MenuManager.Instance.Get_SagaMazeIntroMenu().UnpressUnselectedHats(Logics.s_pRoundStaticRMSData.eSelectedHatType);
-		MenuManager.Instance.Get_SagaMazeIntroMenu().SetPlayButtonInteractable((int)Logics.s_pRoundStaticRMSData.eSelectedHatType >= 0 && (int)Logics.s_pRoundStaticRMSData.eSelectedHatType < 5);
+		MenuManager.Instance.Get_SagaMazeIntroMenu().SetPlayButtonInteractable(Logics.s_pRoundStaticRMSData.eSelectedHatType >= EHatType.HAT_NONE && Logics.s_pRoundStaticRMSData.eSelectedHatType < EHatType.HAT_FEDORA);
 
 	}
 

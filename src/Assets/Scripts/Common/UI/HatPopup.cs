@@ -65,7 +65,7 @@ public class HatPopup : Popup
 
         PrefabInstance pHatAnimPrefab = null;
 
-		if (m_pHatAnimation != null && m_eHatType > EHatType.HAT_NONE && (int)m_eHatType < 5)
+		if (m_pHatAnimation != null && m_eHatType > EHatType.HAT_NONE && m_eHatType < EHatType.HAT_FEDORA)
 		{
 			pHatAnimPrefab = m_pHatAnimation;
 			m_pHatAnimation.gameObject.SetActive(true);
