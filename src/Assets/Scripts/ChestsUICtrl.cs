@@ -104,7 +104,7 @@ public class ChestRewardsUI : MonoBehaviour
                     GameObject oldObjReward = m_SingleRewardScreen.m_pObjParentReward.transform.GetChild(0).gameObject;
                     GameObject.Destroy(oldObjReward);
                     //Now add the new one
-                    ChestItemReward newObjReward = (ChestItemReward)Instantiate(m_pPrefChestItemReward, m_SingleRewardScreen.m_pObjParentReward.transform);
+                    ChestItemReward newObjReward = Instantiate(m_pPrefChestItemReward, m_SingleRewardScreen.m_pObjParentReward.transform);
                     newObjReward.Init(reward);
                     m_SingleRewardScreen.m_pTxtTutorialHint.text = string.Empty;
                     ETutorialType tuto = TutorialEntity.GetEntityInventoryTutorialType(reward.m_eType);
@@ -126,7 +126,7 @@ public class ChestRewardsUI : MonoBehaviour
                     //create all items
                     for (int i = 0; i < m_arrTotalByTypeGiftsList.Count; ++i){
                         var reward = m_arrTotalByTypeGiftsList[i];
-                        ChestItemReward obj = (ChestItemReward)Instantiate(m_pPrefChestItemReward, m_AllRewardsScreen.m_GridParent);
+                        ChestItemReward obj = Instantiate(m_pPrefChestItemReward, m_AllRewardsScreen.m_GridParent);
                         obj.Init(reward);
                         m_AllRewardsScreen.m_arrRewards.Add(obj);
                     }
