@@ -17,7 +17,7 @@ public class ButtonTopBarInventory : MonoBehaviour
 
 	private EEntityInventory m_eInventoryItemType = EEntityInventory.NONE;
 	
-	private int m_sOldQuantityValue;
+	private int m_nOldQuantityValue;
 	
 	public void Init(EEntityInventory type, InventoryChangedDelegate inventoryChangedDelegate = null)
 	{
@@ -81,20 +81,20 @@ public class ButtonTopBarInventory : MonoBehaviour
 	
 	private void RefreshQuantity(EventData ev)
 	{
-		bool success = Int32.TryParse(m_pTxtInvQuantity.text, out m_sOldQuantityValue);
+		bool success = Int32.TryParse(m_pTxtInvQuantity.text, out m_nOldQuantityValue);
 		if (!success)
 		{
-			m_sOldQuantityValue = 0;
+			m_nOldQuantityValue = 0;
 		}
 		
 		int inventoryAmount = PlayerProgressManager.GetEntityInventoryAmountToDisplay(m_eInventoryItemType);
 		m_pTxtInvQuantity.text =  inventoryAmount.ToString(); // indicer le montant de l'inventaire correspondant
 		
-		if (m_sOldQuantityValue > 0 && m_sOldQuantityValue > inventoryAmount && gameObject.activeSelf && gameObject.activeInHierarchy)
+		if (m_nOldQuantityValue > 0 && m_nOldQuantityValue > inventoryAmount && gameObject.activeSelf && gameObject.activeInHierarchy)
 		{
 			if (onInventoryChangedDelegate != null)
 			{
-				onInventoryChangedDelegate(m_eInventoryItemType, (inventoryAmount - m_sOldQuantityValue));
+				onInventoryChangedDelegate(m_eInventoryItemType, (inventoryAmount - m_nOldQuantityValue));
 			}
 		}
 	}
