@@ -1,4 +1,4 @@
-// HAT_NONE is the default; the hats are 1..4 (HatPopup, HatIntroUI test < 5), HAT_FEDORA bounds them (InteractiveManager);
+// HAT_NONE is the default; the hats are 1..4, HAT_FEDORA bounds them (HatPopup, HatIntroUI, InteractiveManager);
 // the other values stay outside 0..4
 public enum EHatType
 {
