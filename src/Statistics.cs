@@ -748,7 +748,7 @@ public class Statistics
     //inventory
     static public void OnEventInventoryAll(bool bResetProductType = true)
     {
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < (int)EEntityInventory.UNKNOWN; i++)
         {
             OnEventInventory(false, i);
         }
