@@ -737,12 +737,12 @@ public class Statistics
         string strItemAmount = GetItemAmount(bIsLevelSecondary, nIdForName);
         string strItemProduct = m_eProductType.ToString();
         string strLevelIdLastUnlocked = SagaManager.Instance.GetLastUnlockedLevelId().ToString();
-        string strHatId = pStatisticsUtilsRMSData.last_level_id.ToString();
+        string strLastLevelId = pStatisticsUtilsRMSData.last_level_id.ToString();
         string strGameMode = pStatisticsUtilsRMSData.game_mode.ToString();
         string strGameId = pStatisticsUtilsRMSData.game_id.ToString();
         string strStageId = pStatisticsUtilsRMSData.stage_id.ToString();
 
-        AnalyticsManager.Instance.LogEvent(EventOpType.inventory, strItemType, strItemName, strItemAmount, strItemProduct, strLevelIdLastUnlocked, strHatId, strGameMode, strGameId, strStageId);
+        AnalyticsManager.Instance.LogEvent(EventOpType.inventory, strItemType, strItemName, strItemAmount, strItemProduct, strLevelIdLastUnlocked, strLastLevelId, strGameMode, strGameId, strStageId);
     }
 
     //inventory
