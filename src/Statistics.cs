@@ -586,8 +586,7 @@ public class Statistics
     //game_completed
     static public void OnEventGameEnded(EEndGameType eEndGameType, bool bOldSecondaryCompleted = false, bool bSecondaryCompleted = false)
     {
-        bool bYes = true;
-        bool bFlipped = !bOldSecondaryCompleted && (bSecondaryCompleted == bYes);
+        bool bFlipped = !bOldSecondaryCompleted && bSecondaryCompleted;
         EventOpType eventOpType1 = EventOpType.game_abandoned1;
         EventOpType eventOpType2 = EventOpType.game_abandoned2;
         switch (eEndGameType)
@@ -718,7 +717,7 @@ public class Statistics
             string strItemName = GetItemName(bIsLevelSecondary, nIdForName);
             string strItemAmount = (nDeltaAmount>0?nDeltaAmount:-nDeltaAmount).ToString();
             string strItemPrice = m_nTransactionPrice.ToString();
-            string strItemRewardWindow = ((nDeltaAmount > 0) ? "reward" : "paid").ToString();
+            string strItemRewardWindow = (nDeltaAmount > 0) ? "reward" : "paid";
             string strItemProduct = m_eProductType.ToString();
             string strLevelIdLastUnlocked = SagaManager.Instance.GetLastUnlockedLevelId().ToString();
             string strGameMode = pStatisticsUtilsRMSData.game_mode.ToString();
