@@ -160,14 +160,12 @@ public class TransportFlurry : TransportBase
 		else if (value.GetType() == typeof(float))
 		{
 			float fTemp = (float) value;
-			float fMod = (float) mod;
-			return (fTemp - fTemp % fMod).ToString();
+			return (fTemp - fTemp % mod).ToString();
 		}
 		else if (value.GetType() == typeof(double))
 		{
 			double fTemp = (double) value;
-			double fMod = (double) mod;
-			return (fTemp - fTemp % fMod).ToString();
+			return (fTemp - fTemp % mod).ToString();
 		}
 		
 		return value.ToString();   
