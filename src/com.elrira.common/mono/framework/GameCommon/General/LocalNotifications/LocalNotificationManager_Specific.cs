@@ -246,29 +246,28 @@ public class LocalNotificationManager_Specific : UnityEngine.MonoBehaviour
             if (pEntityInventoryNeedUpdate == null)
                 continue;
 
-            double virtualCurrentUtcTime = 0;
+            double secondsLeftUntilAvailable = 0;
 
             if (pEntityInventoryProgress.m_fLastRechargeUtcTime < pEntityInventoryNeedUpdate.m_fCurrentUtcTime)
             {
                 if (pEntityInventoryProgress.m_fLastRechargeUtcTime + pEntityInventorySettings.m_fRechargeTime > pEntityInventoryNeedUpdate.m_fCurrentUtcTime)
                 {
-                    virtualCurrentUtcTime = pEntityInventoryProgress.m_fLastRechargeUtcTime + pEntityInventorySettings.m_fRechargeTime - pEntityInventoryNeedUpdate.m_fCurrentUtcTime;
+                    secondsLeftUntilAvailable = pEntityInventoryProgress.m_fLastRechargeUtcTime + pEntityInventorySettings.m_fRechargeTime - pEntityInventoryNeedUpdate.m_fCurrentUtcTime;
                 }
                 else
                 {
-                    virtualCurrentUtcTime = pEntityInventorySettings.m_fRechargeTime;
+                    secondsLeftUntilAvailable = pEntityInventorySettings.m_fRechargeTime;
                 }
             }
 
-            virtualCurrentUtcTime += (pEntityInventorySettings.m_nCap - (pEntityInventoryProgress.m_nAmount + 1)) * pEntityInventorySettings.m_fRechargeTime;
+            secondsLeftUntilAvailable += (pEntityInventorySettings.m_nCap - (pEntityInventoryProgress.m_nAmount + 1)) * pEntityInventorySettings.m_fRechargeTime;
 
-            if (virtualCurrentUtcTime <= 0)
+            if (secondsLeftUntilAvailable <= 0)
                 continue;
 
             string staminaType = (i == 0) ? "saga_stamina" : "tournament_stamina";
             string title = (i == 0) ? GlobalDataManager.TXT.NOTIF_SAGA_STAMINA_TITLE.str : GlobalDataManager.TXT.NOTIF_TOURNAMENT_STAMINA_TITLE.str;
             string message = (i == 0) ? GlobalDataManager.TXT.NOTIF_SAGA_STAMINA_BODY.str : GlobalDataManager.TXT.NOTIF_TOURNAMENT_STAMINA_BODY.str;
-            double secondsLeftUntilAvailable = virtualCurrentUtcTime;
 
             LocalNotificationManager.Instance.ScheduleLocalNotification(
                 GetNextNotificationId(CHANNEL_POOL_STAMINA_RESTORED),
