@@ -88,7 +88,7 @@ public class MenuAspectRatioAdjustments : MonoBehaviour
             float diff = max - min;
             float t = ASPECT_NARROW - m_fAspect;
 
-            retVal = min + ((int)((t * diff) / 0.44499993f));
+            retVal = min + ((int)((t * diff) / (ASPECT_NARROW - ASPECT_WIDE)));
         }
 
         return retVal;
