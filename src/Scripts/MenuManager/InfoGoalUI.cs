@@ -203,7 +203,7 @@ public class InfoGoalUI : MonoBehaviour
 	{
 		EventData data;
 		data = new EventData();
-		data.valueInt = 2;
+		data.valueInt = (int)SagaMazeWinResultsMenu.EState.SCORE_COUNT_ANIM;
 		LogicEventManager.TriggerEvent(LogicEventManager.GetEventName(ELogicEventType.SAGA_WIN_MENU_STATE), ref data);
 	}
 
