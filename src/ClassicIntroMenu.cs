@@ -234,7 +234,7 @@ public class ClassicIntroMenu : MenuScreen, IPointerClickHandler
 
 	public void OnPointerClick(PointerEventData eventData)
 	{
-		if (m_eCurrentTutorialType != default(ETutorialType))
+		if (m_eCurrentTutorialType != ETutorialType.NONE)
 		{
 			HideAllTutorialHints();
 			m_eCurrentTutorialType = ETutorialType.CLASSIC_INTRO_MENU_PLAY_HINT;

@@ -154,7 +154,7 @@ public class SagaMazeIntroMenu : MenuScreen, IPointerClickHandler
             eHatType = GlobalDataManager.hats.SagaLevelUnlockingNewHat(Logics.s_pRoundStaticRMSData.nWorldID, Logics.s_pRoundStaticRMSData.nGameID);
         }
 
-		if (eHatType != default(EHatType))
+		if (eHatType != EHatType.HAT_NONE)
 		{
 			SetSelectedHatButton(EHatType.HAT_NONE);
 		}
