@@ -30,7 +30,7 @@ public class StaminaPopupMenu : MenuScreen
 		m_arrPopups.Clear();
 		for(int i=0; i<m_arrPrefParents.Count; ++i)
 		{
-			InventoryPopup pInvPopup = (InventoryPopup)m_arrPrefParents[i].GetObject().GetComponent<InventoryPopup>();
+			InventoryPopup pInvPopup = m_arrPrefParents[i].GetObject().GetComponent<InventoryPopup>();
 			Sprite pSprite = GlobalDataManager.Instance.entityInventoryMenuSpriteAssocList.Find(x => x.m_eEntityInventory == m_eEntityInventoryType).m_pSprite;
 			pInvPopup.Init(m_eEntityInventoryType, this.gameObject, pSprite);
 			m_arrPopups[pInvPopup.GetPopupType()] = pInvPopup;

@@ -256,7 +256,7 @@ public class MenuManager : MonoBehaviour
         //for editor
         if (m_pScreenSize.x != Screen.width || m_pScreenSize.y != Screen.height)
         {
-            m_pScreenSize = new Vector2((float)Screen.width, (float)Screen.height);
+            m_pScreenSize = new Vector2(Screen.width, Screen.height);
 
             LogicEventManager.TriggerEvent(LogicEventManager.GetEventName(ELogicEventType.SCREEN_SIZE_CHANGED));
         }

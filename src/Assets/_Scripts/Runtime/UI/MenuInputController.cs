@@ -10,7 +10,7 @@ public class MenuInputController : MonoBehaviour
 
 		GameObject pPanelStopTouch = null;
 		MenuManager pMenuManager = gameObject.GetComponent<MenuManager>();
-		if((bool)pMenuManager)
+		if(pMenuManager)
 		{
 			pPanelStopTouch = pMenuManager.m_pPanelStopTouchObjectSelected;
 		}
