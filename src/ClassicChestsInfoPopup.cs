@@ -133,8 +133,6 @@ public class ClassicChestsInfoPopup : MenuScreen
 	//-----------------------------------------------
 	private void RefreshUI()
 	{
-		bool bTrueValue = true;
-
 		Canvas.ForceUpdateCanvases();
 		m_pScrollRect.verticalNormalizedPosition = 1f;
 		Canvas.ForceUpdateCanvases();
@@ -145,7 +143,7 @@ public class ClassicChestsInfoPopup : MenuScreen
 			int nStageToComplete = GlobalDataManager.classicTiers.m_arrClassicTiersData[m_arrClassicChests[i].m_nTierID].m_nStageToComplete + 1;
 
 			m_arrClassicChests[i].m_pPanelComplete.gameObject.SetActive(!bUnlocked);
-			m_arrClassicChests[i].m_pPanelCompleted.gameObject.SetActive(bUnlocked == bTrueValue);
+			m_arrClassicChests[i].m_pPanelCompleted.gameObject.SetActive(bUnlocked);
 
 			if(bUnlocked)
 			{
