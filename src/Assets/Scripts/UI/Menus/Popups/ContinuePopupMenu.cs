@@ -126,13 +126,13 @@ public class ContinuePopupMenu : MenuScreen
     {
         GlobalDataManager.classicTiers.OnLose();
 
-        bool bFailedFirstSagaMaze = false;
+        bool bOldObjectiveCompleted = false;
         if (Logics.s_pRoundStaticRMSData.eGameType == EGameType.GAME_TYPE_SAGA)
         {
             SagaMazeRMSData rmsSaga = SagaManager.GetSagaMazeRMS(Logics.s_pRoundStaticRMSData.nWorldID, Logics.s_pRoundStaticRMSData.nGameID);
-            bFailedFirstSagaMaze = (rmsSaga.m_arrGameObjectivesCompleted[0] != 0);
+            bOldObjectiveCompleted = (rmsSaga.m_arrGameObjectivesCompleted[0] != 0);
         }
-        Statistics.OnEventGameEnded(EEndGameType.LOSE, bFailedFirstSagaMaze, false);
+        Statistics.OnEventGameEnded(EEndGameType.LOSE, bOldObjectiveCompleted, false);
 
         LogicsManager.Instance.GetLogics().pLevelManager.m_bGameOverFinishedTimeToShow = false;
 
