@@ -6,7 +6,7 @@ public class TitleScreen : MenuScreen
 	public Text m_txtPacmanCopyright = null ;
 	public Text m_txtTapToContinue = null ;
 
-	float m_nDisableTimer = 0.5f;
+	float m_fDisableTimer = 0.5f;
 
 	protected override void Awake()
 	{
@@ -32,10 +32,10 @@ public class TitleScreen : MenuScreen
 	{
 		base.Update();
 
-		if(m_nDisableTimer>0f)
+		if(m_fDisableTimer>0f)
 		{
-			m_nDisableTimer-=Time.deltaTime;
-			if(m_nDisableTimer<=0f)
+			m_fDisableTimer-=Time.deltaTime;
+			if(m_fDisableTimer<=0f)
 			{
 				SpecificAudioManager.Instance.OnInit();
 			}
@@ -44,7 +44,7 @@ public class TitleScreen : MenuScreen
 
 	public void OnNextButtonClick()
 	{
-		if(m_nDisableTimer<0f)
+		if(m_fDisableTimer<0f)
 		{
 			Statistics.OnEventSplashTapToPlay();
 
