@@ -62,9 +62,9 @@ public class ClassicChestsInfoPopup : MenuScreen
 
 		m_pEditChestInfo.gameObject.SetActive(false);
 
-		float nOldSizeX = 0f;
-		float nOldSizeY = 0f;
-		m_pContent.sizeDelta = new Vector2(nOldSizeX, nOldSizeY);
+		float fOldSizeX = 0f;
+		float fOldSizeY = 0f;
+		m_pContent.sizeDelta = new Vector2(fOldSizeX, fOldSizeY);
 
 		m_arrClassicChests.Clear();
 		for (int i = GlobalDataManager.classicTiers.m_arrClassicTiersData.Count - 1; i >= 0; --i)
@@ -116,17 +116,17 @@ public class ClassicChestsInfoPopup : MenuScreen
 				}
 			}
 
-			nOldSizeY += pCI.m_pRectTransform.rect.height;
+			fOldSizeY += pCI.m_pRectTransform.rect.height;
 			m_arrClassicChests.Add(pCI);
 		}
 
-		m_pContent.sizeDelta = new Vector2(nOldSizeX, nOldSizeY);
+		m_pContent.sizeDelta = new Vector2(fOldSizeX, fOldSizeY);
 
-		float nOldY = 0;
+		float fOldY = 0;
 		for (int i = 0; i < m_arrClassicChests.Count; ++i)
 		{
-			m_arrClassicChests[i].m_pRectTransform.localPosition = new Vector3(m_arrClassicChests[i].m_pRectTransform.localPosition.x, nOldY, m_arrClassicChests[i].m_pRectTransform.localPosition.z);
-			nOldY += m_arrClassicChests[i].m_pRectTransform.rect.height;
+			m_arrClassicChests[i].m_pRectTransform.localPosition = new Vector3(m_arrClassicChests[i].m_pRectTransform.localPosition.x, fOldY, m_arrClassicChests[i].m_pRectTransform.localPosition.z);
+			fOldY += m_arrClassicChests[i].m_pRectTransform.rect.height;
 		}
 	}
 
