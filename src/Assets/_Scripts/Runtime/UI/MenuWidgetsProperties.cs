@@ -12,10 +12,10 @@ public class MenuUIUtils
         {
             float fScaleFactor = 1.0f;
             Vector3 tmpPos = pObject.transform.position;
-            RectTransform rtrPanelStopTouch = pObject.GetComponent<RectTransform>();
-            Vector2 pivot = rtrPanelStopTouch.pivot;
-            x = tmpPos.x - rtrPanelStopTouch.rect.width * fScaleFactor * pivot.x * pObject.transform.lossyScale.x;
-            y = tmpPos.y + rtrPanelStopTouch.rect.height * fScaleFactor * (1.0f - pivot.y) * pObject.transform.lossyScale.y;
+            RectTransform rtrObject = pObject.GetComponent<RectTransform>();
+            Vector2 pivot = rtrObject.pivot;
+            x = tmpPos.x - rtrObject.rect.width * fScaleFactor * pivot.x * pObject.transform.lossyScale.x;
+            y = tmpPos.y + rtrObject.rect.height * fScaleFactor * (1.0f - pivot.y) * pObject.transform.lossyScale.y;
         }
         return (new Vector2(x, y));
     }
@@ -26,10 +26,10 @@ public class MenuUIUtils
         if (pObject != null)
         {			
             float fScaleFactor = MenuManager.Instance.m_Canvas.scaleFactor;
-            RectTransform rtrPanelStopTouch = pObject.GetComponent<RectTransform>();
-            Vector2 pivot = rtrPanelStopTouch.pivot;
-            float x = vPos.x + rtrPanelStopTouch.rect.width * fScaleFactor * pivot.x;
-            float y = vPos.y - rtrPanelStopTouch.rect.height * fScaleFactor * (1.0f - pivot.y);
+            RectTransform rtrObject = pObject.GetComponent<RectTransform>();
+            Vector2 pivot = rtrObject.pivot;
+            float x = vPos.x + rtrObject.rect.width * fScaleFactor * pivot.x;
+            float y = vPos.y - rtrObject.rect.height * fScaleFactor * (1.0f - pivot.y);
             Vector3 vNewPos = new Vector3(x, y);
             pObject.transform.position = vNewPos;
         }
