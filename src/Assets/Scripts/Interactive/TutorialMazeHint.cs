@@ -19,7 +19,7 @@ public class TutorialMazeHint : InteractiveObject
 
     transform.position   = new Vector3( StageMazeData.m_nWidth/2, StageMazeData.m_nHeight-2.5f, 0 );
 
-    pCanvas.sortingOrder = Logics.GetGameplayDataManager().GetDrawOrder( (EGamplayZOrderType) EGamplayZOrderType.ZORDER_WORLD_TEXT_TUTORIAL_EAT_ALL );
+    pCanvas.sortingOrder = Logics.GetGameplayDataManager().GetDrawOrder( EGamplayZOrderType.ZORDER_WORLD_TEXT_TUTORIAL_EAT_ALL );
     pCanvas.gameObject.SetActive( true );
 
 

@@ -31,8 +31,8 @@ public class UnlockHatTrigger : InteractiveObject
     base.Init( eInteractiveObjectType );
     needUpdate = true;
 
-    spriteRenderer.sortingOrder          = Logics.GetGameplayDataManager().GetDrawOrder( (EGamplayZOrderType) EGamplayZOrderType.ZORDER_UNLOCK_HAT_TRIGGER      );
-    spriteHighlightRenderer.sortingOrder = Logics.GetGameplayDataManager().GetDrawOrder( (EGamplayZOrderType) EGamplayZOrderType.ZORDER_UNLOCK_HAT_TRIGGER_HIGHLIGHT );
+    spriteRenderer.sortingOrder          = Logics.GetGameplayDataManager().GetDrawOrder( EGamplayZOrderType.ZORDER_UNLOCK_HAT_TRIGGER      );
+    spriteHighlightRenderer.sortingOrder = Logics.GetGameplayDataManager().GetDrawOrder( EGamplayZOrderType.ZORDER_UNLOCK_HAT_TRIGGER_HIGHLIGHT );
   }
 
   public override bool OnCollidedWithPacman()

@@ -9,7 +9,7 @@ public class Vortex : InteractiveObject
   {
     base.Init( eInteractiveObjectType );
 
-    spriteRenderer.sortingOrder = Logics.GetGameplayDataManager().GetDrawOrder( (EGamplayZOrderType) EGamplayZOrderType.ZORDER_VORTEX );
+    spriteRenderer.sortingOrder = Logics.GetGameplayDataManager().GetDrawOrder( EGamplayZOrderType.ZORDER_VORTEX );
   }
 
   public override bool OnCollidedWithGhost(Ghost pGhost)
