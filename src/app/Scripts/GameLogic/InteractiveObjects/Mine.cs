@@ -117,7 +117,7 @@ public class Mine : InteractiveObject
         if (IsMineInIdleMode() && pGhost.crtState == Ghost.EState.NORMAL)
         {
             bPickedUpItem = base.OnCollidedWithGhost(pGhost);
-            pGhost.SetFrightenedKilledByMine(m_arrAnimDuration[3] * fDestroyAttackedObjectsTimePercent, this.gameObject.transform.position);
+            pGhost.SetFrightenedKilledByMine(m_arrAnimDuration[(int)EMineState.TRAP] * fDestroyAttackedObjectsTimePercent, this.gameObject.transform.position);
             StartDestroy();
         }
 
@@ -126,7 +126,7 @@ public class Mine : InteractiveObject
 
     public void StartDestroy()
     {
-        SetAutodestroyTimer(m_arrAnimDuration[3] * fAutoDestroyAttackedObjectsTimePercent);
+        SetAutodestroyTimer(m_arrAnimDuration[(int)EMineState.TRAP] * fAutoDestroyAttackedObjectsTimePercent);
         SetState(EMineState.TRAP);
     }
 
@@ -142,7 +142,7 @@ public class Mine : InteractiveObject
     {
         if (IsMineInIdleMode())
         {
-            if (autodestroyTimer < m_arrAnimDuration[2])
+            if (autodestroyTimer < m_arrAnimDuration[(int)EMineState.END])
             {
                 if (mineState != EMineState.END)
                 {
@@ -168,7 +168,7 @@ public class Mine : InteractiveObject
             }
             else
             {
-                if (autodestroyTimer < (m_arrAnimDuration[3] * fAutoDestroyAttackedObjectsTimePercent - m_arrAnimDuration[3] * fDestroyAttackedObjectsTimePercent))
+                if (autodestroyTimer < (m_arrAnimDuration[(int)EMineState.TRAP] * fAutoDestroyAttackedObjectsTimePercent - m_arrAnimDuration[(int)EMineState.TRAP] * fDestroyAttackedObjectsTimePercent))
                 {
                     DestroyAttackedObjects();
                 }

@@ -122,7 +122,7 @@ public class Parrot : InteractiveObject
     {
         if (IsParrotInIdleMode())
         {
-            if (autodestroyTimer < m_arrAnimDuration[2])
+            if (autodestroyTimer < m_arrAnimDuration[(int)EParrotState.IDLE_END])
             {
                 if (parrotState != EParrotState.IDLE_END)
                 {
@@ -142,14 +142,14 @@ public class Parrot : InteractiveObject
         }
         else
         {
-            if (autodestroyTimer < m_arrAnimDuration[6])
+            if (autodestroyTimer < m_arrAnimDuration[(int)EParrotState.ATTACK_END])
             {
                 if (parrotState != EParrotState.ATTACK_END)
                 {
                     SetState(EParrotState.ATTACK_END);
                 }
             }
-            else if (autodestroyTimer < Logics.GetGameplayDataManager().GetGhostTimeBlinkInBlueTime() + m_arrAnimDuration[6])
+            else if (autodestroyTimer < Logics.GetGameplayDataManager().GetGhostTimeBlinkInBlueTime() + m_arrAnimDuration[(int)EParrotState.ATTACK_END])
             {
                 if (parrotState != EParrotState.ATTACK_TREMBLE)
                 {
