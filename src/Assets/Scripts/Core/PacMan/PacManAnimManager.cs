@@ -102,7 +102,7 @@ public class PacManAnimManager
 
     public void UpdateFrameAnim()
     {
-        int nFrameToUse = 0;
+        int nFrameToUse = (int)EPacManAnimFrames.PACMAN_ANIM_FRAME_IDLE;
         switch(crtAnimState)
         {
             case EAnimStates.IDLE:
@@ -130,7 +130,7 @@ public class PacManAnimManager
                 if (animFrameCount >= 10)
                 {
                     m_pacman.OnDeathAnimationEnded();
-                    nFrameToUse = 0;
+                    nFrameToUse = (int)EPacManAnimFrames.PACMAN_ANIM_FRAME_IDLE;
                 }
 
                 break;
