@@ -93,7 +93,7 @@ public class Fruit : InteractiveObject
 	{
 		if (attackedBySpellID == -1)
 		{
-			bool ret = base.OnCollidedWithPacman();
+			base.OnCollidedWithPacman();
 			LogicsManager.Instance.GetLogics().pLevelManager.OnFruitEaten(this, true, false, false);
 			
 			if (type == EInteractiveObjectType.FRUIT && Logics.IsTutorialStage() && PlayerProgressManager.IsTutorialEntityActive(ETutorialType.SAGA_LEVEL_1_V2_FRUIT_HIGHLIGHT))
@@ -103,8 +103,7 @@ public class Fruit : InteractiveObject
 
 			markedToDestroy = true;
 
-			bool _ret = true;
-			return ret || _ret;
+			return true;
 		}
 		return false;
 	}

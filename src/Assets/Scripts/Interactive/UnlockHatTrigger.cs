@@ -37,13 +37,12 @@ public class UnlockHatTrigger : InteractiveObject
 
   public override bool OnCollidedWithPacman()
   {
-    bool bR = base.OnCollidedWithPacman();
+    base.OnCollidedWithPacman();
 
     LogicsManager.Instance.GetLogics().pLevelManager.OnUnlockHatTriggerEaten( type, parentMapCellId );
     markedToDestroy = true;
 
-    bool bR2 = true;
-    return bR || bR2;
+    return true;
   }
 
 }

@@ -17,11 +17,10 @@ public class Pellet : InteractiveObject
 
     public override bool OnCollidedWithPacman()
     {
-        bool bPickedUpItem = base.OnCollidedWithPacman();
+        base.OnCollidedWithPacman();
         LogicsManager.Instance.GetLogics().pLevelManager.OnPelletEaten(parentMapCellId);
         this.markedToDestroy = true;
-        bool bEaten = true;
 
-        return bPickedUpItem || bEaten;
+        return true;
     }
 }

@@ -17,11 +17,10 @@ public class PowerPellet : InteractiveObject
 
     public override bool OnCollidedWithPacman()
     {
-        bool bPickedUpItem = base.OnCollidedWithPacman();
+        base.OnCollidedWithPacman();
         LogicsManager.Instance.GetLogics().pLevelManager.OnPowerPelletEaten(parentMapCellId);
         this.markedToDestroy = true;
-        bool bEaten = true;
 
-        return bPickedUpItem || bEaten;
+        return true;
     }
 }

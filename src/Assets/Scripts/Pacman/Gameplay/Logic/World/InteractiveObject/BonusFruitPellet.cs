@@ -15,12 +15,12 @@ public class BonusFruitPellet : InteractiveObject
 
 	public override bool OnCollidedWithPacman()
 	{
-		bool collidedWithPacman = base.OnCollidedWithPacman();
+		base.OnCollidedWithPacman();
 
 		Vector2 colliderPosition = transform.position;
 		InteractiveScore.AddInteractiveScore(EInteractiveObjectType.INTERACTIVE_SCORE_FRUIT, Logics.GetGameplayDataManager().GetFruitScore(), colliderPosition);
 		LogicsManager.Instance.GetLogics().pLevelManager.OnBonusFruitPelletEaten(parentMapCellId);
 		markedToDestroy = true;
-		return collidedWithPacman || true;
+		return true;
 	}
 }

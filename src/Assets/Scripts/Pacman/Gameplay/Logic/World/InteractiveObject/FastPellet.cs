@@ -12,10 +12,10 @@ public class FastPellet : InteractiveObject
 	}
 	public override bool OnCollidedWithPacman()
 	{
-		bool collidedWithPacman = base.OnCollidedWithPacman();
+		base.OnCollidedWithPacman();
 
 		LogicsManager.Instance.GetLogics().pLevelManager.OnFastPelletEaten(parentMapCellId);
 		markedToDestroy = true;
-		return collidedWithPacman || true;
+		return true;
 	}
 }

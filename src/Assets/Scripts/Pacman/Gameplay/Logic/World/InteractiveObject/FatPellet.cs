@@ -13,10 +13,10 @@ public class FatPellet : InteractiveObject
 
 	public override bool OnCollidedWithPacman()
 	{
-		bool collidedWithPacman = base.OnCollidedWithPacman();
+		base.OnCollidedWithPacman();
 		
 		LogicsManager.Instance.GetLogics().pLevelManager.OnFatPelletEaten(parentMapCellId);
 		markedToDestroy = true;
-		return collidedWithPacman || true;
+		return true;
 	}
 }
