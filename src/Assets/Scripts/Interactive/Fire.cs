@@ -208,21 +208,16 @@ public class Fire : InteractiveObject
 
 	public override bool OnCollidedWithPacman()
 	{
-		bool ret = false;
-
 		if (activeFire)
 		{
 			LogicsManager.Instance.GetLogics().pPacman.KillMe();
 		}
 
-		bool _ret = false;
-		return ret || _ret;
+		return false;
 	}
 
 	public override bool OnCollidedWithGhost(Ghost pGhost)
 	{
-		bool ret = false;
-
 		if (type == EInteractiveObjectType.FIRE__STATIC_KILL_GHOSTS_ON_OFF)
 		{
 			if (activeFire)
@@ -256,8 +251,7 @@ public class Fire : InteractiveObject
 			}
 		}
 
-		bool _ret = false;
-		return ret || _ret;
+		return false;
 	}
 
 	public override float GetCurrentSpeed()

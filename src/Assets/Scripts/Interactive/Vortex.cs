@@ -14,8 +14,6 @@ public class Vortex : InteractiveObject
 
   public override bool OnCollidedWithGhost(Ghost pGhost)
   {
-    bool bR = false;
-
     if ( pGhost.crtState != Ghost.EState.DEAD && pGhost.eUsingVortexState == ETeleportState.NONE )
     {
       pGhost.fUsingVortexRemainingTime = Logics.GetGameplayDataManager().GetGhostUsingVortexTotalTime();
@@ -24,7 +22,6 @@ public class Vortex : InteractiveObject
       SpecificAudioManager.Instance.OnGhostEnterVortex();
     }
 
-    bool bR2 = false;
-    return bR || bR2;
+    return false;
   }
 }

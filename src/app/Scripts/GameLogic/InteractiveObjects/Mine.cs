@@ -81,9 +81,6 @@ public class Mine : InteractiveObject
 
     public bool OnCollidedWithBadFruit(Fruit pFruit)
     {
-        bool bPickedUpItem = false;
-        bool bDead = false;
-
         if (IsMineInIdleMode())
         {
             pFruit.attackedBySpellID = uniqueID;
@@ -91,7 +88,7 @@ public class Mine : InteractiveObject
             StartDestroy();
         }
 
-        return bPickedUpItem || bDead;
+        return false;
     }
 
     public void DestroyAttackedObjects()
@@ -112,7 +109,6 @@ public class Mine : InteractiveObject
     public override bool OnCollidedWithGhost(Ghost pGhost)
     {
         bool bPickedUpItem = false;
-        bool bDead = false;
 
         if (IsMineInIdleMode() && pGhost.crtState == Ghost.EState.NORMAL)
         {
@@ -121,7 +117,7 @@ public class Mine : InteractiveObject
             StartDestroy();
         }
 
-        return bPickedUpItem || bDead;
+        return bPickedUpItem;
     }
 
     public void StartDestroy()

@@ -94,9 +94,7 @@ public class Parrot : InteractiveObject
             pGhost.OnReachedTargetPoint();
             SpecificAudioManager.Instance.OnPirateHatParrotCatchGhost();
 
-            bool bDead = false;
-
-            return bPickedUpItem || bDead;
+            return bPickedUpItem;
         }
 
         return false;

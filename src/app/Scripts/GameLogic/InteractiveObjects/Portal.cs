@@ -62,7 +62,6 @@ public class Portal : InteractiveObject
 
     public override bool OnCollidedWithPacman()
     {
-        bool bPickedUpItem = false;
         if(LogicsManager.Instance.GetLogics().pPacman.eUsingPortalState == ETeleportState.NONE)
         {
             LogicsManager.Instance.GetLogics().pPacman.nPortalTargetTile = currentTargetTileIDX;
@@ -72,8 +71,6 @@ public class Portal : InteractiveObject
             SpecificAudioManager.Instance.OnPacmaEnterPortal();
         }
 
-        bool bDead = false;
-
-        return bPickedUpItem || bDead;
+        return false;
     }
 }

@@ -114,22 +114,16 @@ public class Spell : InteractiveObject
 
     public bool OnCollidedWithBadFruit(Fruit pFruit)
     {
-        bool bPickedUpItem = false;
-        bool bDead = false;
-
         LogicsManager.Instance.GetLogics().pLevelManager.OnFruitEaten(pFruit, bByPacman: false, bBySpell: true, bByMine: false);
         pFruit.markedToDestroy = true;
         StartDestroy(pFruit.gameObject.transform.position);
 
-        return bPickedUpItem || bDead;
+        return false;
     }
 
     //Override
     public override bool OnCollidedWithGhost(Ghost pGhost)
     {
-        bool bPickedUpItem = false;
-        bool bDead = false;
-
         if (pGhost.crtState != Ghost.EState.DEAD)
         {
             if (pGhost.eUsingVortexState == ETeleportState.NONE || pGhost.eUsingVortexState == ETeleportState.DONE)
@@ -139,12 +133,11 @@ public class Spell : InteractiveObject
                     pGhost.SetFrightenedKilledBySpell();
                     pGhost.KillMe();
                     StartDestroy(pGhost.gameObject.transform.position);
-                    bDead = false;
                 }
             }
         }
 
-        return bPickedUpItem || bDead;
+        return false;
     }
 
     private void StartDestroy(Vector3 position)
