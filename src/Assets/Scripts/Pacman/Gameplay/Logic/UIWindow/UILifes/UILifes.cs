@@ -54,10 +54,10 @@ public class UILifes : MonoBehaviour
 		transform.position = new Vector3(xPos, yPos, 0);
 	}
 
-	private void PositionSprite(SpriteRenderer spriteRend, int fruitIdx)
+	private void PositionSprite(SpriteRenderer spriteRend, int lifeIdx)
 	{
 		float yPos = -0.5f*spriteSize - spaceUp;
-		float xPos = fruitIdx * (spriteSize + spaceBetween) + 0.5f*spriteSize;
+		float xPos = lifeIdx * (spriteSize + spaceBetween) + 0.5f*spriteSize;
 		spriteRend.transform.localPosition = new Vector3(xPos, yPos, 0);
 	}
 
