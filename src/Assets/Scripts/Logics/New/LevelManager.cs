@@ -662,13 +662,13 @@ public class LevelManager : MonoBehaviour
 
     public void AddScore(int score)
     {
-        int oldScoreBonusLifeCoeff = Logics.s_pRoundStaticRMSData.nTotalScore;
+        int oldTotalScore = Logics.s_pRoundStaticRMSData.nTotalScore;
 
         crtRoundScore += score;
         Logics.s_pRoundStaticRMSData.nTotalScore += score;
         Logics.gameplayStatsRMSData.m_nScore += score;
 
-        int scoreBonusLifeCoeff = oldScoreBonusLifeCoeff / Logics.GetGameplayDataManager().GetBonusLifeMinScore();
+        int scoreBonusLifeCoeff = oldTotalScore / Logics.GetGameplayDataManager().GetBonusLifeMinScore();
         int newScoreBonusLifeCoeff = Logics.s_pRoundStaticRMSData.nTotalScore / Logics.GetGameplayDataManager().GetBonusLifeMinScore();
 
         if (newScoreBonusLifeCoeff > scoreBonusLifeCoeff)
