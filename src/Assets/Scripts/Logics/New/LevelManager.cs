@@ -425,9 +425,9 @@ public class LevelManager : MonoBehaviour
         }
     }
 
-    void On_InputDone(EventData _inputType)
+    void On_InputDone(EventData pEventData)
     {
-        GameplayInput.InputTypes eInputType = (GameplayInput.InputTypes)_inputType.valueInt;
+        GameplayInput.InputTypes eInputType = (GameplayInput.InputTypes)pEventData.valueInt;
 
         if (IsGameInPause())
         {
