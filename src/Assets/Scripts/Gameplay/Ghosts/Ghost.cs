@@ -464,7 +464,7 @@ public class Ghost : MonoBehaviour {
 		EGamplayZOrderType eZORDER_GHOST_xxxxx_GOAL,
 		EGamplayZOrderType eZORDER_GHOST_DEAD_EYE)
 	{
-		EGamplayZOrderType bCrtZOrder = eZOrder;
+		EGamplayZOrderType eOldZOrder = eZOrder;
 		
 		switch(crtState){
 			case EState.NORMAL:
@@ -483,7 +483,7 @@ public class Ghost : MonoBehaviour {
 				break;
 		}
 
-		if(bForceAll || bCrtZOrder != eZOrder){
+		if(bForceAll || eOldZOrder != eZOrder){
 			
 			Vector2 posXY = transform.position;
 			transform.position = new Vector3(posXY.x, posXY.y, 0);
