@@ -242,7 +242,7 @@ public class GhostsManager : MonoBehaviour
     {
         SetFreezeGhostsInPosition(true);
 
-        Ghost.EState nOldGhostState = ghost.crtState;
+        Ghost.EState eOldGhostState = ghost.crtState;
 
         bool bOriginalStunEffect = ghost.stunEffect;
 
@@ -259,9 +259,9 @@ public class GhostsManager : MonoBehaviour
 
 		LogicsManager.Instance.GetLogics().pPacman.SetVisibility(false);
 
-        LogicsManager.Instance.GetLogics().pLevelManager.OnGhostDied(ghost, nOldGhostState, bOriginalStunEffect);
+        LogicsManager.Instance.GetLogics().pLevelManager.OnGhostDied(ghost, eOldGhostState, bOriginalStunEffect);
 
-        if ((nOldGhostState == Ghost.EState.FRIGHTENED_FIRE_KILL) || (nOldGhostState == Ghost.EState.FRIGHTENED_KILLED_BY_SPELL) || (nOldGhostState == Ghost.EState.FRIGHTENED_KILLED_BY_MINE))
+        if ((eOldGhostState == Ghost.EState.FRIGHTENED_FIRE_KILL) || (eOldGhostState == Ghost.EState.FRIGHTENED_KILLED_BY_SPELL) || (eOldGhostState == Ghost.EState.FRIGHTENED_KILLED_BY_MINE))
             timerGhostDeath = 0.00001f;
         else
             timerGhostDeath = Logics.GetGameplayDataManager().GetGhostDyingFreezeTime();
