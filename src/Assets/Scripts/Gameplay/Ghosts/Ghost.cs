@@ -826,7 +826,6 @@ public class Ghost : MonoBehaviour {
 				float stepMove = GetCurrentSpeed()*fStepDeltaTime*speedMultiplayer;
 
 				// position is given by Xo + v*t in every step
-				Vector2 moveValue = crtPos;
 				Vector2 newPosValue = crtPos;
 				newPosValue.x += crtDirection.x*stepMove;
 				newPosValue.y += crtDirection.y*stepMove;
@@ -836,8 +835,8 @@ public class Ghost : MonoBehaviour {
 				if(Utils.AreVector2Equal(newPosValue, targetPoint)){
 					OnReachedTargetPoint();
 				}
-				else if(!Utils.AreFloatsOnSameSideOfTest(moveValue.x, newPosValue.x, targetPoint.x) ||
-						!Utils.AreFloatsOnSameSideOfTest(moveValue.y, newPosValue.y, targetPoint.y)){
+				else if(!Utils.AreFloatsOnSameSideOfTest(crtPos.x, newPosValue.x, targetPoint.x) ||
+						!Utils.AreFloatsOnSameSideOfTest(crtPos.y, newPosValue.y, targetPoint.y)){
 					OnReachedTargetPoint();
 				}
 			}
