@@ -74,10 +74,10 @@ public class Fruit : InteractiveObject
 			{
 				int msTimeGameplayData = (int)(autodestroyTimer * 1000.0f);
 
-				int msTotalTimeGameplayData = (int)2.0f * 1000;
+				int msTotalTimeGameplayData = 2 * 1000;
 				int iTimesTotalTimeShown = 4;
 
-				if ((msTimeGameplayData > msTotalTimeGameplayData) || (msTimeGameplayData <= msTotalTimeGameplayData && (((int)(msTimeGameplayData / ((int)(msTotalTimeGameplayData / (2 * iTimesTotalTimeShown))))) % 2) == 0))
+				if ((msTimeGameplayData > msTotalTimeGameplayData) || (msTimeGameplayData <= msTotalTimeGameplayData && ((msTimeGameplayData / (msTotalTimeGameplayData / (2 * iTimesTotalTimeShown))) % 2) == 0))
 				{
 					fruitSpriteRenderer.color = Color.white;
 				}
