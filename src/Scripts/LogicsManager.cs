@@ -36,7 +36,7 @@ public class LogicsManager : MonoBehaviour
 
     private void CreateLogicsObject()
     {
-        m_pLogics = Instantiate(m_pLogicsPrefab) as Logics;
+        m_pLogics = Instantiate(m_pLogicsPrefab);
         m_pLogics.gameObject.SetActive(true);
     }
 

@@ -240,7 +240,7 @@ public class Logics : MonoBehaviour
         pStageMaze = GetComponent<StageMaze>();
         pStageMaze.MyStart();
 
-        pPacman = (Instantiate(pPacman, transform) as PacMan).GetComponent<PacMan>();
+        pPacman = Instantiate(pPacman, transform).GetComponent<PacMan>();
         pPacman.MyStart();
 
         pGhostsManager = GetComponent<GhostsManager>();

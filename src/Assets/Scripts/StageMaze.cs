@@ -316,7 +316,7 @@ public class StageMaze : MonoBehaviour
 			m_pTilesNormalTexture, "MapMeshNormal");
 		
 		m_mapBlinkMesh = 
-			(GameObject) Instantiate(
+			Instantiate(
 				m_mapNormalMesh, LogicsManager.Instance.GetLogics().gameObject.transform);
 		
 		m_mapBlinkMesh.GetComponent<MeshRenderer>().material.SetTexture("_MainTex", m_pTilesBlinkTexture);
