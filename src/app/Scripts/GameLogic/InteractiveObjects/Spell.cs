@@ -161,18 +161,18 @@ public class Spell : InteractiveObject
     {
         Vector2 vTargetPoint = Vector2.zero;
 
-        bool bGoToNexPoint = true;
+        bool bUseTargetStart = true;
         if (currentTargetTileIDX == tileStartIdx)
         {
-            bGoToNexPoint = (crtTileId != tileStartIdx);
+            bUseTargetStart = (crtTileId != tileStartIdx);
         }
         else
         {
-            bGoToNexPoint = (crtTileId == tileEndIdx); ;
+            bUseTargetStart = (crtTileId == tileEndIdx);
         }
 
         int nOldTileTarget = currentTargetTileIDX;
-        currentTargetTileIDX = bGoToNexPoint ? tileStartIdx : tileEndIdx;
+        currentTargetTileIDX = bUseTargetStart ? tileStartIdx : tileEndIdx;
         vTargetPoint = LogicsManager.Instance.GetLogics().pStageMaze.m_arrStageMazeTiles[currentTargetTileIDX].GetSubPosition(ETileSubpositionType.CENTER);
         if (currentTargetTileIDX != nOldTileTarget)
         {
