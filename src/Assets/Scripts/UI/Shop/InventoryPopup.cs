@@ -265,8 +265,8 @@ public class InventoryPopup : MonoBehaviour
 
                     Statistics.SetProductType(Statistics.EProductType.SAGA_STAMINA_PAID);
 
-                    bool error = PlayerProgressManager.ExecuteBuy(buy);
-                    if (!error)
+                    bool bStaminaBought = PlayerProgressManager.ExecuteBuy(buy);
+                    if (!bStaminaBought)
                     {
                         Statistics.ResetProductType();
                         MenuManager.Instance.Get_OutOfDiamondsPopupMenu().SetReason(EOutOfDiamondsReason.STAMINA_SAGA, m_pBtnRefill != null ? m_pBtnRefill.gameObject : null);
@@ -284,8 +284,8 @@ public class InventoryPopup : MonoBehaviour
                 Statistics.SetProductType(Statistics.EProductType.QUARTERS_PAID);
                 Statistics.SetProductPrice(boq.m_nCostItemAmount);
 
-                bool erroq = PlayerProgressManager.ExecuteBuy(boq);
-                if (erroq)
+                bool bQuartersBought = PlayerProgressManager.ExecuteBuy(boq);
+                if (bQuartersBought)
                 {
                     Statistics.OnEventInventoryAll(true);
 
