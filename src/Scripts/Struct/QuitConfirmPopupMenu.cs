@@ -19,23 +19,23 @@ public class QuitConfirmPopupMenu : MenuScreen
 			
 			//init the menu
 			string title= null;
-			string acc1 = null;
-			string acc2 = null;
+			string sYes = null;
+			string sNo = null;
 
 			//view --> mise en place en dur pour pouvoir editer le popup
 			if (!Application.isPlaying)
 			{
 				title = "QUIT_GAME_text";
-				acc1 = "YES";
-				acc2 = "NO";
+				sYes = "YES";
+				sNo = "NO";
 			}
 			else
 			{
 				title = GlobalDataManager.TXT.QUIT_GAME.str;
-				acc1 = GlobalDataManager.TXT.ABANDON_GAME_YES.str;
-				acc2 = GlobalDataManager.TXT.ABANDON_GAME_NO.str;
+				sYes = GlobalDataManager.TXT.ABANDON_GAME_YES.str;
+				sNo = GlobalDataManager.TXT.ABANDON_GAME_NO.str;
 			}
-			m_pInfoPopup.Init(null, title, new UnityEngine.Events.UnityAction(OnYesButton), acc1, new UnityEngine.Events.UnityAction(OnNoButton), acc2);
+			m_pInfoPopup.Init(null, title, new UnityEngine.Events.UnityAction(OnYesButton), sYes, new UnityEngine.Events.UnityAction(OnNoButton), sNo);
 		}
 	}
 	
